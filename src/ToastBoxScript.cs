@@ -1,0 +1,91 @@
+using UnityEngine;
+
+public class ToastBoxScript : MonoBehaviour
+{
+	private float liveTime;
+
+	private const float TIME_FLY_UP = 0.6f;
+
+	private const float TIME_STAY_STILL = 2.5f;
+
+	private const float TIME_FADE_OUT = 0.6f;
+
+	private const float HEIGHT_TOAST = 60f;
+
+	private const float PADDING_TOAST = 8f;
+
+	[SerializeField]
+	private TweenAlpha tweenAlpha;
+
+	private bool mOnFadeOut;
+
+	private float TIME_TOAST = 3.7f;
+
+	/// <summary>
+	/// Shared by all toasts and added to the panel depth in SetMessage. OnDestroy lowers it, never
+	/// below zero.
+	/// </summary>
+	private static int countToastBox = 0;
+
+	private void Start()
+	{
+		// The notice stays fully visible for 2.5 s, then the alpha tween starts the fade.
+		Invoke("hideToastMsg", TIME_STAY_STILL);
+	}
+
+	private void hideToastMsg()
+	{
+		tweenAlpha.PlayForward();
+	}
+
+	private void Update()
+	{
+		liveTime += Time.deltaTime;
+		if (liveTime > 3.1f && !mOnFadeOut)
+		{
+			mOnFadeOut = true;
+		}
+	}
+
+	public void OnDestroy()
+	{
+		countToastBox--;
+		if (countToastBox < 0)
+		{
+			countToastBox = 0;
+		}
+	}
+
+	public void CloseToastBox()
+	{
+		Object.Destroy(base.gameObject);
+	}
+
+	public void SetMessage(string message)
+	{
+		GameObject gameObject = base.transform.Find("LabelMessage").gameObject;
+		UILabel component = gameObject.GetComponent<UILabel>();
+		// Messages longer than 60 characters get a 700-wide label that grows downward up to 5
+		// lines.
+		if (message.Length > 60)
+		{
+			component.overflowMethod = UILabel.Overflow.ResizeHeight;
+			component.maxLineCount = 5;
+			component.width = 700;
+		}
+		component.text = message;
+		// The background is 30 larger than the label in both directions, 15 per side. For example,
+		// a 700×120 label gets a 730×150 sprite.
+		int num = 30;
+		GameObject gameObject2 = base.transform.Find("SpriteBgr").gameObject;
+		UISprite component2 = gameObject2.GetComponent<UISprite>();
+		component2.width = component.width + num;
+		component2.height = component.height + num;
+		UIPanel component3 = GetComponent<UIPanel>();
+		component3.depth += countToastBox;
+	}
+
+	private void FlyUp()
+	{
+	}
+}
