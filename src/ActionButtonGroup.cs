@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Galdevo.PopupSystemV2Scripts;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -1,4 +1,4 @@
-using bem.proto;
+using rallator.proto;
 using System.Collections.Generic;
 
 /// <summary>

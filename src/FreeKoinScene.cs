@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using bem.proto;
+using rallator.proto;
 using bem.enu;
 using System;
-using LitJson;
-using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
 

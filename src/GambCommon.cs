@@ -1,7 +1,7 @@
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
-using bem.proto;
+using rallator.proto;
 using System;
 
 public abstract class GambCommon : BaseScene

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-using Dalnora.BinaryConverter;
-using bac.logic;
 
 using rallator.proto;
 

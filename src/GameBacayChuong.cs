@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using bem.proto;
+using rallator.proto;
 
 public class GameBacayChuong : Gamb9Scene {
 	private const int DEPTH_CARD_6h = 10;
@@ -491,7 +491,7 @@ public class GameBacayChuong : Gamb9Scene {
       mDeck.HideAllPrivateBlindPot();
       mDeck.HideAllRequestPrivateBlind();
 
-      bem.proto.CommonVectorValue specialData3 = (bem.proto.CommonVectorValue) kEvent.dataObject;
+      rallator.proto.CommonVectorValue specialData3 = (rallator.proto.CommonVectorValue) kEvent.dataObject;
       List<long> listData3 = specialData3.lstIntValue;
       foreach(BasePlayer p in mArrBcPlayer) {
         p.isPlaying =  true;
@@ -531,7 +531,7 @@ public class GameBacayChuong : Gamb9Scene {
       mMePlaying = true;
       mNeedToRegisterLeaveTable = true;
       mDeck.ClearCard();
-      bem.proto.CommonVectorValue specialData4 = (bem.proto.CommonVectorValue) kEvent.dataObject;
+      rallator.proto.CommonVectorValue specialData4 = (rallator.proto.CommonVectorValue) kEvent.dataObject;
       List<long> listData4 = specialData4.lstIntValue;
       foreach(BasePlayer p in mArrBcPlayer) {
 				// Client position 0 is left out because the local hand is started by InitCard on
@@ -570,7 +570,7 @@ public class GameBacayChuong : Gamb9Scene {
       break;
 
       case EVENT_SWITCH_HOST:
-      bem.proto.CommonVectorValue specialData5 = (bem.proto.CommonVectorValue) kEvent.dataObject;
+      rallator.proto.CommonVectorValue specialData5 = (rallator.proto.CommonVectorValue) kEvent.dataObject;
       List<long> spListData = specialData5.lstIntValue;
       // Index 0 of this payload is not read. Indices 1 and 2 are the old and new host server
       // positions.
@@ -617,7 +617,7 @@ public class GameBacayChuong : Gamb9Scene {
 
 
       case EVENT_CHANGE_BET_SUCCESS:
-      bem.proto.CommonVectorValue specialData6 = (bem.proto.CommonVectorValue) kEvent.dataObject;
+      rallator.proto.CommonVectorValue specialData6 = (rallator.proto.CommonVectorValue) kEvent.dataObject;
       List<long> listData6 = specialData6.lstIntValue;
       int changeBalPos = (int) listData6[0];
       int clientChangeBalPos = mapServerPosToClientPos[changeBalPos];
@@ -627,7 +627,7 @@ public class GameBacayChuong : Gamb9Scene {
       break;         
 
       case EVENT_FLIP_CARD:
-      bem.proto.CommonVectorValue specialData7 = (bem.proto.CommonVectorValue) kEvent.dataObject;
+      rallator.proto.CommonVectorValue specialData7 = (rallator.proto.CommonVectorValue) kEvent.dataObject;
       List<string> cardStringList7 = specialData7.lstStringValue;
       List<long> cardList7 = specialData7.lstIntValue;
       string flipUsername = cardStringList7[0];
@@ -641,8 +641,8 @@ public class GameBacayChuong : Gamb9Scene {
       break;   
 
       case EVENT_GAMBLING_RESULT:
-      bem.proto.GambResultResponse gambResp10 = (bem.proto.GambResultResponse)kEvent.dataObject;
-      List<bem.proto.GambPlayerResult> arrResult10 = gambResp10.lstResult;
+      rallator.proto.GambResultResponse gambResp10 = (rallator.proto.GambResultResponse)kEvent.dataObject;
+      List<rallator.proto.GambPlayerResult> arrResult10 = gambResp10.lstResult;
       // A non-empty host name means the banker role moved this round. Every player's host flag is
       // reset so exactly one matches the new host.
       if (gambResp10.hostPlayer != string.Empty) {
@@ -657,7 +657,7 @@ public class GameBacayChuong : Gamb9Scene {
         mHostName = gambResp10.hostPlayer;
         CheckShowHostIcon();
       }
-      foreach(bem.proto.GambPlayerResult result in arrResult10) {
+      foreach(rallator.proto.GambPlayerResult result in arrResult10) {
         string username = result.username;
         List<int> cardList = result.lstCardId;
         int cPos = GetPlayer(username).clientPos;
@@ -702,11 +702,11 @@ public class GameBacayChuong : Gamb9Scene {
       mDeck.SetChuongPlayer(hostPlayer.clientPos);
     }
   }
-  public IEnumerator ShowGameResult(List<bem.proto.GambPlayerResult> arrResult) {
+  public IEnumerator ShowGameResult(List<rallator.proto.GambPlayerResult> arrResult) {
     // The two-second wait lets the final card flips show before points and winnings appear.
     yield return new WaitForSeconds(2);
     SoundMng.GetInstance().PlaySoundWin();
-    foreach (bem.proto.GambPlayerResult result in arrResult) {
+    foreach (rallator.proto.GambPlayerResult result in arrResult) {
       int point = result.point;
       string username = result.username;
       long balance = result.balance;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UniRx;
 using UnityEngine;
 using DG.Tweening;
-using CardGame;
 using System.Linq;
 using rallator.proto;
 using Newtonsoft.Json;

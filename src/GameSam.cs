@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using UniRx;
 using UnityEngine;
-using CardGame;
 using rallator.proto;
 using Newtonsoft.Json;
 

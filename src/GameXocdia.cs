@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using rallator.proto;
 using Protocol;
-using Emit.Network;
 using DG.Tweening;
 
 public class GameXocdia : Gamb9Scene {

@@ -1,4 +1,3 @@
-using Boomlagoon.JSON;
 using DG.Tweening;
 using Newtonsoft.Json;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using rallator.proto;
-using ProtoBuf;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using rallator.proto;
-using ProtoBuf;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BemBemVer3;
 
 public class PanelGameHelpHistoryXocdia : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BemBemVer3;
 
 public class PanelIconTaiXiuMini : MonoBehaviour
 {

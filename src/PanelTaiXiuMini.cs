@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using rallator.proto;
-using dotnet.proj.rallator.client;
 using Newtonsoft.Json.Linq;
 using Object = UnityEngine.Object;
 

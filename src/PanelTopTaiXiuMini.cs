@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using bem.proto;
+using rallator.proto;
 
 
 /// <summary>

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using bem.proto;
+using rallator.proto;
 
 using UnityEngine;
 
@@ -9,7 +9,7 @@ public class PlayerInfoScene : BaseScene
 	private const int BUTTON_INFO = 1;
 	private const int BUTTON_ACHI = 2;
 	private const int BUTTON_SAFEBOX = 3;
-	private bem.proto.User mUserProto;
+	private rallator.proto.User mUserProto;
 	private Texture2D mTextureAvt;
 	private int mCurrentTab;
 	private WebCamTexture mCamTexture;
@@ -410,7 +410,7 @@ public class PlayerInfoScene : BaseScene
 			}
 			break;
 		case (int)KeventId.ACTION_RESPONSE_SHOW_USER_INFO:
-			bem.proto.User mUser = (bem.proto.User)kEvent.dataObject;
+			rallator.proto.User mUser = (rallator.proto.User)kEvent.dataObject;
 			mUserProto = mUser;
 
 			string imgid = mUser.imgAvatar;

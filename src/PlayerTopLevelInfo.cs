@@ -2,7 +2,6 @@ using System.Collections;
 using rallator.proto;
 using System.Collections.Generic;
 using UnityEngine;
-using PbProtocol;
 /// <summary>
 /// One leaderboard row in the level ranking, filled by SetUserGameInfo with a player's rank, name,
 /// gender, level and win/loss counts.

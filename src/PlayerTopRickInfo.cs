@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using PbProtocol;
 /// <summary>
 /// Leaderboard row for the rich ranking. It works like the level row but shows the coin balance
 /// instead of level and wins.

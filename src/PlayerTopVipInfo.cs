@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using bem.proto;
+using rallator.proto;
 
 public class PlayerTopVipInfo : MonoBehaviour {
 	public UILabel Name;
@@ -27,7 +27,7 @@ public class PlayerTopVipInfo : MonoBehaviour {
 	/// <summary>
 	/// count is the zero-based rank.
 	/// </summary>
-	public void SetUserGameInfo(bem.proto.User proto,int count) {
+	public void SetUserGameInfo(rallator.proto.User proto,int count) {
 		mIsLoadAvtImage = false;
 		protoUser = proto;
 		LoadAvatarImage ();

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
-using Facebook.MiniJSON;
-using Coroutine;
 
 public class RallatorUtil
 {

@@ -5,8 +5,6 @@ using DG.Tweening;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
-using UnityEngine.UI;
 using Random = UnityEngine.Random;
 
 

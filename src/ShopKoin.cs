@@ -1,4 +1,3 @@
-using BestHTTP.JSON.LitJson;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,20 +1,8 @@
 using UnityEngine;
 using Newtonsoft.Json.Linq;
 
-using BaseCode.Model;
-using BaseCode.Bo;
-using BaseCode.Define;
-using BaseCode.Dao;
-using BaseCode.Utils;
-using BaseCode.Event;
-using BaseCode.Model.OutGame;
-using BaseCode.Utils.Net;
-using BaseCode.Service;
-using BaseCode.Model.InGame;
-using BaseCode.Iface;
 
-using bcc.proto;
-using bem.proto;
+using rallator.proto;
 
 /// <summary>
 /// Test screen that spawns a toast popup and a marquee banner under "UI Root" so both prefabs can

@@ -2,20 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using BaseCode.Model;
-using BaseCode.Bo;
-using BaseCode.Define;
-using BaseCode.Dao;
-using BaseCode.Event;
-using BaseCode.Model.OutGame;
-using BaseCode.Utils;
-using BaseCode.Service;
-using BaseCode.Utils.UI;
-using BaseCode.Model.InGame;
-using BaseCode.Iface;
 
-using bcc.proto;
-using bem.proto;
+using rallator.proto;
 
 /// <summary>
 /// Top-level leaderboard: one toggle tab per enabled game down the left, and a scrolling player

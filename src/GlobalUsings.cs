@@ -1,0 +1,3 @@
+global using RallatorContext = BemContext;
+global using RallatorConstants = BemConstants;
+global using BemUtil = RallatorUtil;
