@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using rallator.proto;
 using bem.enu;
 using System;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 
 public class FreeKoinScene : BaseScene {

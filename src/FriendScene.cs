@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using rallator.proto;
-using Newtonsoft.Json;
 using System.Linq;
 
 public class FriendScene : BaseScene

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 using rallator.proto;
@@ -67,7 +66,7 @@ public abstract class GambCommon : BaseScene
     }
     public void SetStandUpVisibility(bool show)
     {
-        mGoButtonStandUp.SetActive(false);
+        mGoButtonStandUp.SetActive(show);
     }
     /// <summary>
     /// Receives the text picked or typed in the chat panel. Each game screen decides how to send

@@ -7,8 +7,6 @@ using UnityEngine;
 
 using rallator.proto;
 
-using Newtonsoft.Json;
-using DG.Tweening;
 
 public abstract class GambPokerBase : GambCommon
 {

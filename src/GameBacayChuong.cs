@@ -324,7 +324,7 @@ public class GameBacayChuong : Gamb9Scene {
   /// </summary>
   private void SetPrivateBlind(long koin) {
     BasePlayer player = this.GetPlayer(clientPosPB);
-    BemContext.GetInstance().session.bemBaCayChuongPrivateBlind(koin, player.serverPos);
+    BemContext.GetInstance().session.rallatorBaCayChuongPrivateBlind(koin, player.serverPos);
     mDeck.HideBtnPrivateBlind(clientPosPB);
     mDeck.ShowPrivateBlindPot(clientPosPB, koin, true);
     mEffect.AddPopStatusToPos(clientPosPB, "Đợi xem đã nhé");
@@ -332,7 +332,7 @@ public class GameBacayChuong : Gamb9Scene {
 
   public void confirmPrivateBlind(int cPos) {
 	  BasePlayer player = this.GetPlayer(cPos);
-    BemContext.GetInstance().session.bemBaCayChuongConfirmPrivateBlind(player.serverPos);
+    BemContext.GetInstance().session.rallatorBaCayChuongConfirmPrivateBlind(player.serverPos);
     mDeck.HideRequestPrivateBlind(cPos);
   }
 

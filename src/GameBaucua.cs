@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Newtonsoft.Json;
 using rallator.proto;
 
 public class GameBaucua : Gamb9Scene

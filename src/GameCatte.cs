@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using rallator.proto;
-using DG.Tweening;
 
 public class GameCatte : GambCommon
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using rallator.proto;
-using DG.Tweening;
 using UnityEngine;
 
 public class GameMaubinh : Gamb4Scene {

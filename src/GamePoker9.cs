@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 using System.Linq;
 using rallator.proto;
-using Newtonsoft.Json;
 
 /// <summary>
 /// Poker table scene for five or nine seats. It builds avatars, the deck and effect panels and the
@@ -25,6 +23,7 @@ public class GamePoker9 : GambPokerBase {
     // All Client pos 
     protected Hashtable startPosOfAvatar = new Hashtable();
     private bool mTestGame;
+    private bool sf;
     private long mMaxTo;
     private long minNextTo;
     private List<int> mLstCardIdToFlip;
@@ -43,7 +42,7 @@ public class GamePoker9 : GambPokerBase {
         base.Start();
         // Cleared before the layout runs, so the layout never reads a value left from an earlier
         // table.
-        this.sh = string.Empty;
+        this.hostName = string.Empty;
 
         this.initLayouAvatar();
 
@@ -189,8 +188,8 @@ public class GamePoker9 : GambPokerBase {
         effectGo.name = "PanelEffect";
         UIPanel panelDeckUI = effectGo.AddComponent<UIPanel>();
         panelDeckUI.depth = DEPTH_EFFECT;
-        effectPanel = (EffectPokerPanel)effectGo.AddComponent<EffectPokerPanel>();
-        effectPanel.getAvatarPokerScreenPos = new EffectPokerPanel.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
+        effectPokerPanel = (EffectPokerPanel)effectGo.AddComponent<EffectPokerPanel>();
+        effectPokerPanel.getAvatarPokerScreenPos = new EffectPokerPanel.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
 
         //----- setup blind pot
         mDeck.SetupBlindPot();
@@ -204,7 +203,7 @@ public class GamePoker9 : GambPokerBase {
 
         if (sf) {
             //-------- Update first turn and set action 
-            actionGroup.SetActiveGroup(-1, true);
+            actionButtonGroup.SetActiveGroup(-1, true);
         }
 
         // The messages cover four cases. A seated player with no hand running sees one of two
@@ -276,7 +275,7 @@ public class GamePoker9 : GambPokerBase {
         List<ActionItem> gameGroup = new List<ActionItem> { };
         gameGroup.Add(new ActionItem(11, "Xoay"));
         gameGroup.Add(new ActionItem(12, "Chia bai"));
-        actionGroup.AddActionGroup(7, gameGroup, callback, false);
+        actionButtonGroup.AddActionGroup(7, gameGroup, callback, false);
 
         //------------ before deal new round  --------
         List<ActionItem> actionGroupStart = new List<ActionItem> { };
@@ -284,13 +283,13 @@ public class GamePoker9 : GambPokerBase {
         actionGroupStart.Add(new ActionItem(0, TXT_ACTION_FOLD));
         actionGroupStart.Add(new ActionItem(1, TXT_ACTION_CALL));
         actionGroupStart.Add(new ActionItem(2, TXT_ACTION_RAISE));
-        actionGroup.AddActionGroup(0, actionGroupStart, callback, false);
+        actionButtonGroup.AddActionGroup(0, actionGroupStart, callback, false);
 
         //------------ before deal new round  --------
         List<ActionItem> actionGroup1 = new List<ActionItem> { };
         actionGroup1.Add(new ActionItem(15, TXT_CHECK_OR_FOLD, true));
         actionGroup1.Add(new ActionItem(14, TXT_CALL_ANY, true));
-        actionGroup.AddActionGroup(1, actionGroup1, callback, false);
+        actionButtonGroup.AddActionGroup(1, actionGroup1, callback, false);
     }
 
     #endregion
@@ -362,7 +361,7 @@ public class GamePoker9 : GambPokerBase {
                 } else {
                     actionRaiseOrBetIsOk = true;
                     PokerPlayer selfPokerPlayer = GetPlayer(RallatorContext.GetInstance().username);
-                    actionGroup.ChangeActionLabel(0, 2, TXT_ACTION_OK, string.Empty);
+                    actionButtonGroup.ChangeActionLabel(0, 2, TXT_ACTION_OK, string.Empty);
 
                     if (onRaiseIsAllIn) {
                         PokerPlayer p = GetPlayer(RallatorContext.GetInstance().username);
@@ -396,29 +395,29 @@ public class GamePoker9 : GambPokerBase {
                 // and resets its checkbox image.
                 actionCallAnyChecked = !actionCallAnyChecked;
                 if (actionCallAnyChecked) {
-                    actionGroup.ChangeBgrButton(1, 14, "btn_checked");
+                    actionButtonGroup.ChangeBgrButton(1, 14, "btn_checked");
                 } else {
-                    actionGroup.ChangeBgrButton(1, 14, "btn_uncheck");
+                    actionButtonGroup.ChangeBgrButton(1, 14, "btn_uncheck");
                 }
 
                 // -------- remove orther group button
                 if (actionCheckOrFoldChecked) {
                     actionCheckOrFoldChecked = false;
-                    actionGroup.ChangeBgrButton(1, 15, "btn_uncheck");
+                    actionButtonGroup.ChangeBgrButton(1, 15, "btn_uncheck");
                 }
                 break;
 
             case 15:
                 actionCheckOrFoldChecked = !actionCheckOrFoldChecked;
                 if (actionCheckOrFoldChecked) {
-                    actionGroup.ChangeBgrButton(1, 15, "btn_checked");
+                    actionButtonGroup.ChangeBgrButton(1, 15, "btn_checked");
                 } else {
-                    actionGroup.ChangeBgrButton(1, 15, "btn_uncheck");
+                    actionButtonGroup.ChangeBgrButton(1, 15, "btn_uncheck");
                 }
 
                 if (actionCallAnyChecked) {
                     actionCallAnyChecked = false;
-                    actionGroup.ChangeBgrButton(1, 14, "btn_uncheck");
+                    actionButtonGroup.ChangeBgrButton(1, 14, "btn_uncheck");
                 }
 
                 break;
@@ -511,15 +510,15 @@ public class GamePoker9 : GambPokerBase {
 
         //--------- deck for effect --------
         GameObject effectGo = GameObject.Find("PanelEffect");
-        effectPanel = (EffectPokerPanel)effectGo.AddComponent<EffectPokerPanel>();
-        effectPanel.getAvatarPokerScreenPos = new EffectPokerPanel.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
+        effectPokerPanel = (EffectPokerPanel)effectGo.AddComponent<EffectPokerPanel>();
+        effectPokerPanel.getAvatarPokerScreenPos = new EffectPokerPanel.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
 
         if (playerChat != null && IsMe(playerChat.username)) {
             srv6hPos = playerChat.serverPos;
         }
 
-        if (effectPanel != null && playerChat != null) {
-            effectPanel.AddChatToPos(srv6hPos, playerChat.serverPos, msg);
+        if (effectPokerPanel != null && playerChat != null) {
+            effectPokerPanel.AddChatToPos(srv6hPos, playerChat.serverPos, msg);
         }
     }
 

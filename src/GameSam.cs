@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using rallator.proto;
-using Newtonsoft.Json;
 
 /// <summary>
 /// Table logic for Sam, built on Tien Len. It adds the declare/decline step with a confirmation and

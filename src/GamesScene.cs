@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using rallator.proto;
 using System.Collections.Generic;
-using Newtonsoft.Json;
-using P31FB;
 
 
 public class GamesScene : BaseScene {
@@ -98,7 +96,30 @@ public class GamesScene : BaseScene {
 	public List<GameObject> mLstTycoon = new List<GameObject>();
 	private List<User> mLstTycoonUser = new List<User>();
 	public static bool mHasParseNumberNotification = false;
+	private const string KEY_FB_ACCESS_TOKEN = "key_fb_access_token";
+	private AndroidJavaObject mSdkNotifyAndroid;
 	#endregion
+
+	public AndroidJavaObject getNotifySdkInstance()
+	{
+		if (mSdkNotifyAndroid == null)
+		{
+			AndroidJavaClass mSdkNotifyAndroidClass = new AndroidJavaClass("com.evvator.androidsdk_notify.MobileSdk");
+			mSdkNotifyAndroid = mSdkNotifyAndroidClass.CallStatic<AndroidJavaObject>("getInstance");
+		}
+		return mSdkNotifyAndroid;
+	}
+
+	// Tells the server the saved "only messages from friends" setting.
+	private void CheckReceiveMsg()
+	{
+		RallatorContext.GetInstance().session.BlockMsg(CommonPreference.GetInstance().GetOnlyFriendMessage() ? 1 : 0);
+	}
+
+	private void ratingApp()
+	{
+		Application.OpenURL("market://details?id=" + RallatorConstants.PACKAGE_NAME);
+	}
 	#region Unity callbacks 
 	// Use this for initialization
 	
@@ -116,7 +137,7 @@ public class GamesScene : BaseScene {
         Debug.Log("save accesstoken roi ne");
         // The Facebook token is persisted on each entry to the lobby so a later login can reuse
         // it.
-        PlayerPrefs.SetString(KEY_FB_ACCESS_TOKEN, Facebook.instance.accessToken);
+        PlayerPrefs.SetString(KEY_FB_ACCESS_TOKEN, P31FB.Facebook.instance.accessToken);
         Application.targetFrameRate = 50;
 		CreateScrollGame();
 

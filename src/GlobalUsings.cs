@@ -1,3 +1,4 @@
 global using RallatorContext = BemContext;
 global using RallatorConstants = BemConstants;
 global using BemUtil = RallatorUtil;
+global using KeventId = KEventID;

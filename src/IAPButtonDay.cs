@@ -1,5 +1,3 @@
-using DG.Tweening;
-using Newtonsoft.Json;
 using UnityEngine;
 
 public class IAPButtonDay : MonoBehaviour

@@ -9,7 +9,7 @@ public class InforPackSpecials : MonoBehaviour {
     
     public UILabel PricePay;
 
-    public PackType packType;
+    public PanelConfirm.PackType packType;
 
     int price = 0;
     float koinValue = 0;

@@ -1,5 +1,4 @@
 using rallator.proto;
-using Newtonsoft.Json;
 using ProtoBuf.Meta;
 using System;
 using System.Collections.Generic;

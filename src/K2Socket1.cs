@@ -3,7 +3,6 @@ using System.IO;
 using UnityEngine;
 using rallator.proto;
 using System.Collections.Generic;
-using ProtoBuf.Meta;
 
 public class K2Socket1 : K2SocketHandler
 {
@@ -51,12 +50,12 @@ public class K2Socket1 : K2SocketHandler
             // SendPacket writes the same layout, so both sides must change together.
             int headerLength = 10;
 
-            // This checks the whole array, not the bytes left after offset. A buffer too short for
-            // even one header is kept whole in mByteLeftPrev.
-            if (buffer.Length < headerLength)
+            // Fewer bytes left than one header: they are kept in mByteLeftPrev for the next read.
+            if (totalTransfered - countRead < headerLength)
             {
-                Debug.Log("--------- Not enough header byte:" + buffer.Length);
-                mByteLeftPrev = buffer;
+                Debug.Log("--------- Not enough header byte:" + (totalTransfered - countRead));
+                mByteLeftPrev = new byte[totalTransfered - countRead];
+                Buffer.BlockCopy(buffer, offset, mByteLeftPrev, 0, totalTransfered - countRead);
                 return;
             }
 
@@ -147,6 +146,28 @@ public class K2Socket1 : K2SocketHandler
         }
         catch (Exception)
         {
+        }
+    }
+
+    /// <summary>
+    /// Called on the main thread every frame: each read the socket queued goes, behind any bytes
+    /// kept in mByteLeftPrev, through ProcessReceiveData, so packets and their events are handled
+    /// on the main thread.
+    /// </summary>
+    public void HandleReceivedData()
+    {
+        byte[] data;
+        while ((data = NextReceived()) != null)
+        {
+            if (mByteLeftPrev != null)
+            {
+                byte[] all = new byte[mByteLeftPrev.Length + data.Length];
+                Buffer.BlockCopy(mByteLeftPrev, 0, all, 0, mByteLeftPrev.Length);
+                Buffer.BlockCopy(data, 0, all, mByteLeftPrev.Length, data.Length);
+                data = all;
+                mByteLeftPrev = null;
+            }
+            ProcessReceiveData(data, 0, 0, data.Length);
         }
     }
 

@@ -259,6 +259,11 @@ public class LoginScene : BaseScene
     {
         TestFacebook();
     }
+
+    private void TestFacebook()
+    {
+        InitFB();
+    }
 	override protected void OnKeyBack() 
 	{
 		float timeNow = Time.time;

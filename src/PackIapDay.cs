@@ -7,7 +7,7 @@ public class PackIapDay : MonoBehaviour
     public UILabel Koin;
     public UILabel KoinOld;
     public UILabel PricePay;
-    public PackType packType;
+    public PanelConfirm.PackType packType;
     /// <summary>
     /// packType cast to int indexes this array, so it must be 0, 1 or 2.
     /// </summary>

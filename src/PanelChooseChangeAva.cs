@@ -71,12 +71,12 @@ public class PanelChooseChangeAva : MonoBehaviour
 
         public static void onHasPermissionCamera()
         {
-            com.grepgame.android.plugin.Koi.getInstance().openCamera();
+            CameraAndroid.openCamera();
         }
 
         public static void onHasPermissionGallery()
         {
-            com.grepgame.android.plugin.Koi.getInstance().openGallery();
+            CameraAndroid.openGallery();
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using rallator.proto;
-using Newtonsoft.Json.Linq;
 using Object = UnityEngine.Object;
 
 public class PanelTaiXiuMini : MonoBehaviour {

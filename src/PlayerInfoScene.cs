@@ -259,7 +259,7 @@ public class PlayerInfoScene : BaseScene
 	public void ButtonLinkAccountClick ()
 	{
 		RegisterScene.mLinkToQuickAccount = true;
-		RegisterScene.mNavigateFrom = RegisterScene.FROM_INFO_SCENE;
+		RegisterScene.mNavigateFrom = RegisterScene.NAVIGATE_FROM_PLAYER_INFO;
 		Application.LoadLevel ("SceneRegister");
 	}
 
@@ -464,7 +464,7 @@ public class PlayerInfoScene : BaseScene
 
 		// Device-login accounts cannot change the avatar, so that button is hidden and left out of
 		// the stacking list.
-		if (BemContext.GetInstance ().mLastLoginType == BemContext.LOGIN_TYPE_DEVICE) {
+		if (BemContext.GetInstance ().mLastLoginType == BemConstants.LOGIN_QUICK) {
 			buttonChangeAvt.SetActive (false);
 		} else {
 			listButtons.Add(buttonChangeAvt);

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using rallator.proto;
-using DG.Tweening;
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Random = UnityEngine.Random;
 
 

@@ -1,0 +1,5 @@
+public enum MenuSlideDirection
+{
+    MENU_SLIDE_LEFT,
+    MENU_SLIDE_RIGHT
+}

@@ -1,0 +1,6 @@
+public enum NextPage
+{
+    None,
+    Left,
+    Right
+}

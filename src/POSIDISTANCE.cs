@@ -1,0 +1,5 @@
+public enum POSIDISTANCE
+{
+    Left,
+    Right
+}

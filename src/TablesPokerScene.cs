@@ -1,0 +1,7 @@
+/// <summary>
+/// Table list of poker and xì tố (ScenePokerTables). It works as the other games' list; the game
+/// code chooses the players' class and the game scene.
+/// </summary>
+public class TablesPokerScene : TablesScene
+{
+}

@@ -1,0 +1,23 @@
+// Part of the NGUI replacement (stubs/NGUI): a check box holding a state; a change runs onChange.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIToggle : MonoBehaviour
+{
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    [SerializeField] private bool mIsActive;
+
+    public bool value
+    {
+        get { return mIsActive; }
+        set
+        {
+            if (mIsActive != value)
+            {
+                mIsActive = value;
+                EventDelegate.Execute(onChange);
+            }
+        }
+    }
+}

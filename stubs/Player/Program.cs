@@ -1,0 +1,244 @@
+// Stand-in for the engine player: it sets the server, registers the scene table, loads the first
+// scene and runs frames in real time, reading typed commands between frames (one a line):
+//   call <Script>.<Method> [argument]   a tap on a button wired to that handler
+//   type <object path> <text>           sets that object's UIInput value
+//   show                                the screen as text: scene, labels, open panels, inputs
+//   wait <seconds>                      runs frames for that long
+//   back                                the device's back key for one frame
+//   quit                                ends (so does the end of the input)
+// An object path that holds spaces is written in quotes: type "UI Root/Panel/Input" text.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    const string FirstScene = "SceneSplash";
+    const float FrameTime = 1f / 30f;
+
+    // Scene name -> the scripts on its root object "UI Root", by class name; a class that is not
+    // in the build is left out.
+    static readonly Dictionary<string, string[]> SceneTable = new Dictionary<string, string[]>
+    {
+        { "SceneSplash", new[] { "SplashScene" } },
+        { "SceneLogin", new[] { "LoginScene" } },
+        { "SceneRegister", new[] { "RegisterScene" } },
+        { "SceneGames", new[] { "GamesScene" } },
+        { "SceneTables", new[] { "TablesScene" } },
+        { "ScenePokerTables", new[] { "TablesPokerScene" } },
+        { "SceneGame4", new[] { "GameScriptFactory" } },
+        { "SceneGameLottery", new[] { "LotteryScene" } },
+        { "SceneTopRich", new[] { "TopRichScene" } },
+        { "SceneTopLevel", new[] { "TopLevelScene" } },
+        { "SceneTopVip", new[] { "TopVipScene" } },
+        { "SceneFriend", new[] { "FriendScene" } },
+        { "ScenePlayerInfo", new[] { "PlayerInfoScene" } },
+        { "SceneKoinTransfer", new[] { "TransferKoinScene" } },
+        { "SceneHoiDapAM", new[] { "HoidapScene" } },
+        { "SceneHelp", new[] { "HelpScene" } },
+        { "SceneNotify", new[] { "NotifyScene" } },
+        { "SceneFreeKoin", new[] { "FreeKoinScene" } },
+        { "SceneFreeKoinPresent", new[] { "SceneFreeKoinPresent" } },
+        { "SceneFreeKoinFacebook", new string[0] },
+    };
+
+    // Lengths of the serialized lists that scripts index ("Class.field").
+    static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
+    {
+        { "PanelTaiXiuMini.mListGoDice", 3 },
+        { "PanelTaiXiuMini.mListDicePosition", 3 },
+        { "PanelTopNew.LstButtonActive", 3 },
+        { "PanelTopNew.PopupHelp", 2 },
+        { "SwipingPage.LstDot", 3 },
+        { "SwipingPage.LstDotObject", 3 },
+        { "PanelDailyIAPDay.ListPackIAP", 3 },
+        { "PlayerTopVipInfo.LstArmorial", 5 },
+    };
+
+    static Assembly sGame = typeof(CommonPreference).Assembly;
+
+    public static int Main(string[] args)
+    {
+        int at = Array.IndexOf(args, "--server");
+        if (at >= 0 && at + 1 < args.Length)
+            CommonPreference.GetInstance().SaveLastConnectedServer(args[at + 1]);
+
+        foreach (KeyValuePair<string, string[]> scene in SceneTable)
+            EngineHost.RegisterScene(scene.Key, scene.Value.Select(n => sGame.GetType(n)).Where(t => t != null).ToArray(), ListLengths);
+        EngineHost.LoadScene(FirstScene);
+        EngineHost.Step(FrameTime);
+
+        BlockingCollection<string> lines = new BlockingCollection<string>();
+        Thread reader = new Thread(() =>
+        {
+            string line;
+            while ((line = Console.In.ReadLine()) != null)
+                lines.Add(line);
+            lines.CompleteAdding();
+        });
+        reader.IsBackground = true;
+        reader.Start();
+
+        Stopwatch clock = Stopwatch.StartNew();
+        double last = 0, waitUntil = 0;
+        while (!EngineHost.QuitRequested)
+        {
+            double now = clock.Elapsed.TotalSeconds;
+            if (now >= waitUntil)
+            {
+                string line;
+                if (lines.TryTake(out line))
+                {
+                    if (!Command(line.Trim(), now, ref waitUntil))
+                        break;
+                }
+                else if (lines.IsCompleted)
+                    break;
+            }
+            Thread.Sleep(Math.Max(0, (int)((last + FrameTime - clock.Elapsed.TotalSeconds) * 1000)));
+            now = clock.Elapsed.TotalSeconds;
+            EngineHost.Step((float)Math.Min(now - last, 1.0 / 3.0));
+            last = now;
+        }
+        Console.Out.Flush();
+        return 0;
+    }
+
+    // One command; false ends the program.
+    static bool Command(string line, double now, ref double waitUntil)
+    {
+        string verb = line.Split(' ')[0];
+        string rest = line.Substring(verb.Length).Trim();
+        switch (verb)
+        {
+            case "":
+                break;
+            case "call":
+                Call(rest);
+                break;
+            case "type":
+                TypeText(rest);
+                break;
+            case "show":
+                Show();
+                break;
+            case "wait":
+                waitUntil = now + double.Parse(rest, CultureInfo.InvariantCulture);
+                break;
+            case "back":
+                EngineHost.PressBack();
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("error: unknown command " + verb);
+                break;
+        }
+        return true;
+    }
+
+    // Splits off a first word, or a quoted first part.
+    static string First(string s, out string rest)
+    {
+        int end = s.StartsWith("\"") ? s.IndexOf('"', 1) : s.IndexOf(' ');
+        if (end < 0)
+            end = s.Length;
+        string first = s.Substring(0, end).Trim('"');
+        rest = end < s.Length ? s.Substring(end + 1).Trim() : string.Empty;
+        return first;
+    }
+
+    static void Call(string rest)
+    {
+        string arg;
+        string target = First(rest, out arg);
+        arg = arg.Trim('"');
+        int dot = target.LastIndexOf('.');
+        if (dot < 0)
+        {
+            Console.WriteLine("error: call needs <Script>.<Method>");
+            return;
+        }
+        string script = target.Substring(0, dot), method = target.Substring(dot + 1);
+        List<Component> found = EngineHost.Components(script).ToList();
+        Component c = found.OrderBy(x => (x.GetType().Name == script ? 0 : 2) + ((x as Behaviour)?.enabled == false ? 1 : 0)).FirstOrDefault();
+        if (c == null)
+        {
+            Console.WriteLine("error: no active " + script);
+            return;
+        }
+        int count = arg.Length > 0 ? 1 : 0;
+        MethodInfo m = null;
+        for (System.Type t = c.GetType(); m == null && t != null; t = t.BaseType)
+            m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                .Where(x => x.Name == method && x.GetParameters().Length <= 1)
+                .OrderBy(x => Math.Abs(x.GetParameters().Length - count)).FirstOrDefault();
+        if (m == null)
+        {
+            Console.WriteLine("error: " + c.GetType().Name + " has no method " + method);
+            return;
+        }
+        EngineHost.Execute(() =>
+        {
+            ParameterInfo[] ps = m.GetParameters();
+            object[] values = ps.Length == 0 ? null : new[] { Argument(ps[0].ParameterType, arg) };
+            m.Invoke(c, values);
+        });
+    }
+
+    static object Argument(System.Type type, string arg)
+    {
+        if (type == typeof(GameObject))
+            return arg.Length == 0 ? null : EngineHost.Find(arg);
+        if (typeof(Component).IsAssignableFrom(type))
+            return arg.Length == 0 ? null : EngineHost.Find(arg).GetComponent(type);
+        if (type == typeof(string))
+            return arg;
+        if (arg.Length == 0)
+            return type.IsValueType ? Activator.CreateInstance(type) : null;
+        if (type.IsEnum)
+            return Enum.Parse(type, arg);
+        return Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+    }
+
+    static void TypeText(string rest)
+    {
+        string text;
+        string path = First(rest, out text);
+        EngineHost.Execute(() =>
+        {
+            GameObject go = EngineHost.Find(path);
+            System.Type input = System.Type.GetType("UIInput, NGUI") ?? typeof(CommonPreference).Assembly.GetType("UIInput");
+            Component c = go.GetComponent(input);
+            if (c == null)
+                Console.WriteLine("error: no UIInput on " + path);
+            else
+                input.GetProperty("value").SetValue(c, text);
+        });
+    }
+
+    static string Text(Component c, string property)
+    {
+        object v = c.GetType().GetProperty(property)?.GetValue(c);
+        return (v as string ?? string.Empty).Replace("\r", "").Replace("\n", "\\n");
+    }
+
+    static void Show()
+    {
+        Console.WriteLine("scene " + EngineHost.ActiveSceneName);
+        foreach (Component c in EngineHost.Components("UILabel"))
+            if ((c as Behaviour)?.enabled != false)
+                Console.WriteLine("label " + EngineHost.PathOf(c.gameObject) + ": " + Text(c, "text"));
+        foreach (Component c in EngineHost.Components("UIPanel"))
+            Console.WriteLine("panel " + EngineHost.PathOf(c.gameObject));
+        foreach (Component c in EngineHost.Components("UIInput"))
+            Console.WriteLine("input " + EngineHost.PathOf(c.gameObject) + ": " + Text(c, "value"));
+        Console.Out.Flush();
+    }
+}
