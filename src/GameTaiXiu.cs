@@ -58,6 +58,7 @@ public class GameTaiXiu : Gamb9Scene
     private GameObject[] arrGoGate;
     private UILabel mLblResult;
     private UILabel mLblBoardKoin;
+    private DiaView mDia;
     private PanelLogTaiXiu mPanelLog;
     private PanelPlayerTaiXiu mPanelPlayer;
 
@@ -74,6 +75,7 @@ public class GameTaiXiu : Gamb9Scene
         mLblBoardKoin = GameObject.Find("BoardKoin/Label").GetComponent<UILabel>();
         mPanelLog = GameObject.Find("PanelLogTaiXiu").GetComponent<PanelLogTaiXiu>();
         mPanelPlayer = GameObject.Find("PanelPlayerTaiXiu").GetComponent<PanelPlayerTaiXiu>();
+        mDia = GameObject.Find("Dia").GetComponent<DiaView>();
 
         mArrPlayer = StaticData.listPlayer;
         // StaticData.time packs the timers as decimal digit pairs; the middle pair is the betting
@@ -330,9 +332,8 @@ public class GameTaiXiu : Gamb9Scene
                     goGate.transform.Find("MyMoney").GetComponent<UILabel>().text = "0";
                 }
                 mLblResult.text = string.Empty;
-                DiaView dv = GameObject.Find("Dia").GetComponent<DiaView>();
-                dv.SetTotalTimeRun(TIME_BET);
-                dv.RunTimeCicle();
+                mDia.SetTotalTimeRun(TIME_BET);
+                mDia.RunTimeCicle();
                 mEffect.AddOnEffectState("xd_choncua", TIME_BET / 3);
                 break;
             case EVENT_BET:

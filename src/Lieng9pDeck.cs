@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// The 9-seat liêng table: BacayDeck with the local player at client seat 0, and one seat's
 /// cards cleared when its player leaves.
