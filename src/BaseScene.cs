@@ -28,7 +28,13 @@ public abstract class BaseScene : MonoBehaviour, NetEventCallback
     [System.NonSerialized]
     public GameObject mGoPanelIconTaiXiu;
 
-    protected int mTmpLoginType = -1;
+    // The kind of the login in progress: the one last sent, also by CommonPreference.SaveDeviceId
+    // when the device-id plugin answers a quick login.
+    protected int mTmpLoginType
+    {
+        get { return RallatorContext.GetInstance().mLastLoginType; }
+        set { RallatorContext.GetInstance().mLastLoginType = value; }
+    }
 
     private List<string> mListChat = new List<string>();
     private bool mConnected;
@@ -161,6 +167,12 @@ public abstract class BaseScene : MonoBehaviour, NetEventCallback
                 break;
             case 904:
                 ShowPanelMarqueeText(((CommonString)kEvent.dataObject).value);
+                break;
+            // The shop's config (reply to SendToTakeDataConfigShop): kept, then the shop opens.
+            case 3380:
+                ClearAllLoadingBox();
+                RemoteConfigDataFake.Instance.DataConfigShop = (CommonVectorValue)kEvent.dataObject;
+                AddPanel("PanelShopNew");
                 break;
             case 38:
             case 381: case 382: case 383: case 384: case 385: case 386: case 387: case 388: case 389:

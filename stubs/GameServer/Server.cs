@@ -127,19 +127,19 @@ namespace GameServer
                 Log(s, "request " + serviceId + " (" + (body == null ? 0 : body.Length) + " bytes)");
                 foreach (MethodInfo m in handlers)
                 {
-                    ParameterInfo[] ps = m.GetParameters();
-                    object[] args = new object[ps.Length];
-                    args[0] = s;
-                    if (ps.Length > 1)
-                        args[1] = ps[1].ParameterType == typeof(byte[]) ? body
-                            : RuntimeTypeModel.Default.Deserialize(new MemoryStream(body ?? new byte[0]), null, ps[1].ParameterType);
                     try
                     {
+                        ParameterInfo[] ps = m.GetParameters();
+                        object[] args = new object[ps.Length];
+                        args[0] = s;
+                        if (ps.Length > 1)
+                            args[1] = ps[1].ParameterType == typeof(byte[]) ? body
+                                : RuntimeTypeModel.Default.Deserialize(new MemoryStream(body ?? new byte[0]), null, ps[1].ParameterType);
                         m.Invoke(null, args);
                     }
-                    catch (TargetInvocationException e)
+                    catch (Exception e)
                     {
-                        Console.Error.WriteLine("game server: service " + serviceId + ": " + e.InnerException);
+                        Console.Error.WriteLine("game server: service " + serviceId + ": " + (e.InnerException ?? e));
                     }
                 }
             }

@@ -1,4 +1,4 @@
-// Part of the NGUI replacement (stubs/NGUI): a text field holding the typed value, cut to characterLimit; a change runs onChange.
+// Part of the NGUI replacement (stubs/NGUI): a text field holding the typed value, cut to characterLimit and shown in its child "Label" (or the label it is on); a change runs onChange.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,6 +22,17 @@ public class UIInput : MonoBehaviour
             if (mValue != v)
             {
                 mValue = v;
+                // The field's label shows the typed text: the label it is on, or its child "Label".
+                UILabel own;
+                Transform label;
+                if (TryGetComponent(out own))
+                {
+                    own.text = v;
+                }
+                else if ((label = transform.Find("Label")) != null && label.GetComponent<UILabel>() != null)
+                {
+                    label.GetComponent<UILabel>().text = v;
+                }
                 EventDelegate.Execute(onChange);
             }
         }

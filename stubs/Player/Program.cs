@@ -1,6 +1,8 @@
 // Stand-in for the engine player: it sets the server, registers the scene table, loads the first
 // scene and runs frames in real time, reading typed commands between frames (one a line):
-//   call <Script>.<Method> [argument]   a tap on a button wired to that handler
+//   call <Script>.<Method> [argument]   a tap on a button wired to that handler (an argument that is
+//                                       the path of an object with that script, "path[n]" the n-th
+//                                       at that path: that one of several)
 //   type <object path> <text>           sets that object's UIInput value
 //   show                                the screen as text: scene, labels, open panels, inputs
 //   wait <seconds>                      runs frames for that long
@@ -66,6 +68,20 @@ public static class Program
         { "SwipingPage.LstDotObject", 3 },
         { "PanelDailyIAPDay.ListPackIAP", 3 },
         { "PlayerTopVipInfo.LstArmorial", 5 },
+        { "GamesScene.mLstTycoon", 4 },
+        { "LotteryLoXien.mListTextLoXien", 4 },
+        { "PackDailyDeals.LstChest", 3 },
+        { "PackDailyGifts.LstPack", 2 },
+        { "PackSpecial.LstPack", 3 },
+        { "ShopKoin.LstPack", 6 },
+    };
+
+    // The scripts of prefabs named otherwise than their class (prefab name -> class).
+    static readonly Dictionary<string, string> PrefabScripts = new Dictionary<string, string>
+    {
+        { "PanelQuyenLoi_2", "PanelQuyenLoi" },
+        { "PanelDatMKKet", "PanelSetPwdKet" },
+        { "PanelDoiMKKet", "PanelChangePwdKet" },
     };
 
     static Assembly sGame = typeof(CommonPreference).Assembly;
@@ -76,8 +92,7 @@ public static class Program
         if (at >= 0 && at + 1 < args.Length)
             CommonPreference.GetInstance().SaveLastConnectedServer(args[at + 1]);
 
-        foreach (KeyValuePair<string, string[]> scene in SceneTable)
-            EngineHost.RegisterScene(scene.Key, scene.Value.Select(n => sGame.GetType(n)).Where(t => t != null).ToArray(), ListLengths);
+        RegisterScenes();
         EngineHost.LoadScene(FirstScene);
         EngineHost.Step(FrameTime);
 
@@ -115,6 +130,35 @@ public static class Program
         }
         Console.Out.Flush();
         return 0;
+    }
+
+    public static void RegisterScenes()
+    {
+        foreach (KeyValuePair<string, string[]> scene in SceneTable)
+            EngineHost.RegisterScene(scene.Key, scene.Value.Select(n => sGame.GetType(n)).Where(t => t != null).ToArray(), ListLengths);
+        foreach (KeyValuePair<string, string> prefab in PrefabScripts)
+            EngineHost.RegisterPrefab(prefab.Key, sGame.GetType(prefab.Value));
+    }
+
+    // One command for a host that runs the frames itself (tests): "wait" runs frames for that much
+    // game time; returns what the command printed.
+    public static string Command(string line)
+    {
+        System.IO.TextWriter console = Console.Out;
+        System.IO.StringWriter text = new System.IO.StringWriter();
+        Console.SetOut(text);
+        try
+        {
+            double waitUntil = 0;
+            Command(line.Trim(), 0, ref waitUntil);
+            if (waitUntil > 0)
+                EngineHost.Run((float)waitUntil);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return text.ToString();
     }
 
     // One command; false ends the program.
@@ -175,6 +219,19 @@ public static class Program
         string script = target.Substring(0, dot), method = target.Substring(dot + 1);
         List<Component> found = EngineHost.Components(script).ToList();
         Component c = found.OrderBy(x => (x.GetType().Name == script ? 0 : 2) + ((x as Behaviour)?.enabled == false ? 1 : 0)).FirstOrDefault();
+        // An argument that is the path of an object carrying the script picks that one (the tapped
+        // button of several alike; "path[n]": the n-th, from 0, of those at that path, in the
+        // order show lists them) and is not passed on.
+        int nth = 0, open = arg.LastIndexOf('[');
+        string path = arg;
+        if (arg.EndsWith("]") && open > 0 && int.TryParse(arg.Substring(open + 1, arg.Length - open - 2), out nth))
+            path = arg.Substring(0, open);
+        Component at = found.Where(x => EngineHost.PathOf(x.gameObject) == path).Skip(nth).FirstOrDefault();
+        if (at != null)
+        {
+            c = at;
+            arg = string.Empty;
+        }
         if (c == null)
         {
             Console.WriteLine("error: no active " + script);

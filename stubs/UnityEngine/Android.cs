@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: the Android bridge, a device stand-in whose calls do nothing, never throw, and return blank objects or default values.
+// Part of the Unity engine stand-in: the Android bridge, a device stand-in whose calls do nothing, never throw, and return blank objects or default values; the device-id plugin answers its callback with this device's id (SystemInfo.deviceUniqueIdentifier), the photo plugin with the picture UNITY_DEVICE_IMAGE, and the friend-request form accepts all.
 using System;
 
 namespace UnityEngine
@@ -25,10 +25,39 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args)
         {
+            // The device-id plugin asks for the phone-state permission; the user allows it and the
+            // plugin hands this device's id to the callback proxy.
+            if (methodName == "getDeviceIdOrImei")
+                foreach (object a in args)
+                    (a as AndroidJavaProxy)?.Invoke("onQuickLoginWithDeviceId", new object[] { SystemInfo.deviceUniqueIdentifier });
+            // The photo plugin: the camera or the gallery gives the picture; the plugin tells the
+            // callback its size, and getImageData gives its bytes.
+            byte[] image = DeviceImage();
+            if ((methodName == "requestImageCamera" || methodName == "requestImageGallery") && image != null)
+            {
+                Texture2D tex = new Texture2D(2, 2);
+                tex.LoadImage(image);
+                foreach (object a in args)
+                    (a as AndroidJavaProxy)?.Invoke("onImageData", new object[] { tex.width, tex.height });
+            }
+            // The friend-request form; the user accepts them all.
+            if (methodName == "showFriendRequestForm")
+                foreach (object a in args)
+                    (a as AndroidJavaProxy)?.Invoke("onAcceptAll", new object[0]);
+        }
+
+        // The picture on this device: the file UNITY_DEVICE_IMAGE; without one the user backs out
+        // of the camera and the gallery.
+        static byte[] DeviceImage()
+        {
+            string path = Environment.GetEnvironmentVariable("UNITY_DEVICE_IMAGE");
+            return path != null && System.IO.File.Exists(path) ? System.IO.File.ReadAllBytes(path) : null;
         }
 
         public T Call<T>(string methodName, params object[] args)
         {
+            if (methodName == "getImageData" && typeof(T) == typeof(byte[]))
+                return (T)(object)(DeviceImage() ?? new byte[0]);
             return Blank<T>();
         }
 
@@ -76,6 +105,16 @@ namespace UnityEngine
         public AndroidJavaProxy(string javaInterface)
         {
             this.javaInterface = javaInterface;
+        }
+
+        // A call from the Java side: the proxy's method of that name.
+        public virtual AndroidJavaObject Invoke(string methodName, object[] args)
+        {
+            System.Reflection.MethodInfo m = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic
+                | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static);
+            if (m != null)
+                m.Invoke(m.IsStatic ? null : this, args);
+            return null;
         }
     }
 

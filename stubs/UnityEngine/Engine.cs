@@ -25,7 +25,7 @@ namespace UnityEngine
         static readonly List<Invocation> sInvokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, float>> sDestroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, Object> sResources = new Dictionary<string, Object>();
-        static readonly Dictionary<string, Type> sScriptTypes = new Dictionary<string, Type>();
+        internal static readonly Dictionary<string, Type> sScriptTypes = new Dictionary<string, Type>();
         static readonly Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 

@@ -3,6 +3,8 @@
 //   EngineHost.RegisterScene(string name, Type[] rootScripts, IDictionary<string,int> listLengths = null)
 //       a scene of the table: its root object "UI Root" carries these scripts; listLengths gives the
 //       length of serialized lists/arrays filled with blank objects, keyed "Class.field" or "field".
+//   EngineHost.RegisterPrefab(string name, Type script)  the script a prefab of that name carries where
+//       the class is named otherwise (cleared by Reset).
 //   EngineHost.LoadScene(string name)       loads a registered scene now (the first scene).
 //   EngineHost.Step(float deltaTime = 1/30) runs one frame: Start, FixedUpdate, Update, Invoke,
 //       coroutines, LateUpdate, then destroys and a requested scene load (Application.LoadLevel,
@@ -34,6 +36,11 @@ namespace UnityEngine
             if (listLengths != null)
                 foreach (KeyValuePair<string, int> p in listLengths)
                     Engine.ListLengths[p.Key] = p.Value;
+        }
+
+        public static void RegisterPrefab(string name, Type script)
+        {
+            Engine.sScriptTypes[name] = script;
         }
 
         public static void LoadScene(string name)

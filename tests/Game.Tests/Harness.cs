@@ -1,0 +1,114 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The game server stand-in in-process on a free loopback port, and the client started as the
+    /// Player starts it (the server setting, the scene table, SceneSplash), driven by the Player's own
+    /// commands (call, type, show). Frames are stepped by the test; game time runs fast, and real
+    /// time passes only while a condition waits for the server.
+    /// </summary>
+    public sealed class Harness : IDisposable
+    {
+        public readonly Server Server = new Server().Start(0);
+
+        /// <summary>
+        /// A first start: nothing saved.
+        /// </summary>
+        public Harness()
+        {
+            EngineHost.Reset();
+            PlayerPrefs.DeleteAll();
+            Start();
+        }
+
+        /// <summary>
+        /// A start of the program, as a new process: the engine and the client's singletons fresh,
+        /// the PlayerPrefs file kept.
+        /// </summary>
+        public void Start()
+        {
+            BemContext.GetInstance().DisconnectSocket();
+            EngineHost.Reset();
+            typeof(BemContext).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(ServerManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ((IList)typeof(BaseScene).GetField("mEventQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            StaticData.listUnprocessedEvent.Clear();
+            RegisterScene.mRegisterMsg = string.Empty;
+            CommonPreference.GetInstance().SaveLastConnectedServer("127.0.0.1:" + Server.Port);
+            Program.RegisterScenes();
+            EngineHost.LoadScene("SceneSplash");
+            EngineHost.Step();
+        }
+
+        public string Do(string command)
+        {
+            return Program.Command(command);
+        }
+
+        public string Show()
+        {
+            return Program.Command("show");
+        }
+
+        /// <summary>
+        /// Steps frames until the condition holds; fails after timeout seconds of real time.
+        /// </summary>
+        public void RunUntil(Func<bool> done, double timeout = 10)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < timeout, "timed out; the screen:\n" + Show());
+                EngineHost.Step();
+                Thread.Sleep(1);
+            }
+        }
+
+        public string RunUntilShown(string text)
+        {
+            string shown = null;
+            RunUntil(() => (shown = Show()).Contains(text));
+            return shown;
+        }
+
+        public void RunUntilScene(string scene)
+        {
+            RunUntil(() => EngineHost.ActiveSceneName == scene);
+        }
+
+        /// <summary>
+        /// From a first start to the login screen (the config falls back to the saved server).
+        /// </summary>
+        public void ToLoginScreen()
+        {
+            RunUntilScene("SceneLogin");
+            EngineHost.Step();
+        }
+
+        public Account AddAccount(string name, string password, long balance)
+        {
+            Account a = new Account();
+            a.UserName = name;
+            a.ScreenName = name;
+            a.Password = password;
+            a.Balance = balance;
+            Server.Accounts[name] = a;
+            return a;
+        }
+
+        public void Dispose()
+        {
+            BemContext.GetInstance().DisconnectSocket();
+            Server.Stop();
+            EngineHost.Reset();
+        }
+    }
+}
