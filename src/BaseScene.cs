@@ -168,6 +168,11 @@ public abstract class BaseScene : MonoBehaviour, NetEventCallback
             case 904:
                 ShowPanelMarqueeText(((CommonString)kEvent.dataObject).value);
                 break;
+            // The balance (reply to UpdateBalance, sent again after it changes) is kept for every
+            // scene; the safe box shows it as the koin outside the box.
+            case 32:
+                RallatorContext.GetInstance().balance = ((CommonInt)kEvent.dataObject).value;
+                break;
             // The shop's config (reply to SendToTakeDataConfigShop): kept, then the shop opens.
             case 3380:
                 ClearAllLoadingBox();

@@ -219,6 +219,11 @@ public class GamesScene : BaseScene {
         
         ShowPlayerInfo ();
         RallatorContext.GetInstance().session.RequestTopRich ();
+        // A player who has not chosen a gender yet is asked for it (its reply is event 30).
+        if (RallatorContext.GetInstance().gender == 0)
+        {
+            AddPanel("PanelSelectGender");
+        }
 	}
 
 	void LateUpdate ()
@@ -1076,6 +1081,19 @@ public class GamesScene : BaseScene {
 				"Chọn giới tính thành công"
 				);
 			break;
+		// The phone number's activation state (after login, and the reply to updateMobileNumber):
+		// the form the activate button opens, the number, the SMS syntax and its short number.
+		case 3030:
+			CommonVectorValue activeSdt = (CommonVectorValue)kEvent.dataObject;
+			RallatorContext.GetInstance().showFormActiveType = (int)activeSdt.lstIntValue[0];
+			RallatorContext.GetInstance().showFormActiveNumber = activeSdt.lstStringValue[0];
+			RallatorContext.GetInstance().showFormActiveSyntax = activeSdt.lstStringValue[1];
+			RallatorContext.GetInstance().showFormActiveTongDai = activeSdt.lstStringValue[2];
+			if (RallatorContext.GetInstance().haveToShowFormActive2)
+			{
+				ButtonActiveMobileClick();
+			}
+			break;
 		case 32:
 			CommonInt cmd4 = (CommonInt)kEvent.dataObject;
 			long mybalance = cmd4.value;
@@ -1180,6 +1198,7 @@ public class GamesScene : BaseScene {
 		#endregion
 		case 58007:
 			CommonVectorValue valueAn = (CommonVectorValue)kEvent.dataObject;
+			SingletionMonoBehaviour<RemoteConfigDataFake>.Instance.VectorValue = valueAn;
 			List<long> valueAnRessult = valueAn.lstIntValue; 
 			// A first integer of 0 means the daily quest IAP offer is over, so its panel is
 			// hidden. Other values leave it shown.
@@ -1193,6 +1212,15 @@ public class GamesScene : BaseScene {
 		case 58931:
 			//ẩn panel
 			FindObjectOfType<PanelNapCardDay>().OnHide();
+			break;
+
+		// The daily pack's data and the lobby's packs, kept for the promotion panels.
+		case 58930:
+			SingletionMonoBehaviour<RemoteConfigDataFake>.Instance.ValueDailiIAPDay = (CommonVectorValue)kEvent.dataObject;
+			break;
+		case 58932:
+			SingletionMonoBehaviour<RemoteConfigDataFake>.Instance.SetDataGameMenu((CommonVectorValue)kEvent.dataObject);
+			OnShowPageView();
 			break;
 
 		}//end switch

@@ -74,7 +74,9 @@ public class PanelDailyQuest : MonoBehaviour
 
 	void OnDisable()
 	{
-		mPaymentListener.RemoveIapEventListener();
+		// The lobby hides its banner before any pack data came, so SetupData may not have run.
+		if (mPaymentListener != null)
+			mPaymentListener.RemoveIapEventListener();
 	}
 
 	public void OnHide()

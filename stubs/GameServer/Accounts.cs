@@ -133,6 +133,7 @@ namespace GameServer
             r.gender = a.Gender;
             r.session = s.Id + "-" + s.Server.Random.Next();
             r.tableId = s.TableId;
+            r.lstDisableGame.AddRange(Lobby.DisabledGames);
             s.Send(1, r);
         }
 
@@ -188,7 +189,7 @@ namespace GameServer
         }
 
         // Fields: user, password, phone. Gives the quick account of this session that name and
-        // password; the reply 3016 (event 1472) has no body.
+        // password (it keeps its screen name and device); the reply 3016 (event 1472) has no body.
         [Service(3014)]
         static void Link(Session s, CommonVectorValue req)
         {
@@ -205,8 +206,6 @@ namespace GameServer
                 return;
             }
             s.Server.Accounts.Remove(a.UserName);
-            if (a.ScreenName == a.UserName)
-                a.ScreenName = v[0];
             a.UserName = v[0];
             a.Password = v[1];
             a.Phone = v[2];

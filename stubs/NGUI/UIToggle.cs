@@ -1,4 +1,4 @@
-// Part of the NGUI replacement (stubs/NGUI): a check box holding a state; a change runs onChange.
+// Part of the NGUI replacement (stubs/NGUI): a check box holding a state, flipped by a tap (OnClick); a change runs onChange.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,5 +19,11 @@ public class UIToggle : MonoBehaviour
                 EventDelegate.Execute(onChange);
             }
         }
+    }
+
+    // A tap on the check box flips it.
+    void OnClick()
+    {
+        value = !value;
     }
 }

@@ -40,12 +40,12 @@ public static class Program
         { "SceneGameBaucua", new[] { "GameScriptFactory", "GameBaucua" } },
         { "SceneGameCatte", new[] { "GameScriptFactory", "GameCatte" } },
         { "SceneGamePoker", new[] { "GameScriptFactory", "GameXito" } },
-        { "SceneGameXito", new[] { "GameScriptFactory", "GameXito" } },
+        { "SceneGameXito", new[] { "GameScriptFactory", "GamePoker9", "GameXito" } },
         { "SceneGameMaubinh2", new[] { "GameScriptFactory2" } },
         { "SceneGameLottery", new[] { "LotteryScene" } },
-        { "SceneTopRich", new[] { "TopRichScene" } },
-        { "SceneTopLevel", new[] { "TopLevelScene" } },
-        { "SceneTopVip", new[] { "TopVipScene" } },
+        { "SceneTopRich", new[] { "TopRichScene", "PlayerTopRickInfo" } },
+        { "SceneTopLevel", new[] { "TopLevelScene", "PlayerTopLevelInfo" } },
+        { "SceneTopVip", new[] { "TopVipScene", "PlayerTopVipInfo" } },
         { "SceneFriend", new[] { "FriendScene" } },
         { "ScenePlayerInfo", new[] { "PlayerInfoScene" } },
         { "SceneKoinTransfer", new[] { "TransferKoinScene" } },
@@ -82,6 +82,27 @@ public static class Program
         { "PanelQuyenLoi_2", "PanelQuyenLoi" },
         { "PanelDatMKKet", "PanelSetPwdKet" },
         { "PanelDoiMKKet", "PanelChangePwdKet" },
+        { "PanelDailyIAPDAY", "PanelDailyIAPDay" },
+        { "PanelReloadCardIAPDay", "PanelNapCardDay" },
+        { "PopupMini", "PoupMiniGameXocDia" },
+        { "PanelMiniGameXocdia", "GameMiniXocDia" },
+        { "PanelHistory", "PanelHistorySicbo" },
+        { "BoxTaiXiuBet", "TaiXiuBoxBet" },
+        { "BtnTaiXiuHistory", "BtnTxHistory" },
+    };
+
+    // Children of prefabs that carry a script of their own: prefab name, class.
+    static readonly string[][] PrefabParts =
+    {
+        new[] { "PanelMiniGameXocdia", "XocdiaMiniGame" },
+    };
+
+    // Scene objects under "UI Root" that carry a script: scene, object (a root script's field of
+    // that name), script.
+    static readonly string[][] SceneObjects =
+    {
+        new[] { "SceneGames", "PanelViewNAPNew", "PanelScrollViewNapNew" },
+        new[] { "SceneGameXocdia", "imgHist", "UISprite" },
     };
 
     static Assembly sGame = typeof(CommonPreference).Assembly;
@@ -138,6 +159,10 @@ public static class Program
             EngineHost.RegisterScene(scene.Key, scene.Value.Select(n => sGame.GetType(n)).Where(t => t != null).ToArray(), ListLengths);
         foreach (KeyValuePair<string, string> prefab in PrefabScripts)
             EngineHost.RegisterPrefab(prefab.Key, sGame.GetType(prefab.Value));
+        foreach (string[] p in PrefabParts)
+            EngineHost.RegisterPrefabPart(p[0], sGame.GetType(p[1]));
+        foreach (string[] o in SceneObjects)
+            EngineHost.RegisterSceneObject(o[0], o[1], sGame.GetType(o[2]) ?? System.Type.GetType(o[2] + ", NGUI"));
     }
 
     // One command for a host that runs the frames itself (tests): "wait" runs frames for that much

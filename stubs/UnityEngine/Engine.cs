@@ -14,7 +14,11 @@ namespace UnityEngine
         internal static string ActiveSceneName = string.Empty;
         internal static bool QuitRequested;
         internal static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>();
+        // Scene name, object name, script: a scene object under "UI Root" that carries a script.
+        internal static readonly List<Tuple<string, string, Type>> SceneObjects = new List<Tuple<string, string, Type>>();
         internal static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>();
+        // Prefab name, script: a child of the prefab that carries a script of its own.
+        internal static readonly List<Tuple<string, Type>> PrefabParts = new List<Tuple<string, Type>>();
 
         static int sNextScene = 1;
         static string sPendingScene;
@@ -47,7 +51,7 @@ namespace UnityEngine
             foreach (Object o in sResources.Values)
                 o.mDestroyed = true;
             sRoots.Clear(); sBehaviours.Clear(); sCoroutines.Clear(); sInvokes.Clear(); sDestroys.Clear();
-            sResources.Clear(); sScriptTypes.Clear(); Scenes.Clear(); ListLengths.Clear();
+            sResources.Clear(); sScriptTypes.Clear(); Scenes.Clear(); SceneObjects.Clear(); ListLengths.Clear(); PrefabParts.Clear();
             sPendingScene = null; ActiveSceneName = string.Empty; ActiveScene = ++sNextScene;
             QuitRequested = false; sFixedTime = 0f;
             Time.Reset(); Input.Reset(); PlayerPrefs.Reload();
@@ -154,6 +158,7 @@ namespace UnityEngine
             GameObject go = new GameObject(name, parent != null ? parent.mGameObject.mScene : ActiveScene, true);
             if (parent != null)
                 Attach(go, parent);
+            go.mCopy = parent != null && parent.mGameObject.mCopy;
             return go;
         }
 
@@ -166,7 +171,16 @@ namespace UnityEngine
 
         internal static Component AddBlankComponent(GameObject go, Type type)
         {
-            return AddComponent(go, type, true);
+            Component c = AddComponent(go, type, true);
+            // A scene object's script asked for after the scene has started stands for one that
+            // was there from the start: it has started too.
+            if (c is MonoBehaviour mb && !go.mCopy && !sLoading && Running(mb) && !mb.mStarted)
+            {
+                mb.mStarted = true;
+                if (CallMessage(mb, "Start") is IEnumerator routine)
+                    StartCoroutine(mb, routine);
+            }
+            return c;
         }
 
         static bool IsSerialized(FieldInfo f)
@@ -227,6 +241,10 @@ namespace UnityEngine
             {
                 if ((v as Object) != null)
                     return v;
+                // A scene's own script (on its "UI Root") is no part of another object: such a
+                // field is set by the code, never filled with a second running copy of the scene.
+                if (Scenes.Values.Any(scripts => scripts.Contains(type)))
+                    return v;
                 GameObject go = MakeBlank(name, owner.mGameObject.mTransform);
                 return type == typeof(GameObject) ? go : type == typeof(Transform) ? go.mTransform : (object)AddComponent(go, type, depth < 3, depth + 1);
             }
@@ -269,6 +287,8 @@ namespace UnityEngine
                     Type script = ScriptType(last);
                     if (script != null)
                         AddComponent(go, script, true);
+                    foreach (Tuple<string, Type> part in PrefabParts.Where(x => x.Item1 == last))
+                        AddComponent(MakeBlank(part.Item2.Name, go.mTransform), part.Item2, true);
                     res = go;
                 }
                 else
@@ -566,6 +586,7 @@ namespace UnityEngine
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map, int scene)
         {
             GameObject dst = new GameObject(src.name, scene, src.mBlank);
+            dst.mCopy = true;
             dst.mActiveSelf = src.mActiveSelf;
             map[src] = dst;
             map[src.mTransform] = dst.mTransform;
@@ -844,7 +865,19 @@ namespace UnityEngine
             root.mActiveSelf = false;
             foreach (Type t in Scenes[name])
                 AddComponent(root, t, true);
+            // Such an object is inactive until a script shows it; a root script's field of its
+            // name is that object.
+            foreach (Tuple<string, string, Type> o in SceneObjects.Where(o => o.Item1 == name))
+            {
+                GameObject go = root.mTransform.mChildren.Select(c => c.mGameObject).FirstOrDefault(g => g.name == o.Item2) ?? MakeBlank(o.Item2, root.mTransform);
+                go.mActiveSelf = false;
+                AddComponent(go, o.Item3, true);
+            }
+            sLoading = true;
             root.SetActive(true);
+            sLoading = false;
         }
+
+        static bool sLoading;
     }
 }

@@ -13,6 +13,8 @@ namespace UnityEngine
         // Blank content (scene objects, prefabs and their copies): a missing part or component
         // that a script looks up is made on demand.
         [NonSerialized] internal bool mBlank;
+        // A prefab's copy, or made blank inside one (not a scene object).
+        [NonSerialized] internal bool mCopy;
         [NonSerialized] internal int mScene;
 
         public int layer;

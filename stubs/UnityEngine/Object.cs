@@ -137,9 +137,13 @@ namespace UnityEngine
             return Engine.LiveComponents(typeof(T)).Cast<T>().ToArray();
         }
 
+        // An array of that type, as Unity gives it (a script may cast it: "as GameObject[]").
         public static Object[] FindObjectsOfType(Type type)
         {
-            return Engine.LiveComponents(type).ToArray();
+            Object[] found = Engine.LiveComponents(type).ToArray();
+            Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return typed;
         }
     }
 }

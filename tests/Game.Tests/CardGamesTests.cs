@@ -1,0 +1,1 @@
+// Tests J14-J16 (being written by helper "tienlen").
