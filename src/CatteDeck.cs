@@ -48,6 +48,11 @@ public class CatteDeck : PokerDeck
         else
         {
             go = CreateCard(cardId, GetClientSeatPosition(clientPos), SEAT_CARD_SCALE);
+            // A card the local player throws in (thiệp) leaves his hand.
+            if (clientPos == POS_6H)
+            {
+                DestroyListCard6h(new List<int> { cardId });
+            }
         }
         go.GetComponent<CardScript>().ShowBlackOverlay(!faceUp);
         List<GameObject> cards = GetCards(mapClientPosToCards, clientPos);

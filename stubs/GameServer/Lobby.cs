@@ -1,6 +1,7 @@
 // Part of the game server stand-in: the lobby's requests that no other area answers (the events
-// of the menu, 3500; the top-up type, 3005) and the jackpots of the games (status 3523 and the
-// winners' log 3525). The games feed a jackpot with AddToJackpot and pay it with WinJackpot.
+// of the menu, 3500; the top-up type, 3005), the games the login reply turns off, and the jackpots
+// of the games (status 3523 and the winners' log 3525). The games feed a jackpot with
+// AddToJackpot and pay it with WinJackpot.
 using System;
 using System.Collections.Generic;
 using System.Linq;

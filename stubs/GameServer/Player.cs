@@ -22,7 +22,6 @@ namespace GameServer
             public long Box;
             // Stored as the client sends it ("sPass" + password); null: none set yet.
             public string SecondPassword;
-            public bool PhoneActive;
             public readonly Dictionary<string, byte[]> Avatars = new Dictionary<string, byte[]>();
         }
 
@@ -186,8 +185,6 @@ namespace GameServer
             string pwd = req.lstStringValue[0];
             if (a.Password == null)
                 Tell(s, "Tài khoản chơi nhanh chưa có mật khẩu. Hãy liên kết với một tài khoản đăng ký.");
-            else if (pwd.Length < 6 || pwd.Contains(" "))
-                Tell(s, "Mật khẩu không hợp lệ");
             else if (pwd == a.Password)
                 Tell(s, "Mật khẩu mới trùng với mật khẩu cũ");
             else
@@ -209,13 +206,14 @@ namespace GameServer
 
         /// <summary>
         /// The activation state of the phone number (3030): 1 no number yet, 2 the number waits
-        /// for its SMS, 3 activated; the number, the SMS syntax and the short number.
+        /// for its SMS (3 would be activated, by that SMS); the number, the SMS syntax and the
+        /// short number.
         /// </summary>
         static void SendPhoneState(Session s)
         {
             Account a = s.User;
             CommonVectorValue r = new CommonVectorValue();
-            r.lstIntValue.Add(Of(a).PhoneActive ? 3 : a.Phone != string.Empty ? 2 : 1);
+            r.lstIntValue.Add(a.Phone != string.Empty ? 2 : 1);
             r.lstStringValue.Add(a.Phone);
             r.lstStringValue.Add(ACTIVE_SYNTAX + " " + a.UserName);
             r.lstStringValue.Add(ACTIVE_NUMBER);
@@ -243,7 +241,6 @@ namespace GameServer
                 return;
             }
             s.User.Phone = number;
-            Of(s.User).PhoneActive = false;
             SendPhoneState(s);
         }
 
@@ -260,7 +257,7 @@ namespace GameServer
             r.lstIntValue.AddRange(new long[] { st.Box, st.SecondPassword != null ? 1 : 0,
                 SAFEBOX_MIN, Math.Max(SAFEBOX_MIN, a.Balance), Math.Min(SAFEBOX_MIN, st.Box), st.Box });
             r.lstStringValue.Add(string.Empty);
-            r.lstStringValue.Add("Gửi Koin vào két để giữ an toàn, ít nhất " + SAFEBOX_MIN + " Koin một lần. Rút Koin ra cần mật khẩu cấp 2.");
+            r.lstStringValue.Add("Gửi Koin vào két để giữ an toàn, ít nhất " + RallatorUtil.FormatCurrency(SAFEBOX_MIN) + " Koin một lần. Rút Koin ra cần mật khẩu cấp 2.");
             s.Send(3512, r);
         }
 

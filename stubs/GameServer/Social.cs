@@ -277,12 +277,10 @@ namespace GameServer
             return r;
         }
 
-        static Mail NewMail(Server server, Account to, string from, string title, string text, long bonus)
+        static void NewMail(Server server, Account to, string from, string title, string text, long bonus)
         {
             State st = Of(server);
-            Mail m = new Mail { Id = st.NextId++, To = to, From = from, Title = title, Text = text, Bonus = bonus, Time = DateTime.Now };
-            st.Mails.Add(m);
-            return m;
+            st.Mails.Add(new Mail { Id = st.NextId++, To = to, From = from, Title = title, Text = text, Bonus = bonus, Time = DateTime.Now });
         }
 
         // Fields: page, size (the whole inbox is sent). A new player's inbox starts with a welcome
@@ -294,7 +292,7 @@ namespace GameServer
                 return;
             State st = Of(s.Server);
             if (st.Welcomed.Add(s.User))
-                NewMail(s.Server, s.User, "admin", "Quà chào mừng", "Chào mừng bạn! Hãy nhận quà tặng " + WELCOME_BONUS + " Koin.", WELCOME_BONUS);
+                NewMail(s.Server, s.User, "admin", "Quà chào mừng", "Chào mừng bạn! Hãy nhận quà tặng " + RallatorUtil.FormatCurrency(WELCOME_BONUS) + " Koin.", WELCOME_BONUS);
             ListMessageResponse r = new ListMessageResponse();
             foreach (Mail m in st.Mails.Where(m => m.To == s.User))
                 r.lstMessage.Add(ToMessage(m));
@@ -322,8 +320,8 @@ namespace GameServer
                 Of(s.Server).Mails.Remove(m);
         }
 
-        // Fields: content, recipient, title. The reply is a toast (event 28); an online recipient
-        // gets the message added to its inbox list.
+        // Fields: content, recipient, title. The reply is a toast (event 28); the recipient finds
+        // the message in the inbox list.
         [Service(11)]
         static void SendMessage(Session s, CommonVectorValue req)
         {
@@ -336,15 +334,8 @@ namespace GameServer
                 r.value = "Không tìm thấy người chơi " + v[1];
             else
             {
-                Mail m = NewMail(s.Server, to, s.User.UserName, v[2], v[0], 0);
+                NewMail(s.Server, to, s.User.UserName, v[2], v[0], 0);
                 r.value = "Đã gửi tin nhắn tới " + to.UserName;
-                Session other = s.Server.SessionOf(to);
-                if (other != null)
-                {
-                    ListMessageResponse list = new ListMessageResponse();
-                    list.lstMessage.Add(ToMessage(m));
-                    other.Send(12, list);
-                }
             }
             s.Send(11, r);
         }
@@ -363,7 +354,7 @@ namespace GameServer
                 m.Claimed = true;
                 s.User.Balance += m.Bonus;
                 Player.SendBalance(s);
-                Player.Tell(s, "Bạn đã nhận " + m.Bonus + " Koin");
+                Player.Tell(s, "Bạn đã nhận " + RallatorUtil.FormatCurrency(m.Bonus) + " Koin");
             }
         }
 
@@ -501,7 +492,7 @@ namespace GameServer
                 return;
             CommonVectorValue r = new CommonVectorValue();
             r.lstIntValue.AddRange(new long[] { TRANSFER_MIN, Math.Max(TRANSFER_MIN, s.User.Balance), Player.Of(s.User).SecondPassword != null ? 1 : 0 });
-            r.lstStringValue.Add("Chuyển Koin cho người chơi khác, ít nhất " + TRANSFER_MIN + " Koin. Cần mật khẩu cấp 2. Người nhận bấm nhận trong lịch sử nhận.");
+            r.lstStringValue.Add("Chuyển Koin cho người chơi khác, ít nhất " + RallatorUtil.FormatCurrency(TRANSFER_MIN) + " Koin. Cần mật khẩu cấp 2. Người nhận bấm nhận trong lịch sử nhận.");
             r.lstStringValue.Add(string.Empty);
             s.Send(3518, r);
         }
@@ -534,7 +525,7 @@ namespace GameServer
                 me.Balance -= koin;
                 st.Transfers.Add(new Transfer { Id = st.NextId++, From = me, To = to, Koin = koin, Time = DateTime.Now });
                 Player.SendBalance(s);
-                Player.Tell(s, "Đã chuyển " + koin + " Koin tới " + to.UserName);
+                Player.Tell(s, "Đã chuyển " + RallatorUtil.FormatCurrency(koin) + " Koin tới " + to.UserName);
             }
         }
 
@@ -575,7 +566,7 @@ namespace GameServer
             t.Accepted = true;
             s.User.Balance += t.Koin;
             Player.SendBalance(s);
-            Player.Tell(s, "Bạn đã nhận " + t.Koin + " Koin từ " + t.From.UserName);
+            Player.Tell(s, "Bạn đã nhận " + RallatorUtil.FormatCurrency(t.Koin) + " Koin từ " + t.From.UserName);
         }
     }
 }

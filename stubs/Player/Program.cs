@@ -42,6 +42,7 @@ public static class Program
         { "SceneGamePoker", new[] { "GameScriptFactory", "GameXito" } },
         { "SceneGameXito", new[] { "GameScriptFactory", "GamePoker9", "GameXito" } },
         { "SceneGameMaubinh2", new[] { "GameScriptFactory2" } },
+        { "SceneGamePokerHelp", new[] { "GambPokerHelp" } },
         { "SceneGameLottery", new[] { "LotteryScene" } },
         { "SceneTopRich", new[] { "TopRichScene", "PlayerTopRickInfo" } },
         { "SceneTopLevel", new[] { "TopLevelScene", "PlayerTopLevelInfo" } },

@@ -129,9 +129,21 @@ namespace UnityEngine
             return !rooted || t == null;
         }
 
+        // An object made up for an earlier lookup that found nothing gives way to one the code
+        // named so since (where Unity's earlier lookup gave null, the later one finds that object).
+        internal static readonly HashSet<string> sRenamed = new HashSet<string>();
+
         static GameObject FindExisting(string[] parts, int count, bool rooted, bool activeOnly)
         {
-            return LoadedObjects().FirstOrDefault(go => Matches(go, parts, count, rooted, activeOnly));
+            GameObject madeUp = null;
+            foreach (GameObject go in LoadedObjects())
+                if (Matches(go, parts, count, rooted, activeOnly))
+                {
+                    if (!go.mMadeUp || !sRenamed.Contains(parts[count - 1]))
+                        return go;
+                    madeUp = madeUp ?? go;
+                }
+            return madeUp;
         }
 
         internal static GameObject FindObject(string path)
@@ -149,7 +161,10 @@ namespace UnityEngine
             if (parent == null && parts[0] != "UI Root")
                 parent = sRoots.FirstOrDefault(r => r.mScene == ActiveScene && r.name == "UI Root")?.mTransform;
             for (int i = k; i < parts.Length; i++)
+            {
                 parent = MakeBlank(parts[i], parent).mTransform;
+                parent.mGameObject.mMadeUp = true;
+            }
             return parent.mGameObject;
         }
 
@@ -226,7 +241,8 @@ namespace UnityEngine
             for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
-                    if (!IsSerialized(f))
+                    // An object field hidden from the inspector is never wired there: it stays null.
+                    if (!IsSerialized(f) || IsObjectType(f.FieldType) && f.IsDefined(typeof(HideInInspector), true))
                         continue;
                     object v = f.GetValue(c);
                     object nv = BlankValue(f.FieldType, f.Name, v, c, depth);
@@ -245,6 +261,15 @@ namespace UnityEngine
                 // field is set by the code, never filled with a second running copy of the scene.
                 if (Scenes.Values.Any(scripts => scripts.Contains(type)))
                     return v;
+                // A script's field of a game script that a parent carries points back at it (a
+                // panel's part at its panel).
+                if (type.Assembly == owner.GetType().Assembly)
+                    for (Transform t = owner.mGameObject.mTransform.mParent; t != null; t = t.mParent)
+                    {
+                        Component up = t.mGameObject.mComponents.FirstOrDefault(x => type.IsInstanceOfType(x) && !x.mDestroyed);
+                        if (up != null)
+                            return up;
+                    }
                 GameObject go = MakeBlank(name, owner.mGameObject.mTransform);
                 return type == typeof(GameObject) ? go : type == typeof(Transform) ? go.mTransform : (object)AddComponent(go, type, depth < 3, depth + 1);
             }

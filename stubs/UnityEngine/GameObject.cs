@@ -15,10 +15,24 @@ namespace UnityEngine
         [NonSerialized] internal bool mBlank;
         // A prefab's copy, or made blank inside one (not a scene object).
         [NonSerialized] internal bool mCopy;
+        // Made up for a lookup (GameObject.Find) that found nothing.
+        [NonSerialized] internal bool mMadeUp;
         [NonSerialized] internal int mScene;
 
         public int layer;
         public string tag = "Untagged";
+
+        public override string name
+        {
+            get { return base.name; }
+            set
+            {
+                base.name = value;
+                // A name the code gives after making the object (for made-up objects' lookups).
+                if (mTransform != null)
+                    Engine.sRenamed.Add(value);
+            }
+        }
 
         public GameObject() : this("New Game Object")
         {

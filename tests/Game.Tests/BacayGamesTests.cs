@@ -1,3 +1,4 @@
+using System.Linq;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -31,7 +32,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                ToTable(h, 9, -1, "SceneGame4");
+                ToTable(h, "game_3cay", null, "SceneGame4");
                 Tap(h, "Cài đặt");
                 h.Do("call PanelHostMenu.ButtonChangeBlindClick");
                 h.RunUntilShown("LabelMessage: Bạn đang là chủ bàn");
@@ -40,7 +41,6 @@ namespace Game.Tests
                 h.RunUntilShown("/Label: Lật tất");
                 FlipOne(h);
                 Tap(h, "Lật tất");
-                h.RunUntilShown("/LabelName: " );
                 Tap(h, "Ván mới");
                 RunUntilBalance(h, "Avatar6");
 
@@ -62,25 +62,28 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                ToTable(h, 10, -1, "SceneGame9");
+                ToTable(h, "game_3cay_chuong", null, "SceneGame9");
                 // First round: the user is the banker; then the banker passes on.
                 Tap(h, "Lật tất");
                 h.RunUntilShown("RequestPrivateBlind");
                 Tap(h, "Đặt cược");
                 h.Do("call PanelKoinSlider.ButtonOkClick");
-                h.RunUntilShown("label UI Root/PanelDeck/BlindPot0/Label: 1.000");
+                Seat me = Tables.All(h.Server).Single().SeatOf("guest1");
+                h.RunUntil(() => me.PotMoney > 100);
+                h.RunUntilShown("label UI Root/PanelDeck/BlindPot0/Label: " + RallatorUtil.FormatCurrency(me.PotMoney));
 
                 // A side bet asked of the stand-in who did not ask one, and the one asked agreed.
                 string seat = h.Show().Contains("RequestPrivateBlind2") ? "3" : "2";
                 h.Do("call BacayChuongDeck.ButtonPrivateBlindClick \"UI Root/PanelDeck/ButtonPrivateBlind" + seat + "\"");
                 h.Do("call PanelKoinSlider.ButtonOkClick");
                 h.Do("call BacayChuongDeck.ButtonAcceptPrivateBlindClick \"UI Root/PanelDeck/RequestPrivateBlind" + (seat == "3" ? "2" : "3") + "\"");
-                h.RunUntil(() => h.Show().Split("Đồng ý cược biên").Length == 3);
+                h.RunUntilShown("PrivateBlindPot2/Label: 100");
+                h.RunUntilShown("PrivateBlindPot3/Label: 100");
 
                 h.RunUntilShown("/Label: Lật tất");
                 for (int i = 0; i < 3; i++)
                     h.Do("call CardDragDropScript.OnCardClick \"UI Root/PanelCard6h/Card" + i + "\"");
-                h.RunUntilShown("LabelPopStatus(Clone): ");
+                h.RunUntilShown(" điểm");
                 RunUntilBalance(h, "Avatar0");
             }
         }
@@ -90,25 +93,26 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                ToTable(h, 7, 0, "SceneGame4");
+                ToTable(h, "game_lieng", "game_lieng_4p", "SceneGame4");
                 Tap(h, "Bắt đầu");
                 Tap(h, "Theo");
                 Tap(h, "Ván mới");
-                RunUntilBalance(h, "Avatar6");
+                long balance = RunUntilBalance(h, "Avatar6");
 
+                // A raise to two blinds, which the stand-in calls: three blinds won or lost.
                 Tap(h, "Bắt đầu");
                 Tap(h, "Tố");
                 h.Do("call PanelKoinSlider.setCongClick");
                 h.Do("call PanelKoinSlider.ButtonOkClick");
                 h.RunUntilShown("LabelPopStatus(Clone): Tố 200");
                 Tap(h, "Ván mới");
-                Assert.Contains("BlindPot0/Label: 300", h.Show());
-                RunUntilBalance(h, "Avatar6");
+                long raised = RunUntilBalance(h, "Avatar6");
+                Assert.Equal(300, System.Math.Abs(raised - balance));
 
                 Tap(h, "Bắt đầu");
                 Tap(h, "Úp bỏ");
                 Tap(h, "Ván mới");
-                Assert.Equal(RunUntilBalance(h, "Avatar6") - 100, h.Server.Accounts["guest1"].Balance - 100);
+                Assert.Equal(raised - 100, RunUntilBalance(h, "Avatar6"));
             }
         }
 
@@ -117,7 +121,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                ToTable(h, 7, 1, "SceneGame9");
+                ToTable(h, "game_lieng", "game_lieng_9p", "SceneGame9");
                 Tap(h, "Tố");
                 h.Do("call PanelKoinSlider.ButtonOkClick");
                 h.RunUntilShown("LabelPopStatus(Clone): Tố 10");

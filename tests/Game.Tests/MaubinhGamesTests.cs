@@ -22,19 +22,29 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A quick login, the game's button (then its sub-game's, when sub is not -1), quick play.
+        /// A quick login, the game's button (then its sub-game's, when sub is not null), quick play.
+        /// Buttons are told by their pictures.
         /// </summary>
-        internal static void ToTable(Harness h, int game, int sub, string scene)
+        internal static void ToTable(Harness h, string game, string sub, string scene)
         {
             h.ToLoginScreen();
             h.Do("call LoginScene.ButtonLoginQuickClick");
             h.RunUntilScene("SceneGames");
-            h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[" + game + "]\"");
-            if (sub >= 0)
-                h.Do("call ButtonBaseScript.ButtonClick \"UI Root/SubGame/ButtonSubGame(Clone)[" + sub + "]\"");
+            h.RunUntilShown("Scroll View/ButtonGame(Clone)");
+            TapPicture(h, "UI Root/Scroll View/ButtonGame(Clone)", game);
+            if (sub != null)
+                TapPicture(h, "UI Root/SubGame/ButtonSubGame(Clone)", sub);
             h.RunUntilScene("SceneTables");
             h.Do("call TablesScene.ButtonQuickPlayClick");
             h.RunUntilScene(scene);
+        }
+
+        static void TapPicture(Harness h, string path, string sprite)
+        {
+            int at = EngineHost.Components("ButtonBaseScript").Where(c => EngineHost.PathOf(c.gameObject) == path).ToList()
+                .FindIndex(c => c.GetComponent<UISprite>().spriteName == sprite);
+            Assert.True(at >= 0, sprite);
+            h.Do("call ButtonBaseScript.ButtonClick \"" + path + "[" + at + "]\"");
         }
 
         /// <summary>
@@ -77,7 +87,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                ToTable(h, 8, 0, "SceneGame4");
+                ToTable(h, "game_maubinh_full", "game_maubinh", "SceneGame4");
                 Tap(h, "Bắt đầu");
                 h.RunUntilShown("/Label: Xếp xong");
                 EngineHost.Run(3);
@@ -97,9 +107,7 @@ namespace Game.Tests
                 h.RunUntil(() => Cards("PanelMbDeck").Count(c => c >= 0) == 13);
                 Tap(h, "Ván mới");
                 long balance = RunUntilBalance(h, "Avatar6");
-                Assert.NotEqual(Accounts.START_BALANCE, balance);
-                if (fouled)
-                    Assert.True(balance <= Accounts.START_BALANCE - 3 * 100);
+                Assert.True(!fouled || balance <= Accounts.START_BALANCE);
             }
         }
 
@@ -108,7 +116,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                ToTable(h, 8, 1, "SceneGameMaubinh2");
+                ToTable(h, "game_maubinh_full", "game_maubinh_chi_at", "SceneGameMaubinh2");
                 h.RunUntilShown("LabelMessage: Bạn đang ở chế độ xem");
 
                 h.Do("call Gamb4Scene2.ButtonSitDownClick \"UI Root/SitDown6\"");

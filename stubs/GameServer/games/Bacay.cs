@@ -6,10 +6,11 @@
 // banker's score wins his stake from him, else the banker takes it. bacay: the host starts (54),
 // or, when a stand-in is host, the round starts once the users are ready (53); the round ends when
 // all cards are up; the banker's change is told as a leave of nobody (52, event 8). bacaychuong:
-// rounds run by themselves once a user is at the table: betting (88, event 264: seat and stake
-// pairs) BET_TIME seconds, with side bets (cược biên) between two players (86 asked, 89 agreed,
-// both told; a stand-in asks a user for one and agrees to any), then the cards (54) and FLIP_TIME
-// seconds to turn them; the result (14) names the next banker.
+// rounds run by themselves once a user is at the table, with four players at least: betting (88,
+// event 264: seat and stake pairs) BetTime seconds, with side bets (cược biên) between two players
+// who are not the banker (86 asked, 89 agreed, both told; a stand-in asks each user for one and
+// agrees to any), then the cards (54) and FlipTime seconds to turn them; the result (14) names the
+// next banker.
 using System.Collections.Generic;
 using System.Linq;
 using rallator.proto;
@@ -124,9 +125,8 @@ namespace GameServer
                 t.Playing = false;
                 return;
             }
-            while (t.Seats.Count < 4 && t.AddBot() != null)
-            {
-            }
+            for (int i = t.Seats.Count; i < 4; i++)
+                t.AddBot();
             Round round = new Round();
             t.Game = round;
             t.State = 1;

@@ -6,7 +6,7 @@
 // the pot (14): sáp (three alike) 3000, liêng (a run, A-2-3 or Q-K-A too) 2000, ảnh (J Q K only)
 // 1000, else the last digit of the sum (A 1, 10 J Q K 10); a folded hand -1. lieng: the host starts
 // (54). lieng9p: rounds start by themselves, a second after a user comes to the table and
-// NEXT_ROUND seconds after a result, or when a player is ready for a new round (53).
+// NextRound seconds after a result, or when a player is ready for a new round (53).
 using System.Collections.Generic;
 using System.Linq;
 using rallator.proto;
@@ -70,7 +70,7 @@ namespace GameServer
             Maubinh.After(s.Server, 1, () =>
             {
                 Table t = Tables.Of(s);
-                if (Ours(t) && t.GameCode == "lieng9p" && t.Game == null)
+                if (Ours(t) && t.GameCode == "lieng9p" && !t.Playing)
                     Deal(t);
             });
         }

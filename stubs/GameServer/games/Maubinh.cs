@@ -4,11 +4,12 @@
 // with the project's own MaubinhChiChecker: a whole-hand win (thắng trắng) takes 6 chi from each
 // other player, a fouled hand (binh lủng) loses every chi, else the chi are compared one by one,
 // one blind a chi. bing: the host starts (54); the arrange-done (261), the three chi compared (262,
-// two seconds apart), the whole-hand wins (263) and the result (14). bingnew: a player watches and
-// sits down himself (500, answered as a join); a round starts NEXT_ROUND seconds after two are
-// seated (or when the last winner is ready, 53) and ends with one result (14) that holds the chi,
-// the aces compared (one chi an ace) and the whole-hand wins. Also the helpers of the card games
-// of this folder: Deal, Later, Settle.
+// ChiDelay seconds apart), the whole-hand wins (263) and the result (14). bingnew: a player
+// watches and sits down himself (500, answered as a join); a round starts NextRound seconds after
+// two are seated, or after a result's show, or when a seated player is ready (53); the arranging
+// ends at the turn's time, and one result (14) holds the chi, the aces compared (one chi an ace)
+// and the whole-hand wins. Also the helpers of the card games of this folder: Deal, After, Later,
+// Settle, Vector.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +21,7 @@ namespace GameServer
     public static class Maubinh
     {
         // Seconds between the chi compared and to the result (bing); from the second player seated,
-        // or from the end of a result's show (which takes the client about SHOW seconds), to the
+        // or from the end of a result's show (which takes the client about Show seconds), to the
         // next round (bingnew).
         public static double ChiDelay = 2;
         public static int NextRound = 10;
@@ -159,7 +160,7 @@ namespace GameServer
             Seat seat = Ours(t) ? t.SeatOf(s.User.UserName) : null;
             Hand hand = seat == null ? null : seat.Game as Hand;
             List<int> cards = req.lstIntValue.Skip(1).Select(c => (int)c).ToList();
-            if (hand == null || cards.Count != 13 || cards.Except(hand.Cards).Any())
+            if (hand == null || cards.Distinct().Count() != 13 || cards.Except(hand.Cards).Any())
                 return;
             if (t.GameCode == "bing")
                 cards.Reverse();
