@@ -98,7 +98,7 @@ namespace GameServer
                 seat.User.Balance -= seat.Money;
                 SendBalance(t, seat);
             }
-            bool left = false;
+            bool left = false, onTurn = false;
             foreach (Seat seat in g.Players.Where(x => !t.Seats.Contains(x)).ToList())
             {
                 g.Players.Remove(seat);
@@ -107,18 +107,17 @@ namespace GameServer
                 SendBalance(t, seat);
                 Hand h = HandOf(seat);
                 left |= h.In;
+                onTurn |= h.In && g.Turn == seat.Position;
                 h.In = false;
-                if (t.Playing && g.Turn == seat.Position)
-                    g.Turn = -1;
             }
             if (left && t.Playing)
             {
                 if (InHand(g).Count < 2)
                     EndHand(t, g, null, FOLD, 0);
-                else if (g.Turn == -1 && !g.Choosing)
-                    Proceed(t, g, null, FOLD, 0);
                 else if (g.Choosing)
                     Reveal(t, g);
+                else if (onTurn)
+                    Proceed(t, g, null, FOLD, 0);
                 Bots(t, g);
             }
             return g;
