@@ -12,6 +12,7 @@
 // message), s.Server.SendToTable(tableId, serviceId, message) or s.Server.SessionOf(account).
 //
 // Tests start it in-process: new Server().Start(0) picks a free loopback port (Port); Stop() ends it.
+// StartConfig(0) adds the config endpoint (Config.cs) on another free port (Config.Port).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -49,7 +50,13 @@ namespace GameServer
         public readonly List<Session> Sessions = new List<Session>();
         // Accounts by user name.
         public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
-        public readonly Random Random = new Random();
+        // The draws of the games and codes; a test seeds it to play a known deal.
+        public Random Random = new Random();
+        // The config endpoint (Config.cs), when started: the servers it lists ("host:port"; none: this
+        // one) and its "show" flag.
+        public Config Config;
+        public readonly List<string> ConfigServers = new List<string>();
+        public int ConfigShow = 1;
 
         static Dictionary<int, List<MethodInfo>> FindHandlers()
         {
@@ -76,9 +83,17 @@ namespace GameServer
             return this;
         }
 
+        public Server StartConfig(int port = 0)
+        {
+            Config = new Config(this, port);
+            return this;
+        }
+
         public void Stop()
         {
             mListener.Stop();
+            if (Config != null)
+                Config.Stop();
             lock (this)
             {
                 foreach (Session s in Sessions.ToList())

@@ -1,4 +1,6 @@
 // Part of the Unity engine stand-in: WWW, a real HTTP GET (or a file:// read) that a coroutine can wait for.
+// UNITY_URL_MAP="FROM=TO" (e.g. "https://config.example/=http://127.0.0.1:6768/") rewrites a URL that
+// starts with FROM before the GET, so a run can point a fixed address of the code at this machine.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -17,6 +19,9 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
+            string[] map = (Environment.GetEnvironmentVariable("UNITY_URL_MAP") ?? string.Empty).Split(new[] { '=' }, 2);
+            if (map.Length == 2 && map[0].Length > 0 && url.StartsWith(map[0]))
+                this.url = map[1] + url.Substring(map[0].Length);
             Task.Run(Fetch);
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -42,16 +43,29 @@ namespace Game.Tests
         [Fact]
         public void J2_ThePickedServerIsUsed()
         {
+            Server other = new Server().Start(0);
             using (Harness h = new Harness())
             {
-                // The config's "show": 1, which only the config server gives (offline it fails).
-                ServerManager.GetInstance().mAllowSelectServer = true;
-                string shown = h.RunUntilShown("Chọn máy chủ");
-                Assert.Contains("CellSelection(Clone)/LabelTitle: Server 1", shown);
+                // The config download, pointed at the server's config endpoint: show 1, two servers,
+                // the first one not the saved one.
+                h.Server.StartConfig(0);
+                h.Server.ConfigServers.Add("127.0.0.1:" + other.Port);
+                h.Server.ConfigServers.Add("127.0.0.1:" + h.Server.Port);
+                Environment.SetEnvironmentVariable("UNITY_URL_MAP", "https://config.example/=http://127.0.0.1:" + h.Server.Config.Port + "/");
+                try
+                {
+                    string shown = h.RunUntilShown("Chọn máy chủ");
+                    Assert.Contains("CellSelection(Clone)/LabelTitle: Server 2", shown);
 
-                h.Do("call PanelSelection.ItemClick \"UI Root/PanelSelection(Clone)/Content/Scroll View/CellSelection(Clone)\"");
-                h.ToLoginScreen();
-                Assert.Equal(h.Server.Port, ServerManager.GetInstance().GetServerInfo().mPort);
+                    h.Do("call PanelSelection.ItemClick \"UI Root/PanelSelection(Clone)/Content/Scroll View/CellSelection(Clone)\"");
+                    h.ToLoginScreen();
+                    Assert.Equal(other.Port, ServerManager.GetInstance().GetServerInfo().mPort);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("UNITY_URL_MAP", null);
+                    other.Stop();
+                }
             }
         }
 

@@ -95,6 +95,9 @@ namespace Game.Tests
             {
                 Account a = MoneyJobsTests.LogIn(h, "lan", 50000);
                 Table t = Sit(h, 100, "SceneGameXocdia");
+                // A known draw: chẵn, so the bet on it wins the first round.
+                lock (h.Server)
+                    h.Server.Random = new System.Random(2);
                 long won = 0;
                 for (int i = 0; i < 12 && won == 0; i++)
                 {

@@ -60,14 +60,21 @@ namespace Game.Tests
 
         /// <summary>
         /// Steps frames until the condition holds; fails after timeout seconds of real time.
+        /// However slow the machine, game time never falls behind the real time that passed (as on
+        /// a device): the server's waits are real time, the client's are game time.
         /// </summary>
         public void RunUntil(Func<bool> done, double timeout = 10)
         {
             Stopwatch clock = Stopwatch.StartNew();
+            double last = 0;
             while (!done())
             {
                 Assert.True(clock.Elapsed.TotalSeconds < timeout, "timed out; the screen:\n" + Show());
-                EngineHost.Step();
+                double now = clock.Elapsed.TotalSeconds;
+                int frames = (int)Math.Min(10, Math.Max(1, Math.Ceiling((now - last) * 30)));
+                last = now;
+                for (int i = 0; i < frames; i++)
+                    EngineHost.Step();
                 Thread.Sleep(1);
             }
         }
@@ -109,6 +116,8 @@ namespace Game.Tests
             BemContext.GetInstance().DisconnectSocket();
             Server.Stop();
             EngineHost.Reset();
+            // What the client received and did not handle stays with this test.
+            typeof(BemContext).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
     }
 }

@@ -166,6 +166,9 @@ namespace Game.Tests
                 h.Do("call PanelCreateTable.ButtonCreateClick");
                 h.RunUntilScene("SceneGame4");
                 h.RunUntilShown("LabelTableInfo: Tiến lên miền Nam. Bàn:Ban Lan - Cược:1.000");
+                // The stand-in player's join comes after the table's; leaving before it is shown
+                // would leave it to the table list, which takes it for a join of its own.
+                h.RunUntilShown("LabelName: bot1");
                 InGameMenu(h, "ButtonBackClick");
                 h.RunUntilScene("SceneTables");
                 h.RunUntilShown("ListTable/CellTable1/LabelPlayer: 0/4");
@@ -185,6 +188,7 @@ namespace Game.Tests
                 h.Do("call PanelGoTable.ButtonGoToClick");
                 h.RunUntilScene("SceneGame4");
                 h.RunUntilShown("Bàn:Ban Lan");
+                h.RunUntilShown("LabelName: bot1");
                 InGameMenu(h, "ButtonBackClick");
                 h.RunUntilScene("SceneTables");
 

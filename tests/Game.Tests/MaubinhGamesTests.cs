@@ -16,9 +16,11 @@ namespace Game.Tests
 
         public MaubinhGamesTests()
         {
-            Maubinh.ChiDelay = 0.3;
+            // The client turns each chi a second after it comes: the next must come later than that.
+            Maubinh.ChiDelay = 2;
             Maubinh.NextRound = 1;
-            Maubinh.Show = 0;
+            // No next round (bingnew) starts while a test still reads the last one's result.
+            Maubinh.Show = 20;
         }
 
         /// <summary>
@@ -88,6 +90,9 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 ToTable(h, "game_maubinh_full", "game_maubinh", "SceneGame4");
+                // A known deal without a whole-hand win, which would turn up only the winner's cards.
+                lock (h.Server)
+                    h.Server.Random = new System.Random(1);
                 Tap(h, "Bắt đầu");
                 h.RunUntilShown("/Label: Xếp xong");
                 EngineHost.Run(3);
