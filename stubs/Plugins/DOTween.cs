@@ -106,6 +106,8 @@ namespace DG.Tweening
         {
             if (sRunner == null)
             {
+                // A new start of the engine: the last one's tweens went with its runner.
+                sTweens.Clear();
                 GameObject go = new GameObject("[DOTween]");
                 DontDestroyOnLoad(go);
                 sRunner = go.AddComponent<TweenRunner>();

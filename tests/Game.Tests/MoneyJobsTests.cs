@@ -133,7 +133,9 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 LogIn(h, "alice", 1000);
-                // Nothing in the code opens this panel any more; the test opens it as its opener would.
+                // Nothing in the code opens this panel any more; the test opens it as its opener would,
+                // once the payment methods asked for at login have come.
+                h.RunUntil(() => BemContext.GetInstance().mPaymentInfo != null);
                 NGUITools.AddChild(GameObject.Find("UI Root"), (GameObject)Resources.Load("PanelTopUp"));
                 const string tab = "call ButtonToggle.ButtonClick \"UI Root/PanelTopUp(Clone)/mGoGroupTab/TabTopup(Clone)[{0}]\"";
                 string shown = h.RunUntilShown("TabTopup(Clone)/Label: Lịch sử nạp");
