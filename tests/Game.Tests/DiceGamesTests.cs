@@ -53,7 +53,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                Account a = MoneyJobsTests.LogIn(h, "lan", 50000);
+                Account a = h.LogIn("lan", 50000);
                 Table t = Sit(h, 100, "SceneGameXocdia");
                 h.Do("call GameXocdia.ButtonKoinX5Click");
                 h.Do("call GameXocdia.ButtonKoinX1Click");
@@ -93,7 +93,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                Account a = MoneyJobsTests.LogIn(h, "lan", 50000);
+                Account a = h.LogIn("lan", 50000);
                 Table t = Sit(h, 100, "SceneGameXocdia");
                 // A known draw: chẵn, so the bet on it wins the first round.
                 lock (h.Server)
@@ -124,7 +124,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                MoneyJobsTests.LogIn(h, "lan", 50000);
+                h.LogIn("lan", 50000);
                 Table t = Sit(h, 111, "SceneGameBaucua");
                 h.Do("call GameBaucua.ButtonBauClick");
                 h.Do("call GameBaucua.ButtonCuaClick");
@@ -146,7 +146,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                MoneyJobsTests.LogIn(h, "lan", 50000);
+                h.LogIn("lan", 50000);
                 Table t = Sit(h, 13, "SceneGame9");
                 h.Do("call GameTaiXiu.ButtonKoinX10Click");
                 h.Do("call GameTaiXiu.ButtonTaiClick");
@@ -167,7 +167,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                Account a = MoneyJobsTests.LogIn(h, "lan", 50000);
+                Account a = h.LogIn("lan", 50000);
                 h.Do("call PanelIconTaiXiuMini.OnClickIcon");
                 h.RunUntilShown("PanelTaiXiuMini/mLblRoundState: Đặt cửa");
                 h.Do("call PanelTaiXiuMini.BetTaiClick");

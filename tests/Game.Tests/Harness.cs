@@ -100,6 +100,19 @@ namespace Game.Tests
             EngineHost.Step();
         }
 
+        // Logs in a new account of that balance by typing, as a user does, and waits for the lobby.
+        public Account LogIn(string name, long balance)
+        {
+            Account a = AddAccount(name, "secret1", balance);
+            ToLoginScreen();
+            Do("type TextFieldUsername " + name);
+            Do("type TextFieldPassword secret1");
+            Do("call LoginScene.ButtonLoginClick");
+            RunUntilScene("SceneGames");
+            RunUntilShown("label UI Root/Button Info/Label: " + name);
+            return a;
+        }
+
         public Account AddAccount(string name, string password, long balance)
         {
             Account a = new Account();

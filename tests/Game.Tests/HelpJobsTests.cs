@@ -16,7 +16,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                MoneyJobsTests.LogIn(h, "alice", 1000);
+                h.LogIn("alice", 1000);
                 h.Do("call GamesScene.ButtonMenuClick");
                 h.Do("call PanelHomeMenu.ButtonHelpClick");
                 h.RunUntilScene("SceneHelp");
@@ -35,7 +35,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                MoneyJobsTests.LogIn(h, "alice", 1000);
+                h.LogIn("alice", 1000);
                 h.Do("call GamesScene.ButtonHoidapClick");
                 h.RunUntilScene("SceneHoiDapAM");
                 EngineHost.Run(0.5f);
@@ -51,7 +51,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                MoneyJobsTests.LogIn(h, "alice", 100000);
+                h.LogIn("alice", 100000);
                 const string text = "type \"UI Root/PanelFeedback(Clone)/Content/TextFeedback\" ";
                 h.Do("call GamesScene.ButtonMenuClick");
                 h.Do("call PanelHomeMenu.ButtonFeedbackClick");
@@ -82,7 +82,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                Account a = MoneyJobsTests.LogIn(h, "alice", 1000);
+                Account a = h.LogIn("alice", 1000);
                 const string toggle = "call ButtonToggle.ButtonClick \"UI Root/PanelSetting(Clone)/{0}\"";
                 string[] toggles = { "mGoToggleSound", "mGoToggleVibration", "mGoToggleMessage", "mGoToggleTxMini", "mBtnChangeInGame" };
                 h.Do("call GamesScene.ButtonSettingClick");

@@ -115,7 +115,7 @@ namespace Game.Tests
                     h.AddAccount("giau", "secret1", 900000);
                     h.AddAccount("kha", "secret1", 300000);
                     h.AddAccount("vua", "secret1", 2000);
-                    MoneyJobsTests.LogIn(h, "lan", 123456);
+                    h.LogIn("lan", 123456);
                     h.RunUntilShown("label UI Root/Button Koin/Label: 123.456");
                     int[] shown = EngineHost.Components("ButtonBaseScript").Where(c => EngineHost.PathOf(c.gameObject) == GAME_BUTTON)
                         .Select(c => ((ButtonBaseScript)c).buttonId).ToArray();
@@ -156,7 +156,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                MoneyJobsTests.LogIn(h, "lan", 50000);
+                h.LogIn("lan", 50000);
                 OpenGame(h, 2, 0);
                 h.RunUntilScene("SceneTables");
                 h.Do("call TablesScene.ButtonCreateTableClick");
@@ -203,7 +203,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                Account lan = MoneyJobsTests.LogIn(h, "lan", 100000);
+                Account lan = h.LogIn("lan", 100000);
                 Account bob = h.AddAccount("bob", "secret1", 70000);
                 using (Peer peer = new Peer(h, bob))
                 {
@@ -290,7 +290,7 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 Lobby.WinJackpot(h.Server, "tienlenmn", h.AddAccount("may", "secret1", 0));
-                MoneyJobsTests.LogIn(h, "lan", 50000);
+                h.LogIn("lan", 50000);
                 OpenGame(h, 2, 0);
                 h.RunUntilScene("SceneTables");
                 h.Do("call TablesScene.ButtonQuickPlayClick");
@@ -308,7 +308,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                MoneyJobsTests.LogIn(h, "lan", 50000);
+                h.LogIn("lan", 50000);
                 OpenGame(h, 110);
                 h.RunUntilScene("ScenePokerTables");
                 h.Do("call TablesPokerScene.ButtonTutorialClick");

@@ -13,18 +13,6 @@ namespace Game.Tests
     /// </summary>
     public class MoneyJobsTests
     {
-        internal static Account LogIn(Harness h, string name, long balance)
-        {
-            Account a = h.AddAccount(name, "secret1", balance);
-            h.ToLoginScreen();
-            h.Do("type TextFieldUsername " + name);
-            h.Do("type TextFieldPassword secret1");
-            h.Do("call LoginScene.ButtonLoginClick");
-            h.RunUntilScene("SceneGames");
-            h.RunUntilShown("label UI Root/Button Info/Label: " + name);
-            return a;
-        }
-
         static void Close(Harness h)
         {
             h.Do("call MsgBoxScript.CloseMessageBox");
@@ -37,7 +25,7 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 h.AddAccount("bob", "secret1", 0);
-                Account a = LogIn(h, "alice", 1000);
+                Account a = h.LogIn("alice", 1000);
                 h.Do("call GamesScene.ButtonFreeKoinClick");
                 h.RunUntilScene("SceneFreeKoin");
                 h.RunUntilShown("CellMission(Clone)/LabelMessage: Đánh giá trò chơi");
@@ -78,7 +66,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                LogIn(h, "alice", 1000);
+                h.LogIn("alice", 1000);
                 h.Do("call GamesScene.ButtonGitfCode");
                 h.Do("call PanelGiftCode.OnClickReceived");
                 Assert.Contains("LabelMessage: Vui lòng nhập mã trước!", h.Show());
@@ -102,7 +90,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                Account a = LogIn(h, "alice", 1000);
+                Account a = h.LogIn("alice", 1000);
                 h.Do("call GamesScene.ButtonKoinClick");
                 h.RunUntilShown("PanelShopNew(Clone)/FirtsGifts/KoinReceived: 150.000 KOIN");
                 h.Do("call PanelShopNew.OnShowPackDailyDeals");
@@ -132,7 +120,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                LogIn(h, "alice", 1000);
+                h.LogIn("alice", 1000);
                 // Nothing in the code opens this panel any more; the test opens it as its opener would,
                 // once the payment methods asked for at login have come.
                 h.RunUntil(() => BemContext.GetInstance().mPaymentInfo != null);
@@ -167,7 +155,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                LogIn(h, "alice", 1000);
+                h.LogIn("alice", 1000);
                 const string banner = "UI Root/PanelViewNAPNew";
                 h.RunUntilShown(banner + "/PanelDailyQuest/KoinReceived: 150.000 KOIN");
                 h.RunUntilShown(banner + "/panelDailyIAPDay/ListPackIAP1/Koin: 130.000 Koin");
@@ -202,7 +190,7 @@ namespace Game.Tests
             {
                 try
                 {
-                    Account a = LogIn(h, "alice", 100000);
+                    Account a = h.LogIn("alice", 100000);
                     h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[0]\"");
                     h.RunUntilScene("SceneGameLottery");
                     string today = DateTime.Today.ToString("dd/MM/yyyy");

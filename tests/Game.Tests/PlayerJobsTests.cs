@@ -12,18 +12,6 @@ namespace Game.Tests
     /// </summary>
     public class PlayerJobsTests
     {
-        internal static Account LogIn(Harness h, string name, long balance)
-        {
-            Account a = h.AddAccount(name, "secret1", balance);
-            h.ToLoginScreen();
-            h.Do("type TextFieldUsername " + name);
-            h.Do("type TextFieldPassword secret1");
-            h.Do("call LoginScene.ButtonLoginClick");
-            h.RunUntilScene("SceneGames");
-            h.RunUntilShown("label UI Root/Button Info/Label: " + name);
-            return a;
-        }
-
         static void OpenProfile(Harness h, string name)
         {
             h.Do("call GamesScene.ButtonInfoClick");
@@ -41,7 +29,7 @@ namespace Game.Tests
                 t.History.Add(new History { User = "alice", Change = 500 });
                 t.History.Add(new History { User = "alice", Change = -100 });
                 Tables.All(h.Server).Add(t);
-                LogIn(h, "alice", 123456);
+                h.LogIn("alice", 123456);
 
                 OpenProfile(h, "alice");
                 string shown = h.Show();
@@ -75,7 +63,7 @@ namespace Game.Tests
             {
                 using (Harness h = new Harness())
                 {
-                    Account a = LogIn(h, "alice", 5000);
+                    Account a = h.LogIn("alice", 5000);
                     OpenProfile(h, "alice");
 
                     h.Do("call PlayerInfoScene.ButtonChangeAvtClick");
@@ -97,7 +85,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                Account a = LogIn(h, "alice", 5000);
+                Account a = h.LogIn("alice", 5000);
                 OpenProfile(h, "alice");
 
                 h.Do("call PlayerInfoScene.ButtonChangePwdClick");
@@ -127,7 +115,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                Account a = LogIn(h, "alice", 5000);
+                Account a = h.LogIn("alice", 5000);
                 h.Do("call PanelSelectGender.ButtonFemaleClick");
                 h.RunUntilShown("LabelMessage: Chọn giới tính thành công");
                 Assert.Equal(2, a.Gender);
@@ -139,7 +127,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                Account a = LogIn(h, "alice", 5000);
+                Account a = h.LogIn("alice", 5000);
                 h.RunUntil(() => BemContext.GetInstance().showFormActiveType == 1);
 
                 h.Do("call GamesScene.ButtonActiveMobileClick");
@@ -159,7 +147,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                Account a = LogIn(h, "alice", 50000);
+                Account a = h.LogIn("alice", 50000);
                 OpenProfile(h, "alice");
                 h.Do("call ButtonToggle.ButtonClick \"UI Root/AnchorCenter/ButtonSafeBox\"");
                 h.RunUntilShown("ButtonDoiMK/Label: Đặt mật khẩu");

@@ -120,7 +120,7 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 h.AddAccount("bob", "secret2", 80000);
-                PlayerJobsTests.LogIn(h, "alice", 50000);
+                h.LogIn("alice", 50000);
                 using (RawClient bob = new RawClient(h.Server, "bob", "secret2"))
                 {
                     bob.Send(15, new CommonString { value = "alice" });
@@ -154,7 +154,7 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 h.AddAccount("bob", "secret2", 0);
-                Account alice = PlayerJobsTests.LogIn(h, "alice", 50000);
+                Account alice = h.LogIn("alice", 50000);
                 using (RawClient bob = new RawClient(h.Server, "bob", "secret2"))
                 {
                     CommonVectorValue msg = new CommonVectorValue();
@@ -198,7 +198,7 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 h.AddAccount("bob", "secret2", 50000);
-                PlayerJobsTests.LogIn(h, "alice", 50000);
+                h.LogIn("alice", 50000);
                 h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[9]\"");
                 ToScene(h, "SceneTables");
                 h.Do("call TablesScene.ButtonQuickPlayClick");
@@ -239,7 +239,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                PlayerJobsTests.LogIn(h, "alice", 5000);
+                h.LogIn("alice", 5000);
                 h.RunUntilShown("PanelServerMessage(Clone)/Scroll View/CellServerMessage(Clone)/LabelTitle: " + Social.Notices[0]);
 
                 h.Do("call GamesScene.ButtonMenuClick");
@@ -263,7 +263,7 @@ namespace Game.Tests
                 Table t = new Table { Server = h.Server, Id = 99, GameCode = "baucua" };
                 t.History.Add(new History { User = "bob", Change = 900 });
                 Tables.All(h.Server).Add(t);
-                PlayerJobsTests.LogIn(h, "alice", 5000);
+                h.LogIn("alice", 5000);
 
                 const string game = "\"UI Root/Scroll View/ButtonGame(Clone)[{0}]\"";
                 h.Do("call ButtonBaseScript.ButtonClick " + string.Format(game, 16));
@@ -299,7 +299,7 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 Account bob = h.AddAccount("bob", "secret2", 70000);
-                PlayerJobsTests.LogIn(h, "alice", 5000);
+                h.LogIn("alice", 5000);
                 h.Do("call GamesScene.OpenBxhNew");
                 h.RunUntilShown("CellPlayerTopNew(Clone)/LabelName: bob");
 
@@ -324,7 +324,7 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 Account bob = h.AddAccount("bob", "secret2", 60000);
-                Account alice = PlayerJobsTests.LogIn(h, "alice", 50000);
+                Account alice = h.LogIn("alice", 50000);
                 h.Do("call GamesScene.ButtonTransferKoin");
                 ToScene(h, "SceneKoinTransfer");
                 h.RunUntilShown("mLblBtnChangePwd: Đặt MK cấp 2");
