@@ -397,6 +397,12 @@ public class GamesScene : BaseScene {
 			x += 205;
 		}
 
+		if(!IsGameDisable("poker"))
+		{
+			AddGameButton("game_poker", BUTTON_GAME_POKER, x, y);
+			x += 205;
+		}
+
 		if(!IsGameDisable("tienlenmn"))
 		{
 			AddGameButton("game_tlmn_full", BUTTON_GAME_TIENLEN_MN_FULL, x, y);

@@ -63,7 +63,7 @@ namespace Game.Tests
                 Assert.Contains("LabelMessage: Đã gửi tin nhắn góp ý", h.Show());
                 h.RunUntil(() => Help.Feedback.Any(f => f[0] == "alice" && f[1] == "[unity - 4.3.81] Cần thêm bàn chơi tài xỉu"));
 
-                h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[9]\"");
+                h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[10]\"");
                 h.RunUntilScene("SceneTables");
                 EngineHost.Step();
                 h.Do("call TablesScene.ButtonQuickPlayClick");

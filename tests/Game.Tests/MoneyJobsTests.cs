@@ -174,6 +174,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("PanelDailyQuest", h.Show());
 
                 h.Do("call PackIapDay.OnClickPack \"" + banner + "/panelDailyIAPDay/ListPackIAP1\"");
+                EngineHost.Step();
                 Assert.Contains("PanelReloadCardIAPDay(Clone)/Koin: Nhận ngay khuyến mãi : 130.000", h.Show());
                 h.Do("call PanelNapCardDay.OnHide");
                 h.Do("call PanelDailyIAPDay.OnHide");

@@ -46,9 +46,7 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 ToLobby(h);
-                // The lobby of this build draws no poker button; the tap its handler answers.
-                GameObject.Find("UI Root/Scroll View/ButtonGamePoker").GetComponent<ButtonBaseScript>().buttonId = 9;
-                h.Do("call GamesScene.ButtonGameClick \"UI Root/Scroll View/ButtonGamePoker\"");
+                h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[3]\"");
                 h.RunUntilScene("ScenePokerTables");
                 h.Do("call TablesPokerScene.ButtonQuickPlayClick");
                 h.RunUntilShown("Hãy chọn vị trí để ngồi xuống bàn chơi.");
@@ -133,7 +131,7 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 ToLobby(h);
-                h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[13]\"");
+                h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[14]\"");
                 h.RunUntilScene("SceneTables");
                 h.Do("call TablesScene.ButtonQuickPlayClick");
                 h.RunUntilScene("SceneGameCatte");

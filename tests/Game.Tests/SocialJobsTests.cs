@@ -199,7 +199,7 @@ namespace Game.Tests
             {
                 h.AddAccount("bob", "secret2", 50000);
                 h.LogIn("alice", 50000);
-                h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[9]\"");
+                h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[10]\"");
                 ToScene(h, "SceneTables");
                 h.Do("call TablesScene.ButtonQuickPlayClick");
                 h.RunUntilScene("SceneGame4");
@@ -266,7 +266,7 @@ namespace Game.Tests
                 h.LogIn("alice", 5000);
 
                 const string game = "\"UI Root/Scroll View/ButtonGame(Clone)[{0}]\"";
-                h.Do("call ButtonBaseScript.ButtonClick " + string.Format(game, 16));
+                h.Do("call ButtonBaseScript.ButtonClick " + string.Format(game, 17));
                 ToScene(h, "SceneTopRich");
                 string shown = h.RunUntilShown("CellPlayerTopRich(Clone)/LabelName: alice");
                 Assert.True(shown.IndexOf("LabelName: bob") < shown.IndexOf("LabelName: alice"));
@@ -277,14 +277,14 @@ namespace Game.Tests
 
                 h.Do("call TopRichScene.ButtonBackClick");
                 ToScene(h, "SceneGames");
-                h.Do("call ButtonBaseScript.ButtonClick " + string.Format(game, 17));
+                h.Do("call ButtonBaseScript.ButtonClick " + string.Format(game, 18));
                 ToScene(h, "SceneTopVip");
                 shown = h.RunUntilShown("CellPlayerTopVip(Clone)/LabelName: alice");
                 Assert.True(shown.IndexOf("LabelName: bob") < shown.IndexOf("LabelName: alice"));
 
                 h.Do("call TopVipScene.ButtonBackClick");
                 ToScene(h, "SceneGames");
-                h.Do("call ButtonBaseScript.ButtonClick " + string.Format(game, 15));
+                h.Do("call ButtonBaseScript.ButtonClick " + string.Format(game, 16));
                 ToScene(h, "SceneTopLevel");
                 // Bob's one win at bầu cua, the first tab.
                 h.RunUntilShown("CellPlayerTopLevel(Clone)/LabelStt: 1");

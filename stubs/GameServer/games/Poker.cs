@@ -598,14 +598,15 @@ namespace GameServer
             return Ints(new long[] { next.Position, toCall > 0 ? 1 : 0, g.MinRaise, next.Money - toCall });
         }
 
-        // The round's bets as they go into the pot: one pot, its koin, then seat, pot 0, koin.
+        // The round's bets as they go into the pot: one pot, its koin, then seat, pot 0, koin;
+        // no pot (0) when nobody bet, since the client reads the count first.
         static List<long> RoundMoney(Game g)
         {
             List<Seat> bets = g.Dealt.Where(x => HandOf(x).Bet > 0).ToList();
             List<long> v = new List<long>();
+            v.Add(bets.Count == 0 ? 0 : 1);
             if (bets.Count == 0)
                 return v;
-            v.Add(1);
             v.Add(bets.Sum(x => HandOf(x).Bet));
             foreach (Seat seat in bets)
                 v.AddRange(new[] { seat.Position, 0, HandOf(seat).Bet });
