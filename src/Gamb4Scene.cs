@@ -95,12 +95,45 @@ public abstract class Gamb4Scene : GambCommon
         }
     }
 
-    protected abstract BasePlayer GetPlayer(int clientPos);
+    /// <summary>
+    /// The players at the table, for the games that keep them in StaticData.listPlayer (phỏm, tài
+    /// xỉu, the sit-down tables). The other games keep their own list and override the look-ups
+    /// below.
+    /// </summary>
+    protected ArrayList mArrPlayer;
+
+    protected BasePlayer GetPlayer(string username)
+    {
+        foreach (BasePlayer player in mArrPlayer)
+        {
+            if (player.username == username)
+            {
+                return player;
+            }
+        }
+        return null;
+    }
+
+    protected virtual BasePlayer GetPlayer(int clientPos)
+    {
+        foreach (BasePlayer player in mArrPlayer)
+        {
+            if (player.clientPos == clientPos)
+            {
+                return player;
+            }
+        }
+        return null;
+    }
 
     /// <summary>
     /// Returns -1 when the user is not at the table.
     /// </summary>
-    protected abstract int GetClientPositionFromUsername(string username);
+    protected virtual int GetClientPositionFromUsername(string username)
+    {
+        BasePlayer player = GetPlayer(username);
+        return player == null ? -1 : player.clientPos;
+    }
 
     protected bool AmIHost()
     {

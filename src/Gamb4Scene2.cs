@@ -9,11 +9,6 @@ using rallator.proto;
 /// </summary>
 public abstract class Gamb4Scene2 : Gamb4Scene
 {
-    /// <summary>
-    /// The players at the table; the game sets it to StaticData.listPlayer.
-    /// </summary>
-    protected ArrayList mArrPlayer;
-
     protected bool mSitOnTable = false;
 
     protected TimerNextRound mRoundEndGame;
@@ -78,36 +73,6 @@ public abstract class Gamb4Scene2 : Gamb4Scene
             return clientPos;
         }
         return -1;
-    }
-
-    protected BasePlayer GetPlayer(string username)
-    {
-        foreach (BasePlayer player in mArrPlayer)
-        {
-            if (player.username == username)
-            {
-                return player;
-            }
-        }
-        return null;
-    }
-
-    protected override BasePlayer GetPlayer(int clientPos)
-    {
-        foreach (BasePlayer player in mArrPlayer)
-        {
-            if (player.clientPos == clientPos)
-            {
-                return player;
-            }
-        }
-        return null;
-    }
-
-    protected override int GetClientPositionFromUsername(string username)
-    {
-        BasePlayer player = GetPlayer(username);
-        return player == null ? -1 : player.clientPos;
     }
 
     protected AvatarScript GetAvatarScript(string username)

@@ -59,9 +59,6 @@ public class GamePhom : Gamb4Scene
     /// <summary>Result ranks (GambPlayerResult.point).</summary>
     private static readonly string[] RESULT_NAMES = { "Nhất", "Nhì", "Ba", "Bét", "Móm", "Ù" };
 
-    /// <summary>BasePlayer entries shared with StaticData.listPlayer.</summary>
-    protected ArrayList mArrPlayer;
-
     protected TienlenDeck mDeck;
     protected CardDragDropScript mCard6h;
     protected long mTableBlind;
@@ -172,36 +169,6 @@ public class GamePhom : Gamb4Scene
         AddActionGroup(GROUP_DANH, callback, new ActionItem(ACTION_U, "Ù"), new ActionItem(ACTION_DANH, "Đánh bài"));
         AddActionGroup(GROUP_HA, callback, new ActionItem(ACTION_U, "Ù"), new ActionItem(ACTION_HA, "Hạ phỏm"));
         AddActionGroup(GROUP_GUI, callback, new ActionItem(ACTION_BO_GUI, "Bỏ qua"), new ActionItem(ACTION_GUI, "Gửi bài"));
-    }
-
-    protected override int GetClientPositionFromUsername(string username)
-    {
-        BasePlayer pl = GetPlayer(username);
-        return pl != null ? pl.clientPos : -1;
-    }
-
-    protected BasePlayer GetPlayer(string username)
-    {
-        foreach (BasePlayer pl in mArrPlayer)
-        {
-            if (username == pl.username)
-            {
-                return pl;
-            }
-        }
-        return null;
-    }
-
-    protected override BasePlayer GetPlayer(int clientPos)
-    {
-        foreach (BasePlayer pl in mArrPlayer)
-        {
-            if (clientPos == pl.clientPos)
-            {
-                return pl;
-            }
-        }
-        return null;
     }
 
     protected override void PlayerChangeReadyStatus(string username, bool ready)

@@ -46,7 +46,6 @@ public class GameTaiXiu : Gamb9Scene
     private const int EVENT_HISTORY = 209;
     private const int EVENT_COUNTDOWN = 356;
 
-    protected ArrayList mArrPlayer;
     protected long mTableBlind;
     private int TIME_BET = 28;
     private int mCurrentDefaultKoin = 1;
@@ -152,36 +151,6 @@ public class GameTaiXiu : Gamb9Scene
         mActionBtnGroup.EnbaleButton(GROUP_PLAY, ACTION_CANCEL_BET, enable);
         mActionBtnGroup.EnbaleButton(GROUP_PLAY, ACTION_RETRY_BET, enable);
         mActionBtnGroup.EnbaleButton(GROUP_PLAY, ACTION_DOUBLE_BET, enable);
-    }
-
-    protected override int GetClientPositionFromUsername(string username)
-    {
-        BasePlayer bp = GetPlayer(username);
-        return bp != null ? bp.clientPos : -1;
-    }
-
-    protected BasePlayer GetPlayer(string username)
-    {
-        foreach (BasePlayer bp in mArrPlayer)
-        {
-            if (username == bp.username)
-            {
-                return bp;
-            }
-        }
-        return null;
-    }
-
-    protected override BasePlayer GetPlayer(int clientPos)
-    {
-        foreach (BasePlayer bp in mArrPlayer)
-        {
-            if (clientPos == bp.clientPos)
-            {
-                return bp;
-            }
-        }
-        return null;
     }
 
     private BasePlayer GetPlayerByServerPos(int serverPos)
