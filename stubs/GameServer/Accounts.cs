@@ -36,13 +36,6 @@ namespace GameServer
             s.Send(150, r);
         }
 
-        static void Refuse(Session s, string msg)
-        {
-            CommonString r = new CommonString();
-            r.value = msg;
-            s.Send(64000, r);
-        }
-
         static Account Create(Server server, string prefix)
         {
             int n = server.Accounts.Count + 1;
@@ -115,7 +108,7 @@ namespace GameServer
             s.Seed = 0;
             if (!ok)
             {
-                Refuse(s, "Tên đăng nhập hoặc mật khẩu không đúng");
+                s.Refuse("Tên đăng nhập hoặc mật khẩu không đúng");
                 return;
             }
             LogIn(s, s.Server.Accounts[v[0]]);
@@ -145,7 +138,7 @@ namespace GameServer
             string deviceId = req.lstStringValue[0];
             if (deviceId == string.Empty)
             {
-                Refuse(s, "Thiết bị không hợp lệ");
+                s.Refuse("Thiết bị không hợp lệ");
                 return;
             }
             Account a = s.Server.Accounts.Values.FirstOrDefault(x => x.DeviceId == deviceId);
@@ -197,12 +190,12 @@ namespace GameServer
             Account a = s.User;
             if (a == null || a.Password != null)
             {
-                Refuse(s, "Tài khoản này không phải tài khoản chơi nhanh");
+                s.Refuse("Tài khoản này không phải tài khoản chơi nhanh");
                 return;
             }
             if (s.Server.Accounts.ContainsKey(v[0]))
             {
-                Refuse(s, "Tên tài khoản " + v[0] + " đã có người dùng");
+                s.Refuse("Tên tài khoản " + v[0] + " đã có người dùng");
                 return;
             }
             s.Server.Accounts.Remove(a.UserName);

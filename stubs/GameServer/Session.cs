@@ -31,6 +31,14 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Refuses a request: the client shows the message (64000).
+        /// </summary>
+        public void Refuse(string msg)
+        {
+            Send(64000, new rallator.proto.CommonString { value = msg });
+        }
+
+        /// <summary>
         /// Sends a frame; a null message is a frame with an empty body.
         /// </summary>
         public void Send(int serviceId, object message)

@@ -386,13 +386,6 @@ namespace GameServer
             return Bots(server).FirstOrDefault(b => !All(server).Any(t => t.SeatOf(b.UserName) != null)) ?? NewBot(server);
         }
 
-        static void Refuse(Session s, string msg)
-        {
-            CommonString r = new CommonString();
-            r.value = msg;
-            s.Send(64000, r);
-        }
-
         static Table Create(Session s, string gameCode, int maxPlayer, long blind, string pwd, string name)
         {
             List<Table> all = All(s.Server);
@@ -433,7 +426,7 @@ namespace GameServer
             if (old != null)
                 old.Leave(s);
             if (!t.Join(s))
-                Refuse(s, "Bàn đã đủ người chơi");
+                s.Refuse("Bàn đã đủ người chơi");
         }
 
         // The tables of a game (event 51).
@@ -504,9 +497,9 @@ namespace GameServer
             Table t = v.Count > 1 ? All(s.Server).FirstOrDefault(x => x.Id == v[1])
                 : All(s.Server).FirstOrDefault(x => x.GameCode == room && x.Number == v[0]);
             if (t == null)
-                Refuse(s, "Bàn không tồn tại");
+                s.Refuse("Bàn không tồn tại");
             else if (t.Password != string.Empty && t.Password != req.lstStringValue[0])
-                Refuse(s, "Mật khẩu bàn không đúng");
+                s.Refuse("Mật khẩu bàn không đúng");
             else
                 Enter(s, t);
         }

@@ -45,13 +45,6 @@ namespace GameServer
             return t != null && (t.GameCode == "bacay" || t.GameCode == "bacaychuong");
         }
 
-        static void Refuse(Session s, string msg)
-        {
-            CommonString r = new CommonString();
-            r.value = msg;
-            s.Send(64000, r);
-        }
-
         static int Score(List<int> cards)
         {
             int sum = cards.Sum(c => System.Math.Min(c / 4 + 1, 10)) % 10;
@@ -69,7 +62,7 @@ namespace GameServer
                 return;
             if (req.value < t.Blind || req.value > s.User.Balance)
             {
-                Refuse(s, "Mức cược không hợp lệ");
+                s.Refuse("Mức cược không hợp lệ");
                 return;
             }
             seat.PotMoney = req.value;

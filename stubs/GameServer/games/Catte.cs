@@ -46,13 +46,6 @@ namespace GameServer
             return card / 4 == 0 ? 14 : card / 4 + 1;
         }
 
-        static void Refuse(Session s, string msg)
-        {
-            CommonString r = new CommonString();
-            r.value = msg;
-            s.Send(64000, r);
-        }
-
         static CommonVectorValue Ints(IEnumerable<long> values)
         {
             CommonVectorValue r = new CommonVectorValue();
@@ -76,12 +69,12 @@ namespace GameServer
             List<Seat> players = t.Seats.OrderBy(x => x.Position).ToList();
             if (players.Count < 2)
             {
-                Refuse(s, "Bàn cần ít nhất 2 người chơi");
+                s.Refuse("Bàn cần ít nhất 2 người chơi");
                 return;
             }
             if (players.Any(x => !x.Ready && x.User.UserName != t.Host))
             {
-                Refuse(s, "Còn người chơi chưa sẵn sàng");
+                s.Refuse("Còn người chơi chưa sẵn sàng");
                 return;
             }
             Game last = t.Game as Game;
@@ -139,7 +132,7 @@ namespace GameServer
                 return;
             string error = Move(t, g, seat, card, fold);
             if (error != null)
-                Refuse(s, error);
+                s.Refuse(error);
             Bots(t, g);
         }
 

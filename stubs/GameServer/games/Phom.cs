@@ -68,13 +68,6 @@ namespace GameServer
             return r != null && r.Turn.User == s.User && r.Phase == phase ? r : null;
         }
 
-        static void Refuse(Session s, string msg)
-        {
-            CommonString r = new CommonString();
-            r.value = msg;
-            s.Send(64000, r);
-        }
-
         static int Points(List<int> cards)
         {
             return cards.Sum(c => c / 4 + 1);
@@ -162,7 +155,7 @@ namespace GameServer
                 return;
             if (t.Seats.Count < 2 || t.Seats.Any(x => !x.Ready && x.User.UserName != t.Host))
             {
-                Refuse(s, "Chưa đủ người chơi sẵn sàng");
+                s.Refuse("Chưa đủ người chơi sẵn sàng");
                 return;
             }
             Round last = t.Game as Round;
@@ -249,7 +242,7 @@ namespace GameServer
             cards.Add(r.Discard);
             if (!IsMeld(cards))
             {
-                Refuse(s, "Không ăn được quân bài này");
+                s.Refuse("Không ăn được quân bài này");
                 return;
             }
             h.Cards.Add(r.Discard);
@@ -393,7 +386,7 @@ namespace GameServer
             List<List<int>> melds = Melds(h.Cards, out left);
             if (left.Count > 1)
             {
-                Refuse(s, "Bài của bạn chưa ù");
+                s.Refuse("Bài của bạn chưa ù");
                 return;
             }
             h.Melds = melds;

@@ -69,13 +69,6 @@ namespace GameServer
             return (Hand)seat.Game;
         }
 
-        static void Refuse(Session s, string msg)
-        {
-            CommonString r = new CommonString();
-            r.value = msg;
-            s.Send(64000, r);
-        }
-
         static CommonVectorValue Ints(IEnumerable<long> values)
         {
             CommonVectorValue r = new CommonVectorValue();
@@ -174,9 +167,9 @@ namespace GameServer
             long koin = req.lstIntValue[0];
             long max = Math.Min(t.Blind * 400, s.User.Balance);
             if (koin < t.Blind * 20 || koin > max)
-                Refuse(s, "Số koin mua vào phải từ " + t.Blind * 20 + " đến " + max);
+                s.Refuse("Số koin mua vào phải từ " + t.Blind * 20 + " đến " + max);
             else if (!SitDown(t, s, koin, (int)req.lstIntValue[1]))
-                Refuse(s, "Vị trí này đã có người ngồi");
+                s.Refuse("Vị trí này đã có người ngồi");
         }
 
         // Xì tố seats a player who comes to the table (the table's handler may answer before or

@@ -178,11 +178,6 @@ namespace GameServer
             return r;
         }
 
-        static void Refuse(Session s, string msg)
-        {
-            s.Send(64000, new CommonString { value = msg });
-        }
-
         // The state to the one who opens the game: the times (betting * 1000000 + shaking * 1000 +
         // result), the round, the players and koin on tài and xỉu with his own stakes, the state and
         // its milliseconds left, his koin in the game, the past rounds and the last one's time.
@@ -226,17 +221,17 @@ namespace GameServer
             long koin = req.lstIntValue[1];
             if (g.mState != BETTING)
             {
-                Refuse(s, "Đã hết thời gian đặt cửa");
+                s.Refuse("Đã hết thời gian đặt cửa");
                 return;
             }
             if (koin <= 0 || koin > g.KoinOf(s.User))
             {
-                Refuse(s, "Koin chơi tài xỉu mini không đủ");
+                s.Refuse("Koin chơi tài xỉu mini không đủ");
                 return;
             }
             if (g.Stake(s.User, 1 - side) > 0)
             {
-                Refuse(s, "Mỗi phiên chỉ được đặt một cửa");
+                s.Refuse("Mỗi phiên chỉ được đặt một cửa");
                 return;
             }
             g.mKoin[s.User] = g.KoinOf(s.User) - koin;
@@ -268,7 +263,7 @@ namespace GameServer
             bool into = req.lstIntValue[1] == 1;
             if (koin <= 0 || koin > (into ? s.User.Balance : g.KoinOf(s.User)))
             {
-                Refuse(s, "Số Koin không hợp lệ");
+                s.Refuse("Số Koin không hợp lệ");
                 return;
             }
             s.User.Balance += into ? -koin : koin;

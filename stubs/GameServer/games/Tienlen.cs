@@ -70,13 +70,6 @@ namespace GameServer
             return from;
         }
 
-        static void Refuse(Session s, string msg)
-        {
-            CommonString r = new CommonString();
-            r.value = msg;
-            s.Send(64000, r);
-        }
-
         [Service(54)]
         static void Start(Session s)
         {
@@ -85,7 +78,7 @@ namespace GameServer
                 return;
             if (t.Seats.Count < 2 || t.Seats.Any(x => !x.Ready && x.User.UserName != t.Host))
             {
-                Refuse(s, "Chưa đủ người chơi sẵn sàng");
+                s.Refuse("Chưa đủ người chơi sẵn sàng");
                 return;
             }
             Round last = t.Game as Round;

@@ -172,13 +172,6 @@ namespace GameServer
             }
         }
 
-        static void Refuse(Session s, string msg)
-        {
-            CommonString r = new CommonString();
-            r.value = msg;
-            s.Send(64000, r);
-        }
-
         bool Bet(Seat seat, int door, long koin)
         {
             if (door < 0 || door >= Doors || koin <= 0 || koin > seat.User.Balance)
@@ -208,7 +201,7 @@ namespace GameServer
             if (seat == null || req.lstIntValue.Count < 2)
                 return;
             if (req.lstIntValue[1] > seat.User.Balance)
-                Refuse(s, "Bạn không đủ Koin để đặt cược");
+                s.Refuse("Bạn không đủ Koin để đặt cược");
             else
                 g.Bet(seat, (int)req.lstIntValue[0], req.lstIntValue[1]);
         }
@@ -237,7 +230,7 @@ namespace GameServer
                 return;
             if (last.Sum() > seat.User.Balance)
             {
-                Refuse(s, "Bạn không đủ Koin để đặt lại");
+                s.Refuse("Bạn không đủ Koin để đặt lại");
                 return;
             }
             for (int i = 0; i < last.Length; i++)
@@ -256,7 +249,7 @@ namespace GameServer
             long[] stakes = g.mBets[seat.User];
             if (stakes.Sum() > seat.User.Balance)
             {
-                Refuse(s, "Bạn không đủ Koin để đặt gấp đôi");
+                s.Refuse("Bạn không đủ Koin để đặt gấp đôi");
                 return;
             }
             seat.User.Balance -= stakes.Sum();
