@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using GameServer;
-using ProtoBuf.Meta;
 using rallator.proto;
 using UnityEngine;
 using Xunit;
@@ -14,7 +11,7 @@ namespace Game.Tests
     /// <summary>
     /// The lobby and table jobs J10-J13 and the poker tutorial J31, run as a new user runs them:
     /// from the start, against the game server stand-in, by the Player's taps and typing, read back
-    /// from the screen. A second player at a table is a plain connection to the server (Peer).
+    /// from the screen. A second player at a table is a plain connection to the server (RawClient).
     /// </summary>
     public class LobbyJobsTests
     {
@@ -44,64 +41,6 @@ namespace Game.Tests
         {
             h.Do("call GameScriptFactory.ButtonBackClick");
             h.Do("call PanelInGameMenu." + item);
-        }
-
-        /// <summary>
-        /// Another player: a connection of its own, logged in as the account, that sends requests
-        /// and reads the server's frames.
-        /// </summary>
-        sealed class Peer : IDisposable
-        {
-            readonly TcpClient mClient;
-            readonly Stream mStream;
-
-            public Peer(Harness h, Account a)
-            {
-                mClient = new TcpClient("127.0.0.1", h.Server.Port);
-                mClient.ReceiveTimeout = 10000;
-                mStream = mClient.GetStream();
-                Session s = null;
-                h.RunUntil(() => { lock (h.Server) return (s = h.Server.Sessions.FirstOrDefault(x => x.User == null)) != null; });
-                lock (h.Server)
-                    s.User = a;
-            }
-
-            public void Send(int service, object proto)
-            {
-                MemoryStream body = new MemoryStream();
-                RuntimeTypeModel.Default.Serialize(body, proto);
-                byte[] frame = new byte[10 + body.Length];
-                frame[0] = (byte)'K';
-                frame[1] = (byte)'2';
-                for (int i = 0; i < 4; i++)
-                {
-                    frame[2 + i] = (byte)(service >> (24 - 8 * i));
-                    frame[6 + i] = (byte)(body.Length >> (24 - 8 * i));
-                }
-                body.ToArray().CopyTo(frame, 10);
-                mStream.Write(frame, 0, frame.Length);
-            }
-
-            /// <summary>
-            /// The next frame of that service, the others skipped.
-            /// </summary>
-            public T Read<T>(int service)
-            {
-                byte[] header = new byte[10];
-                while (true)
-                {
-                    mStream.ReadExactly(header, 0, 10);
-                    byte[] body = new byte[(header[6] << 24) | (header[7] << 16) | (header[8] << 8) | header[9]];
-                    mStream.ReadExactly(body, 0, body.Length);
-                    if (((header[2] << 24) | (header[3] << 16) | (header[4] << 8) | header[5]) == service)
-                        return (T)RuntimeTypeModel.Default.Deserialize(new MemoryStream(body), null, typeof(T));
-                }
-            }
-
-            public void Dispose()
-            {
-                mClient.Close();
-            }
         }
 
         [Fact]
@@ -205,7 +144,7 @@ namespace Game.Tests
             {
                 Account lan = h.LogIn("lan", 100000);
                 Account bob = h.AddAccount("bob", "secret1", 70000);
-                using (Peer peer = new Peer(h, bob))
+                using (RawClient peer = new RawClient(h.Server, "bob", "secret1"))
                 {
                     OpenGame(h, 2, 0);
                     h.RunUntilScene("SceneTables");
@@ -217,7 +156,7 @@ namespace Game.Tests
                     h.Do("call GameScriptFactory.ButtonInviteClick");
                     h.RunUntilShown(CELL + "/LabelTitle: bob - Koin: 70.000");
                     h.Do("call ButtonBaseScript.ButtonClick \"" + CELL + "\"");
-                    CommonVectorValue invite = peer.Read<CommonVectorValue>(69);
+                    CommonVectorValue invite = peer.Wait<CommonVectorValue>(69);
                     CommonVectorValue join = new CommonVectorValue();
                     join.lstStringValue.Add(string.Empty);
                     join.lstIntValue.AddRange(new long[] { 0, invite.lstIntValue[0] });
@@ -228,19 +167,19 @@ namespace Game.Tests
                     EngineHost.Step();
                     h.Do("type \"UI Root/PanelChat(Clone)/TextChat\" xin chao");
                     h.Do("call PanelChat.ButtonSendClick");
-                    Assert.Equal(new[] { "lan", "xin chao" }, peer.Read<CommonVectorValue>(50).lstStringValue);
+                    Assert.Equal(new[] { "lan", "xin chao" }, peer.Wait<CommonVectorValue>(50).lstStringValue);
                     peer.Send(50, new CommonString { value = "chao lan" });
                     h.RunUntilShown("PopupChat(Clone)/Label: chao lan");
 
                     HostMenu(h, "ButtonChangeBlindClick");
                     h.Do("call PanelKoinSlider.ButtonOkClick");
                     h.RunUntilShown("LabelMessage: Bàn thay đổi mức cược mới : " + table.Blind);
-                    Assert.Equal(table.Blind, peer.Read<CommonVectorValue>(70).lstIntValue[0]);
+                    Assert.Equal(table.Blind, peer.Wait<CommonVectorValue>(70).lstIntValue[0]);
 
                     HostMenu(h, "ButtonKickClick");
                     h.Do("call ButtonBaseScript.ButtonClick \"" + CELL + "[0]\"");
                     h.RunUntilShown("LabelMessage: bot1 đã bị kick");
-                    Assert.Equal("bot1", peer.Read<CommonVectorValue>(52).lstStringValue[0]);
+                    Assert.Equal("bot1", peer.Wait<CommonVectorValue>(52).lstStringValue[0]);
 
                     HostMenu(h, "ButtonPasswordClick");
                     h.Do("type \"UI Root/PanelPassword(Clone)/Content/TextPwd\" 1234");
@@ -279,7 +218,7 @@ namespace Game.Tests
 
                     InGameMenu(h, "ButtonBackClick");
                     h.RunUntilScene("SceneTables");
-                    Assert.Equal(new[] { "lan", "bob" }, peer.Read<CommonVectorValue>(52).lstStringValue.Take(2));
+                    Assert.Equal(new[] { "lan", "bob" }, peer.Wait<CommonVectorValue>(52).lstStringValue.Take(2));
                 }
             }
         }
