@@ -37,6 +37,8 @@ public abstract class BaseScene : MonoBehaviour, NetEventCallback
     }
 
     private List<string> mListChat = new List<string>();
+    // The invitation that the confirm box asks about (event 142).
+    private CommonVectorValue mInvitation;
     private bool mConnected;
     private float mTimeLastConnect = -TIME_RECONNECT;
 
@@ -179,6 +181,12 @@ public abstract class BaseScene : MonoBehaviour, NetEventCallback
                 RemoteConfigDataFake.Instance.DataConfigShop = (CommonVectorValue)kEvent.dataObject;
                 AddPanel("PanelShopNew");
                 break;
+            case 142:
+                if (!RallatorContext.GetInstance().mIgnoreAllInvitePlay)
+                {
+                    ShowInvitation((CommonVectorValue)kEvent.dataObject);
+                }
+                break;
             case 38:
             case 381: case 382: case 383: case 384: case 385: case 386: case 387: case 388: case 389:
             case 3451:
@@ -187,6 +195,26 @@ public abstract class BaseScene : MonoBehaviour, NetEventCallback
                 DispatchTaiXiuMini(kEvent);
                 break;
         }
+    }
+
+    /// <summary>
+    /// Event 142: strings inviter, game code, table name; ints room, table id. Yes joins that
+    /// table; the join reply (event 7) opens the game.
+    /// </summary>
+    private void ShowInvitation(CommonVectorValue invitation)
+    {
+        mInvitation = invitation;
+        List<string> lstStr = invitation.lstStringValue;
+        ShowConfirmBox(BemConstants.EVENT_INVITE_RECEIVED, new ConfirmBoxCallback(InvitationResult),
+            lstStr[0] + " mời bạn chơi " + RallatorUtil.GetGameTitleFromCode(lstStr[1]) + ", " + lstStr[2]);
+    }
+
+    private void InvitationResult(int boxId, bool yesClick)
+    {
+        if (!yesClick)
+            return;
+        RallatorContext.GetInstance().currentGameCode = mInvitation.lstStringValue[1];
+        RallatorContext.GetInstance().session.JoinTable((int)mInvitation.lstIntValue[0], (int)mInvitation.lstIntValue[1]);
     }
 
     private void DispatchTaiXiuMini(KEvent kEvent)

@@ -1228,6 +1228,10 @@ public class GamesScene : BaseScene {
 			SingletionMonoBehaviour<RemoteConfigDataFake>.Instance.SetDataGameMenu((CommonVectorValue)kEvent.dataObject);
 			OnShowPageView();
 			break;
+		// The join reply of a table joined from the lobby (an invitation, another player's table).
+		case 7:
+			TablesScene.DoJoinTable((JoinTableResponse)kEvent.dataObject, false);
+			break;
 
 		}//end switch
 	}

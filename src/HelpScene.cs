@@ -162,8 +162,7 @@ public class HelpScene : BaseScene
 	
 	public void RequestHelp(string gameCode) 
 	{
-		// The loading box is shown here and stays up until the help response is handled by the
-		// base scene or elsewhere.
+		// The loading box is shown here and stays up until the help response (event 345) arrives.
 		ShowLoadingBox();
 		RallatorContext.GetInstance().session.RequestHelp(gameCode);
 	}
@@ -203,6 +202,7 @@ public class HelpScene : BaseScene
 		// assigned.
 		case 345: // help response
 			
+			ClearAllLoadingBox();
 			rallator.proto.CommonString help = (rallator.proto.CommonString)kEvent.dataObject;  
 			string message = help.value;
 

@@ -117,8 +117,8 @@ public class HoidapScene : BaseScene
             c.gameObject.transform.parent = null;
             lstRemoveObj.Add(c.gameObject);
             c.gameObject.SetActive(false);
-            textInput.value = string.Empty;
         }
+        textInput.value = string.Empty;
 
         foreach (GameObject o in lstRemoveObj)
         {

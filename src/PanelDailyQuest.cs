@@ -74,9 +74,7 @@ public class PanelDailyQuest : MonoBehaviour
 
 	void OnDisable()
 	{
-		// The lobby hides its banner before any pack data came, so SetupData may not have run.
-		if (mPaymentListener != null)
-			mPaymentListener.RemoveIapEventListener();
+		mPaymentListener.RemoveIapEventListener();
 	}
 
 	public void OnHide()

@@ -80,7 +80,7 @@ public class PaymentListener
         else if (mShopNapCard != null)
         {
             Debug.LogError("Show Ra ");
-           if(mShopNapCard.IDSelecting == 60)
+           if(mShopNapCard.IDSelecting == 40)
             {
                 mShopNapCard.ShopKoin.OnShow();
             }

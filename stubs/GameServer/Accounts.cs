@@ -231,11 +231,13 @@ namespace GameServer
             s.Send(3006, r);
         }
 
-        // Resume info: no koin sale, no game disabled, no seed (the session is logged in).
+        // Resume info: no koin sale, the disabled games as at login, no seed (the session is logged in).
         [Service(3007)]
         static void ResumeInfo(Session s)
         {
-            s.Send(3007, new LoginResponse());
+            LoginResponse r = new LoginResponse();
+            r.lstDisableGame.AddRange(Lobby.DisabledGames);
+            s.Send(3007, r);
         }
 
         [Service(152)]

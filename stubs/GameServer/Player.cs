@@ -109,6 +109,11 @@ namespace GameServer
             u.gender = a.Gender;
             u.god = a.Vip;
             u.online = server.SessionOf(a) != null ? 1 : 0;
+            int room, table;
+            bool pwd;
+            Social.TableOf(server, a, out u.gameName, out room, out table, out pwd);
+            u.roomId = room;
+            u.tableId = table;
             return u;
         }
 

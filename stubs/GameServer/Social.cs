@@ -100,7 +100,7 @@ namespace GameServer
         }
 
         // The table where the player sits: its game, room and id, and whether it has a password.
-        static void TableOf(Server server, Account a, out string game, out int room, out int table, out bool pwd)
+        public static void TableOf(Server server, Account a, out string game, out int room, out int table, out bool pwd)
         {
             Session s = server.SessionOf(a);
             Table t = s != null ? Tables.Of(s) : null;
@@ -118,9 +118,6 @@ namespace GameServer
             bool pwd;
             TableOf(server, a, out game, out room, out table, out pwd);
             u.online = u.online == 1 ? SERVER_ID : 0;
-            u.gameName = game;
-            u.roomId = room;
-            u.tableId = table;
             u.level = pwd ? 1 : 0;
             return u;
         }

@@ -563,8 +563,7 @@ namespace GameServer
             s.Send(87, r);
         }
 
-        // The invitation (69, event 142: inviter, screen name, game, table name; table id,
-        // number, stake).
+        // The invitation (69, event 142: inviter's screen name, game, table name; room, table id).
         [Service(67)]
         static void Invite(Session s, CommonString req)
         {
@@ -573,8 +572,8 @@ namespace GameServer
             if (t == null || !s.Server.Accounts.TryGetValue(req.value, out to) || s.Server.SessionOf(to) == null)
                 return;
             CommonVectorValue r = new CommonVectorValue();
-            r.lstStringValue.AddRange(new[] { s.User.UserName, s.User.ScreenName, t.GameCode, t.Name });
-            r.lstIntValue.AddRange(new long[] { t.Id, t.Number, t.Blind });
+            r.lstStringValue.AddRange(new[] { s.User.ScreenName, t.GameCode, t.Name });
+            r.lstIntValue.AddRange(new long[] { 0, t.Id });
             s.Server.SessionOf(to).Send(69, r);
         }
 

@@ -98,11 +98,19 @@ public static class Program
         new[] { "PanelMiniGameXocdia", "XocdiaMiniGame" },
     };
 
-    // Scene objects under "UI Root" that carry a script: scene, object (a root script's field of
-    // that name), script.
+    // Components that prefabs carry beside their script: prefab name, class.
+    static readonly string[][] PrefabComponents =
+    {
+        new[] { "CellHoidapAd", "UIDragScrollView" },
+        new[] { "CellHoidapUs", "UIDragScrollView" },
+    };
+
+    // Scene objects under "UI Root" that carry a script and start inactive: scene, object (a root
+    // script's field of that name; "A/B": A's script's field B), script.
     static readonly string[][] SceneObjects =
     {
         new[] { "SceneGames", "PanelViewNAPNew", "PanelScrollViewNapNew" },
+        new[] { "SceneGames", "PanelViewNAPNew/PanelDailyQuest", "PanelDailyQuest" },
         new[] { "SceneGameXocdia", "imgHist", "UISprite" },
     };
 
@@ -162,6 +170,8 @@ public static class Program
             EngineHost.RegisterPrefab(prefab.Key, sGame.GetType(prefab.Value));
         foreach (string[] p in PrefabParts)
             EngineHost.RegisterPrefabPart(p[0], sGame.GetType(p[1]));
+        foreach (string[] c in PrefabComponents)
+            EngineHost.RegisterPrefabComponent(c[0], System.Type.GetType(c[1] + ", NGUI"));
         foreach (string[] o in SceneObjects)
             EngineHost.RegisterSceneObject(o[0], o[1], sGame.GetType(o[2]) ?? System.Type.GetType(o[2] + ", NGUI"));
     }

@@ -19,6 +19,8 @@ namespace UnityEngine
         internal static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>();
         // Prefab name, script: a child of the prefab that carries a script of its own.
         internal static readonly List<Tuple<string, Type>> PrefabParts = new List<Tuple<string, Type>>();
+        // Prefab name, component: one more component that the prefab itself carries.
+        internal static readonly List<Tuple<string, Type>> PrefabComponents = new List<Tuple<string, Type>>();
 
         static int sNextScene = 1;
         static string sPendingScene;
@@ -51,7 +53,7 @@ namespace UnityEngine
             foreach (Object o in sResources.Values)
                 o.mDestroyed = true;
             sRoots.Clear(); sBehaviours.Clear(); sCoroutines.Clear(); sInvokes.Clear(); sDestroys.Clear();
-            sResources.Clear(); sScriptTypes.Clear(); Scenes.Clear(); SceneObjects.Clear(); ListLengths.Clear(); PrefabParts.Clear();
+            sResources.Clear(); sScriptTypes.Clear(); Scenes.Clear(); SceneObjects.Clear(); ListLengths.Clear(); PrefabParts.Clear(); PrefabComponents.Clear();
             sPendingScene = null; ActiveSceneName = string.Empty; ActiveScene = ++sNextScene;
             QuitRequested = false; sFixedTime = 0f;
             Time.Reset(); Input.Reset(); PlayerPrefs.Reload();
@@ -312,6 +314,8 @@ namespace UnityEngine
                     Type script = ScriptType(last);
                     if (script != null)
                         AddComponent(go, script, true);
+                    foreach (Tuple<string, Type> c in PrefabComponents.Where(x => x.Item1 == last))
+                        AddComponent(go, c.Item2, true);
                     foreach (Tuple<string, Type> part in PrefabParts.Where(x => x.Item1 == last))
                         AddComponent(MakeBlank(part.Item2.Name, go.mTransform), part.Item2, true);
                     res = go;
@@ -890,13 +894,16 @@ namespace UnityEngine
             root.mActiveSelf = false;
             foreach (Type t in Scenes[name])
                 AddComponent(root, t, true);
-            // Such an object is inactive until a script shows it; a root script's field of its
-            // name is that object.
+            // Such an object ("A/B": a child of A) is inactive until a script shows it; a root
+            // script's field of its name is that object, and so is a field of A's script.
             foreach (Tuple<string, string, Type> o in SceneObjects.Where(o => o.Item1 == name))
             {
-                GameObject go = root.mTransform.mChildren.Select(c => c.mGameObject).FirstOrDefault(g => g.name == o.Item2) ?? MakeBlank(o.Item2, root.mTransform);
+                GameObject go = root;
+                foreach (string part in o.Item2.Split('/'))
+                    go = go.mTransform.mChildren.Select(c => c.mGameObject).FirstOrDefault(g => g.name == part) ?? MakeBlank(part, go.mTransform);
                 go.mActiveSelf = false;
-                AddComponent(go, o.Item3, true);
+                if (!go.mComponents.Any(c => o.Item3.IsInstanceOfType(c)))
+                    AddComponent(go, o.Item3, true);
             }
             sLoading = true;
             root.SetActive(true);

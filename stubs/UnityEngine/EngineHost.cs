@@ -4,11 +4,14 @@
 //       a scene of the table: its root object "UI Root" carries these scripts; listLengths gives the
 //       length of serialized lists/arrays filled with blank objects, keyed "Class.field" or "field".
 //   EngineHost.RegisterSceneObject(string scene, string name, Type script)  an object of that scene under
-//       "UI Root", inactive until a script shows it, that carries this script (cleared by Reset).
+//       "UI Root" ("A/B": a child of A), inactive until a script shows it, that carries this script
+//       (cleared by Reset).
 //   EngineHost.RegisterPrefab(string name, Type script)  the script a prefab of that name carries where
 //       the class is named otherwise (cleared by Reset).
 //   EngineHost.RegisterPrefabPart(string name, Type script)  a child of the prefab of that name that
 //       carries this script (cleared by Reset).
+//   EngineHost.RegisterPrefabComponent(string name, Type component)  one more component that the prefab
+//       of that name carries (cleared by Reset).
 //   EngineHost.LoadScene(string name)       loads a registered scene now (the first scene).
 //   EngineHost.Step(float deltaTime = 1/30) runs one frame: Start, FixedUpdate, Update, Invoke,
 //       coroutines, LateUpdate, then destroys and a requested scene load (Application.LoadLevel,
@@ -55,6 +58,11 @@ namespace UnityEngine
         public static void RegisterPrefabPart(string name, Type script)
         {
             Engine.PrefabParts.Add(Tuple.Create(name, script));
+        }
+
+        public static void RegisterPrefabComponent(string name, Type component)
+        {
+            Engine.PrefabComponents.Add(Tuple.Create(name, component));
         }
 
         public static void LoadScene(string name)

@@ -25,7 +25,7 @@ namespace Game.Tests
                 for (int i = codes.Length - 1; i >= 0; i--)
                 {
                     h.Do("call ButtonToggle.ButtonClick \"UI Root/ScrollViewGame/ButtonToggleHelp(Clone)[" + i + "]\"");
-                    h.RunUntilShown("mGoTextArea/mLabelContent: " + Help.Texts[codes[i]]);
+                    Assert.DoesNotContain("PanelLoadingBox", h.RunUntilShown("mGoTextArea/mLabelContent: " + Help.Texts[codes[i]]));
                 }
             }
         }
@@ -40,9 +40,15 @@ namespace Game.Tests
                 h.RunUntilScene("SceneHoiDapAM");
                 EngineHost.Run(0.5f);
                 Assert.DoesNotContain("CellHoidap", h.Show());
-                h.Do("type \"UI Root/AnchorCenter/TextChat\" Tôi nạp thẻ không được");
-                h.Do("call HoidapScene.ButtonChatClick");
-                h.RunUntilShown("Scroll View/CellHoidapUs(Clone)/LabelContent: Tôi nạp thẻ không được");
+                foreach (string question in new[] { "Tôi nạp thẻ không được", "Xin hướng dẫn" })
+                {
+                    h.Do("type \"UI Root/AnchorCenter/TextChat\" " + question);
+                    h.Do("call HoidapScene.ButtonChatClick");
+                    Assert.Contains("input UI Root/AnchorCenter/TextChat: \n", h.Show());
+                    h.RunUntilShown("Scroll View/CellHoidapUs(Clone)/LabelContent: " + question);
+                }
+                string shown = h.Show();
+                Assert.Equal(2, shown.Split("CellHoidapUs(Clone)/LabelContent").Length - 1);
             }
         }
 

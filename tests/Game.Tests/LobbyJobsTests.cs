@@ -75,6 +75,7 @@ namespace Game.Tests
                     h.RunUntilScene("SceneGames");
 
                     h.RunUntilShown("Button Info/Label: lan");
+                    Assert.DoesNotContain(EngineHost.Components("ButtonBaseScript"), c => EngineHost.PathOf(c.gameObject) == GAME_BUTTON && ((ButtonBaseScript)c).buttonId == 110);
                     h.Do("call GamesScene.ButtonMenuClick");
                     h.Do("call PanelHomeMenu.ButtonMissionClick");
                     string events = h.RunUntilShown("PanelServerMessage(Clone)/LabelDlgTitle: Sự kiện");
@@ -156,10 +157,9 @@ namespace Game.Tests
                     h.Do("call GameScriptFactory.ButtonInviteClick");
                     h.RunUntilShown(CELL + "/LabelTitle: bob - Koin: 70.000");
                     h.Do("call ButtonBaseScript.ButtonClick \"" + CELL + "\"");
-                    CommonVectorValue invite = peer.Wait<CommonVectorValue>(69);
                     CommonVectorValue join = new CommonVectorValue();
                     join.lstStringValue.Add(string.Empty);
-                    join.lstIntValue.AddRange(new long[] { 0, invite.lstIntValue[0] });
+                    join.lstIntValue.AddRange(new long[] { 0, table.Id });
                     peer.Send(51, join);
                     h.RunUntilShown("LabelName: bob");
 
@@ -219,6 +219,17 @@ namespace Game.Tests
                     InGameMenu(h, "ButtonBackClick");
                     h.RunUntilScene("SceneTables");
                     Assert.Equal(new[] { "lan", "bob" }, peer.Wait<CommonVectorValue>(52).lstStringValue.Take(2));
+
+                    // Back in the lobby, bob (now the host) takes the password off and invites lan.
+                    h.Do("call TablesScene.ButtonBackClick");
+                    h.RunUntilScene("SceneGames");
+                    peer.Send(73, new CommonString { value = string.Empty });
+                    peer.Send(67, new CommonString { value = "lan" });
+                    h.RunUntilShown("LabelContent: bob mời bạn chơi Tiến lên miền Nam, " + table.Name);
+                    h.Do("call ConfirmBoxScript.ButtonYesClick");
+                    h.RunUntilScene("SceneGame4");
+                    h.RunUntilShown("LabelName: bob");
+                    Assert.Equal(table.Id, h.Server.SessionOf(lan).TableId);
                 }
             }
         }

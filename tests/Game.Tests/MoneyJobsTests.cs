@@ -91,6 +91,9 @@ namespace Game.Tests
             using (Harness h = new Harness())
             {
                 Account a = h.LogIn("alice", 1000);
+                // The lobby's banner, which buys its own pack after any product query, is closed.
+                h.RunUntil(() => EngineHost.Components("PanelDailyQuest").Any());
+                h.Do("call PanelDailyQuest.OnHide");
                 h.Do("call GamesScene.ButtonKoinClick");
                 h.RunUntilShown("PanelShopNew(Clone)/FirtsGifts/KoinReceived: 150.000 KOIN");
                 h.Do("call PanelShopNew.OnShowPackDailyDeals");
@@ -110,7 +113,12 @@ namespace Game.Tests
 
                 h.Do("call PanelNapCardShopNew.TapNextIAP");
                 h.Do("call ButtonCardShop.OnCallBack \"" + card + "/PanelMore/BtnGroup/ButtonCard(Clone)[3]\"");
-                h.RunUntil(() => EngineHost.Components("HelpIAPTelco").Any());
+                Assert.Contains("purchaseProduct: ixnevio.type9: not paid", h.Do("wait 2.5"));
+                Assert.True(EngineHost.Components("HelpIAPTelco").Any());
+
+                h.Do("call PanelShopNew.OnShowShopKoin");
+                h.RunUntilShown("ShopKoin/LstPack5/Card: 500.000đ");
+                Assert.Contains("purchaseProduct: ixnevio.type14: not paid", h.Do("call InforPackKoins.MakePayment \"UI Root/PanelShopNew(Clone)/ShopKoin/LstPack0\""));
                 Assert.Equal(1000, a.Balance);
             }
         }

@@ -105,6 +105,8 @@ namespace Game.Tests
                 Tap(h, "Tố");
                 h.RunUntilShown("PanelSetBlind(Clone)/Content/LabelTitle: Tố");
                 h.Do("call PanelKoinSlider.ButtonOkClick");
+                // The stand-in player calls: both pots show the raise.
+                h.RunUntil(() => System.Text.RegularExpressions.Regex.Matches(h.Show(), "BlindPot\\d/Label: 200\n").Count == 2);
                 h.RunUntil(() => Cards("PanelDeck").Count == 5);
                 Tap(h, "Xem");
                 h.RunUntil(() => Cards("PanelDeck").Count == 7);

@@ -197,7 +197,7 @@ namespace Game.Tests
         {
             using (Harness h = new Harness())
             {
-                h.AddAccount("bob", "secret2", 50000);
+                h.AddAccount("bob", "secret2", 60000);
                 h.LogIn("alice", 50000);
                 h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[10]\"");
                 ToScene(h, "SceneTables");
@@ -230,6 +230,21 @@ namespace Game.Tests
                     h.Do("call PanelPlayerInfo.ButtonKickClick");
                     h.RunUntilShown("LabelMessage: bob đã bị kick");
                     Assert.Equal(0, h.Server.SessionOf(h.Server.Accounts["bob"]).TableId);
+
+                    // Bob plays on at a table; alice joins it from his info panel in the top list.
+                    h.Do("call GameScriptFactory.ButtonBackClick");
+                    h.Do("call PanelInGameMenu.ButtonHomeClick");
+                    ToScene(h, "SceneGames");
+                    bob.Send(351, new CommonString { value = "tienlenmn" });
+                    h.RunUntil(() => h.Server.SessionOf(h.Server.Accounts["bob"]).TableId > 0);
+                    h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/ButtonGame(Clone)[17]\"");
+                    ToScene(h, "SceneTopRich");
+                    h.RunUntilShown("CellPlayerTopRich(Clone)/LabelName: bob");
+                    h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/CellPlayerTopRich(Clone)[0]\"");
+                    h.Do("call PanelPlayerInfo.ButtonLetPlayClick");
+                    h.RunUntilScene("SceneGame4");
+                    h.RunUntilShown("LabelName: bob");
+                    Assert.Equal(h.Server.SessionOf(h.Server.Accounts["bob"]).TableId, h.Server.SessionOf(h.Server.Accounts["alice"]).TableId);
                 }
             }
         }

@@ -480,16 +480,15 @@ namespace GameServer
                 return;
             if (act == CALL && toCall <= 0)
                 act = CHECK;
-            long amount = 0;
             if (act == CALL)
             {
-                amount = Put(seat, toCall);
+                Put(seat, toCall);
             }
             else if (act == BET || act == RAISE)
             {
                 act = g.MaxBet == 0 ? BET : RAISE;
                 long target = g.MaxBet + Math.Max(koin, g.MinRaise);
-                amount = Put(seat, target - h.Bet);
+                Put(seat, target - h.Bet);
                 if (h.Bet > g.MaxBet)
                 {
                     g.MinRaise = Math.Max(g.MinRaise, h.Bet - g.MaxBet);
@@ -513,7 +512,7 @@ namespace GameServer
                 if (act == CHECK)
                     t.Send(506, Ints(new long[] { seat.Position }));
                 else if (act == CALL)
-                    t.Send(507, Ints(new long[] { seat.Position, seat.Money, pot, amount }));
+                    t.Send(507, Ints(new long[] { seat.Position, seat.Money, pot, h.Bet }));
                 else if (act == FOLD)
                     t.Send(510, Ints(new long[] { seat.Position, seat.Money }));
                 else
