@@ -242,7 +242,7 @@ namespace GameServer
         }
 
         // Puts koin of the player's stack in; all in when it runs out.
-        static long Put(Seat seat, long koin)
+        static void Put(Seat seat, long koin)
         {
             Hand h = HandOf(seat);
             long pay = Math.Min(koin, seat.Money);
@@ -251,7 +251,6 @@ namespace GameServer
             h.Total += pay;
             h.AllIn = seat.Money == 0;
             seat.PotMoney = h.Bet;
-            return pay;
         }
 
         /// <summary>
