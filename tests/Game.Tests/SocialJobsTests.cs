@@ -108,6 +108,14 @@ namespace Game.Tests
             EngineHost.Step();
         }
 
+        // Alice's game shows bob, and the server seats both at one table.
+        static void AtBobsTable(Harness h)
+        {
+            h.RunUntilScene("SceneGame4");
+            h.RunUntilShown("LabelName: bob");
+            Assert.Equal(h.Server.SessionOf(h.Server.Accounts["bob"]).TableId, h.Server.SessionOf(h.Server.Accounts["alice"]).TableId);
+        }
+
         static void OpenFriends(Harness h)
         {
             h.Do("call GamesScene.ButtonFriendClick");
@@ -141,9 +149,7 @@ namespace Game.Tests
                     h.Do("call PanelAddFriendId.ButtonCloseClick");
 
                     h.Do("call FriendScene.ButtonPlayTogether");
-                    h.RunUntilScene("SceneGame4");
-                    h.RunUntilShown("LabelName: bob");
-                    Assert.Equal(h.Server.SessionOf(h.Server.Accounts["bob"]).TableId, h.Server.SessionOf(h.Server.Accounts["alice"]).TableId);
+                    AtBobsTable(h);
                 }
             }
         }
@@ -242,9 +248,7 @@ namespace Game.Tests
                     h.RunUntilShown("CellPlayerTopRich(Clone)/LabelName: bob");
                     h.Do("call ButtonBaseScript.ButtonClick \"UI Root/Scroll View/CellPlayerTopRich(Clone)[0]\"");
                     h.Do("call PanelPlayerInfo.ButtonLetPlayClick");
-                    h.RunUntilScene("SceneGame4");
-                    h.RunUntilShown("LabelName: bob");
-                    Assert.Equal(h.Server.SessionOf(h.Server.Accounts["bob"]).TableId, h.Server.SessionOf(h.Server.Accounts["alice"]).TableId);
+                    AtBobsTable(h);
                 }
             }
         }
