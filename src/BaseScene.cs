@@ -181,12 +181,6 @@ public abstract class BaseScene : MonoBehaviour, NetEventCallback
                 RemoteConfigDataFake.Instance.DataConfigShop = (CommonVectorValue)kEvent.dataObject;
                 AddPanel("PanelShopNew");
                 break;
-            case 142:
-                if (!RallatorContext.GetInstance().mIgnoreAllInvitePlay)
-                {
-                    ShowInvitation((CommonVectorValue)kEvent.dataObject);
-                }
-                break;
             case 38:
             case 381: case 382: case 383: case 384: case 385: case 386: case 387: case 388: case 389:
             case 3451:
@@ -199,10 +193,12 @@ public abstract class BaseScene : MonoBehaviour, NetEventCallback
 
     /// <summary>
     /// Event 142: strings inviter, game code, table name; ints room, table id. Yes joins that
-    /// table; the join reply (event 7) opens the game.
+    /// table; the join reply (event 7) opens the game, so only the scenes that handle it call this.
     /// </summary>
-    private void ShowInvitation(CommonVectorValue invitation)
+    protected void ShowInvitation(CommonVectorValue invitation)
     {
+        if (RallatorContext.GetInstance().mIgnoreAllInvitePlay)
+            return;
         mInvitation = invitation;
         List<string> lstStr = invitation.lstStringValue;
         ShowConfirmBox(BemConstants.EVENT_INVITE_RECEIVED, new ConfirmBoxCallback(InvitationResult),

@@ -550,6 +550,9 @@ public class FriendScene : BaseScene
                     }
                 }
                 break;
+            case BemConstants.EVENT_INVITE_RECEIVED:
+                ShowInvitation((CommonVectorValue)kEvent.dataObject);
+                break;
         }//switch
     }//onDispatch
 

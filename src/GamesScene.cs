@@ -1232,6 +1232,9 @@ public class GamesScene : BaseScene {
 		case 7:
 			TablesScene.DoJoinTable((JoinTableResponse)kEvent.dataObject, false);
 			break;
+		case BemConstants.EVENT_INVITE_RECEIVED:
+			ShowInvitation((CommonVectorValue)kEvent.dataObject);
+			break;
 
 		}//end switch
 	}

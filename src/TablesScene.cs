@@ -116,6 +116,9 @@ public class TablesScene : BaseScene
             case 7:
                 DoJoinTable((JoinTableResponse)kEvent.dataObject, false);
                 break;
+            case BemConstants.EVENT_INVITE_RECEIVED:
+                ShowInvitation((CommonVectorValue)kEvent.dataObject);
+                break;
         }
     }
 

@@ -141,6 +141,9 @@ public class TopRichScene : BaseScene
                     }
 				}
 				break;
+			case BemConstants.EVENT_INVITE_RECEIVED:
+				ShowInvitation((CommonVectorValue)kEvent.dataObject);
+				break;
 			case KBemGame.GameEvent.GAME_GET_TOP_USER_R:
 				{
                     GameTopUser response = (GameTopUser)kEvent.dataObject;

@@ -143,6 +143,9 @@ public class TopVipScene : BaseScene
 
 				}
 				break;
+			case BemConstants.EVENT_INVITE_RECEIVED:
+				ShowInvitation((CommonVectorValue)kEvent.dataObject);
+				break;
 			case KBemGame.GameEvent.GAME_GET_TOP_USER_R:
 				{
                     GameTopUser response = (GameTopUser)kEvent.dataObject;

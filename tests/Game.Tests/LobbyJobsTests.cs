@@ -220,10 +220,22 @@ namespace Game.Tests
                     h.RunUntilScene("SceneTables");
                     Assert.Equal(new[] { "lan", "bob" }, peer.Wait<CommonVectorValue>(52).lstStringValue.Take(2));
 
-                    // Back in the lobby, bob (now the host) takes the password off and invites lan.
+                    // Back in the lobby, bob (now the host) takes the password off. His invitation shows
+                    // nothing on the help screen; in the lobby, yes seats lan at his table.
                     h.Do("call TablesScene.ButtonBackClick");
                     h.RunUntilScene("SceneGames");
                     peer.Send(73, new CommonString { value = string.Empty });
+                    h.Do("call GamesScene.ButtonMenuClick");
+                    h.Do("call PanelHomeMenu.ButtonHelpClick");
+                    h.RunUntilScene("SceneHelp");
+                    peer.Send(67, new CommonString { value = "lan" });
+                    peer.Send(87, new CommonInt());
+                    peer.Wait<CommonVectorValue>(87);
+                    h.Do("wait 1");
+                    Assert.DoesNotContain("mời bạn chơi", h.Show());
+                    Assert.Equal(0, h.Server.SessionOf(lan).TableId);
+                    h.Do("call HelpScene.ButtonBackClick");
+                    h.RunUntilScene("SceneGames");
                     peer.Send(67, new CommonString { value = "lan" });
                     h.RunUntilShown("LabelContent: bob mời bạn chơi Tiến lên miền Nam, " + table.Name);
                     h.Do("call ConfirmBoxScript.ButtonYesClick");
