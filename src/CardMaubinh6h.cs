@@ -488,7 +488,11 @@ public class CardMaubinh6h : MonoBehaviour {
 			lstCardIdBeforeReOrder.Add(script.cardId);
 		}
 
-		MaubinhChiChecker.ChiStatus statusThangTrang = MaubinhChiChecker.checkThangTrang(lstCardIdBeforeReOrder);
+		List<int> lstCardIdCheck = new List<int>();
+		lstCardIdCheck.AddRange(lstCardIdBeforeReOrder.GetRange(8, 5));
+		lstCardIdCheck.AddRange(lstCardIdBeforeReOrder.GetRange(3, 5));
+		lstCardIdCheck.AddRange(lstCardIdBeforeReOrder.GetRange(0, 3));
+		MaubinhChiChecker.ChiStatus statusThangTrang = MaubinhChiChecker.checkThangTrang(lstCardIdCheck);
 		// For a whole-hand result, the current list order is returned unsorted.
 		if (statusThangTrang.mBinhState != 8) {
 			return lstCardIdBeforeReOrder;
