@@ -149,11 +149,16 @@ public class CellTopRich : MonoBehaviour
     }
     System.Collections.IEnumerator DownloadAndShowAvatar(Transform transform, string urlAvt)
     {        
+        string requestedUserName = protoUser.username;
         WWW www = new WWW(urlAvt);
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+            yield break;
         byte[] arr = www.bytes;
         // Stored before the empty check, so later rows for this username use the cache branch.
-        UrlAvatar.Instance.SetUrlAvatarOtherClient(new LoadAvatar(protoUser.username, arr));
+        UrlAvatar.Instance.SetUrlAvatarOtherClient(new LoadAvatar(requestedUserName, arr));
+        if (protoUser == null || protoUser.username != requestedUserName)
+            yield break;
         if (arr != null)
         {
             if (arr.Length > 0)
