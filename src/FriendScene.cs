@@ -447,8 +447,8 @@ public class FriendScene : BaseScene
                 }
 
                 // Friends that arrive while another tab is open are held in mLstFriendPending and
-                // drawn when the friend tab opens. Only the batch shown at once goes into
-                // mLstFriendConst, which is the source that search filters.
+                // drawn when the friend tab opens. Every batch goes into mLstFriendConst, which is
+                // the source that search filters.
                 if (mCurrentTab == BUTTON_FRIEND)
                 {
                     ShowMoreFriend(response.lstUser, false);
@@ -460,6 +460,7 @@ public class FriendScene : BaseScene
                 else
                 {
                     mLstFriendPending.AddRange(response.lstUser);
+                    mLstFriendConst.AddRange(response.lstUser);
                 }
             }
             break;
@@ -892,12 +893,13 @@ public class FriendScene : BaseScene
                 UnityEngine.Object.Destroy(goItem);
             }
         }
+        mLstGoCellMessage.Clear();
         foreach (Message m in mLstMessage)
         {
             if (m != null)
             {
                 // A delete request goes out for each message loaded into this screen. Cell objects
-                // are destroyed but mLstGoCellMessage is not cleared.
+                // are destroyed and mLstGoCellMessage is cleared.
                 RallatorContext.GetInstance().session.DeleteMessage(m.id);
             }
         }
