@@ -1257,8 +1257,7 @@ public abstract class GambPokerBase : GambCommon
 	
 	/// <summary>
 	/// vMoney layout: [nPot, nPot player contributions, then triples for each PokerPot]. The triple
-	/// count is computed from the number of positive contributions, not from nPot. The two match
-	/// only when every contribution is positive. Resets every player's round total to 0 afterwards.
+	/// count is computed from nPot. Resets every player's round total to 0 afterwards.
 	/// </summary>
 	public IEnumerator ChipToCommonPot(List<long> vMoney, float delay)
 	{
@@ -1277,7 +1276,7 @@ public abstract class GambPokerBase : GambCommon
 		List<PokerPot> pots=new List<PokerPot>();
 		// Example: nPot 2 with contributions 100 and 50, plus one triple, gives a Count of 6, so
 		// (6 - 1 - 2) / 3 = 1 pot.
-		for (int i = 0; i < (vMoney.Count-1 - mPot.Count)/3; i++) {
+		for (int i = 0; i < (vMoney.Count-1 - nPot)/3; i++) {
 			pots.Add(new PokerPot(vMoney[(int)nPot+1+3*i],vMoney[(int)nPot+1+3*i+1],vMoney[(int)nPot+1+3*i+2]));
 		}
 		float dl = 1f;
@@ -1458,11 +1457,11 @@ public abstract class GambPokerBase : GambCommon
 		mIsPlaying = false;
 		StartCoroutine(MatchResetGame(dl+1));
 		
-		// Starts draining the queue one second before the reset coroutine (dl - 1 against dl + 1),
-		// so queued events of the next hand can be applied before MatchResetGame clears the deck.
-		// With no animation steps at all dl is 0, so the drain starts at once and the reset
-		// follows after one second.
-		StartCoroutine(DoActionQueue(dl -1));
+		// Starts draining the queue one second after the reset coroutine (dl + 2 against dl + 1),
+		// so queued events of the next hand are applied after MatchResetGame clears the deck.
+		// With no animation steps at all dl is 0, so the reset runs after one second and the
+		// drain follows one second later.
+		StartCoroutine(DoActionQueue(dl + 2));
 	}
 	
 	
@@ -1489,30 +1488,35 @@ public abstract class GambPokerBase : GambCommon
 	}
 	
 	/// <summary>
-	/// Clears onQueue before draining, so events replayed through OnDispatch are handled directly
-	/// instead of being queued again. Events are replayed oldest first, 0.2 s apart. If a replayed
-	/// event is OBJECT_POKER_MATCH_END, onQueue is set again and the rest stay queued for the next
-	/// drain.
+	/// Clears onQueue only while a queued event is replayed, so it is handled directly instead of
+	/// being queued again; events that arrive during the 0.2 s pauses join the end of the queue.
+	/// Events are replayed oldest first. If a replayed event is OBJECT_POKER_MATCH_END, onQueue is
+	/// set again and the rest stay queued for the next drain.
 	/// </summary>
 	public IEnumerator DoActionQueue(float delay) {
 		yield return new WaitForSeconds(delay);
 		Debug.Log("-----------------Do Action QUEUE SIZE =" + eventsQueue.Count);
 		
 		
-		onQueue = false;
-		
 		while (eventsQueue.Count > 0) {
-			Debug.Log("Action Queue = " + eventsQueue[0].eventId);
-			
-			OnDispatch(eventsQueue[0]);
+			KEvent queued = eventsQueue[0];
 			eventsQueue.RemoveAt(0);
+			Debug.Log("Action Queue = " + queued.eventId);
+			
+			onQueue = false;
+			OnDispatch(queued);
+			if (onQueue) {
+				yield break;
+			}
+			onQueue = true;
 			
 			yield return new WaitForSeconds(0.2f);
 		} // end while
+		onQueue = false;
 	}
 	
 	/// <summary>
-	/// While onQueue is set (from match end until DoActionQueue runs), every event except
+	/// While onQueue is set (from match end until DoActionQueue has drained), every event except
 	/// SERVICE_LEAVE_TABLE is held in eventsQueue and replayed in arrival order, so end-of-hand
 	/// animations are not interrupted by the next hand's events. A leave-table event bypasses the
 	/// queue and is handled immediately.
