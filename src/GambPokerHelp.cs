@@ -1484,9 +1484,9 @@ public class GambPokerHelp : BaseScene
 	
 	/// <summary>
 	/// vMoney layout: [nPot, nPot pot amounts, then triples (pos, potIndex, amount)]. For example,
-	/// [2, 5000, 0, 1, 0, 3000] gives mPot = {5000} and (6-1-1)/3 = 1 triple at indices 3..5. The
-	/// triple count is based on the number of positive pot amounts, not on nPot, so a zero pot
-	/// amount shifts that count.
+	/// [2, 5000, 0, 1, 0, 3000] gives mPot = {5000} and (6-1-2)/3 = 1 triple at indices 3..5. The
+	/// triple count is based on nPot, not on the number of positive pot amounts, so a zero pot
+	/// amount does not shift that count.
 	/// </summary>
 	public IEnumerator ChipToCommonPot(List<int> vMoney, float delay)
 	{
@@ -1502,7 +1502,7 @@ public class GambPokerHelp : BaseScene
 		}
 		
 		List<PokerPot> pots = new List<PokerPot> ();
-		for (int i=0; i<(vMoney.Count-1-mPot.Count)/3;i++ ){
+		for (int i=0; i<(vMoney.Count-1-nPot)/3;i++ ){
 			pots.Add (new PokerPot (vMoney[nPot+1+3*i], vMoney[nPot+1+3*i+1], vMoney[nPot+1+3*i+2]));
 		}
 
