@@ -454,6 +454,7 @@ public class GameBacayChuong : Gamb9Scene {
         }
 
         mCard6h.FlipCards(arrFinalCardId);
+        mLstCardIdToFlip = arrNewCardId;
         
         mDeck.mRoundTime.ShowObject(true);
         // The flip countdown reuses the bet timer here, not TIME_FLIP.
