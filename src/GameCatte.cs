@@ -957,7 +957,7 @@ public class GameCatte : GambCommon
         {
             RallatorContext.GetInstance().session.LeaveTable();
             ShowLoadingBox();
-            Application.LoadLevel("ScenePokerTables");
+            Application.LoadLevel("SceneTables");
         }
     }
 
@@ -1638,9 +1638,9 @@ public class GameCatte : GambCommon
                 {
                     int c = i;
                     bool show = true;
-                    // Down cards above 52 carry a 52 offset and are drawn face down after
+                    // Down cards of 52 and above carry a 52 offset and are drawn face down after
                     // subtracting it, so 55 becomes card 3 shown hidden.
-                    if (i > 52)
+                    if (i >= 52)
                     {
                         c -= 52;
                         show = false;
@@ -2021,9 +2021,8 @@ public class GameCatte : GambCommon
                 var bp = GetPlayer(nextUsername);
                 if (mGamePlaying && bp != null)
                 {
-                    // setOnTurn takes a server seat, but this passes the client position stored on
-                    // the player.
-                    setOnTurn(bp.clientPos);
+                    // setOnTurn takes a server seat, so the player's server position is passed.
+                    setOnTurn(bp.serverPos);
                 }
 
                 // When the local player is now host and no game is running, ready is cleared and
