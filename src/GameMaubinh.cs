@@ -687,6 +687,7 @@ public class GameMaubinh : Gamb4Scene {
     
     IEnumerator ShowResultCompareChi(List<MaubinhChiResult> arrChiResult)
     {
+        int chi = this.mCurrentChi;
         yield return new WaitForSeconds(1f);
         SoundMng.GetInstance().PlaySoundFlipCard();
 
@@ -695,9 +696,9 @@ public class GameMaubinh : Gamb4Scene {
             string spriteEffectName = MaubinhChiChecker.getBinhSpriteName(chiResult.mTypeChi);
             this.mEffect.AddOnAvatarEffectToPos(clientPos, spriteEffectName);
             if (clientPos == 6) {
-                this.mCard6h.ShowCard(chiResult.mLstCardId, this.mCurrentChi);
+                this.mCard6h.ShowCard(chiResult.mLstCardId, chi);
             } else {
-                this.mDeck.ShowCard(chiResult.mLstCardId, this.mCurrentChi, clientPos);
+                this.mDeck.ShowCard(chiResult.mLstCardId, chi, clientPos);
             }
 
             this.mEffect.AddKoinEffectToPos(clientPos, chiResult.mDiffKoin);
