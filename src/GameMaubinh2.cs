@@ -684,7 +684,7 @@ public class GameMaubinh2 : Gamb4Scene2
                 Debug.Log(string.Concat(new object[]
                 {
                     "------------ server pos: ",
-                    this.GetPlayer(current.username).serverPos,
+                    (this.GetPlayer(current.username) != null ? this.GetPlayer(current.username).serverPos : -1),
                     "  an sap:   ",
                     num12
                 }));
@@ -703,7 +703,7 @@ public class GameMaubinh2 : Gamb4Scene2
                 Debug.Log(string.Concat(new object[]
                 {
                     "------------ server pos: ",
-                    this.GetPlayer(current.username).serverPos,
+                    (this.GetPlayer(current.username) != null ? this.GetPlayer(current.username).serverPos : -1),
                     "  thang trang:   ",
                     num16
                 }));
