@@ -71,6 +71,10 @@ public class GameMiniXocDia : MonoBehaviour
         // method.
         if (time == 0 && !isUserOnClik)
         {
+            isChose = true;
+            isUserOnClik = true;
+            BtnRed.GetComponent<UIButton>().enabled = false;
+            BtnWhite.GetComponent<UIButton>().enabled = false;
             Oclock.SetActive(false);
             RallatorContext.GetInstance().session.clickX2Reward(-1);
             FindObjectOfType<XocdiaMiniGame>().SendMessage("XocDia", 1);
