@@ -65,9 +65,12 @@ public class GameScriptFactory : MonoBehaviour
 
             case "poker":
                 // Poker and xito expect both scripts on UI Root already. Each disables the other's
-                // script. Poker also adds GamePoker9, while xito keeps its existing GameXito.
+                // script. Poker adds GamePoker9 only if it is missing, while xito keeps its existing GameXito.
                 uiRootGo.GetComponent<GameXito>().enabled = false;
-                uiRootGo.AddComponent<GamePoker9>();
+                if (uiRootGo.GetComponent<GamePoker9>() == null)
+                {
+                    uiRootGo.AddComponent<GamePoker9>();
+                }
                 break;
 
             case "xito":
