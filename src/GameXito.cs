@@ -1169,7 +1169,7 @@ public class GameXito : GambCommon
                 break;
 
             case ACTION_BETALL:
-                RallatorContext.GetInstance().session.PokerCall();
+                RallatorContext.GetInstance().session.PokerBet(maxTo);
                 HidePanelRaise();
                 break;
         }
@@ -1664,6 +1664,7 @@ public class GameXito : GambCommon
                     if (newPokerMoney > 0)
                     {
                         SetStatusOnAvatar((int)lastPlayPos, GetActionName((int)lastActionValue));
+                        pkLast.currentBlind = lastActionMoney;
                     }
                     else if (newPokerMoney <= 0)
                     {
@@ -1885,9 +1886,9 @@ public class GameXito : GambCommon
         }
 
         List<PokerPot> pots = new List<PokerPot>();
-        // The triple count uses mPot.Count, not nPot, so if any pot amount is zero the division
-        // can count one triple more than the list holds.
-        for (int i = 0; i < (vMoney.Count - 1 - mPot.Count) / 3; i++)
+        // The triple count uses nPot, so zero pot amounts skipped from mPot do not change where
+        // the triples start or how many there are.
+        for (int i = 0; i < (vMoney.Count - 1 - nPot) / 3; i++)
         {
             pots.Add
 				(
@@ -2064,9 +2065,9 @@ public class GameXito : GambCommon
         mMePlaying = false;
         StartCoroutine(MatchResetGame(delayTime + 1));
 
-        // The queue is drained one second before MatchResetGame runs, so queued events can run
-        // while the table is still being reset.
-        StartCoroutine(DoActionQueue(delayTime - 1));
+        // The queue is drained one second after MatchResetGame runs, so queued events of the next
+        // hand are applied after the table is reset.
+        StartCoroutine(DoActionQueue(delayTime + 2));
     }
 
     /// <summary>
@@ -2109,14 +2110,21 @@ public class GameXito : GambCommon
     {
         yield return new WaitForSeconds(delay);
         Debug.Log("-----------------Do Action QUEUE SIZE =" + eventsQueue.Count);
-        onQueue = false;
         while (eventsQueue.Count > 0)
         {
-            Debug.Log("Action Queue = " + eventsQueue[0].eventId);
-            OnDispatch(eventsQueue[0]);
+            KEvent queued = eventsQueue[0];
             eventsQueue.RemoveAt(0);
+            Debug.Log("Action Queue = " + queued.eventId);
+            onQueue = false;
+            OnDispatch(queued);
+            if (onQueue)
+            {
+                yield break;
+            }
+            onQueue = true;
             yield return new WaitForSeconds(0.2f);
         }
+        onQueue = false;
     }
 
     /// <summary>
@@ -2511,11 +2519,11 @@ public class GameXito : GambCommon
                     }
                 }
                 // A countdown already running is left alone. A new 14-second countdown starts only
-                // when a join brings the table to exactly two idle players with the timer at 0.
+                // when a join brings the table to exactly two idle players with the timer stopped.
                 if (mCountTimeCurrentState > 0 && !mGamePlaying)
                 {
                 }
-                else if (!mGamePlaying && mArrPokerPlayer.Count == 2 && mCountTimeCurrentState == 0)
+                else if (!mGamePlaying && mArrPokerPlayer.Count == 2 && mCountTimeCurrentState <= 0)
                 {
                     mCountTimeCurrentState = 14;
                 }
