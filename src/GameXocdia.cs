@@ -1807,12 +1807,12 @@ public class GameXocdia : Gamb9Scene {
 		SetMoneyForPlayer((int)num, num5);
 		
 		// Splits the bet amount into as few chips as possible, largest first, each step working on
-		// what the larger chips left. With a blind of 100 and an amount of 7600 this gives one 50x
-		// chip (5000), two 10x (2000), one 5x (500) and one 1x (100). Any remainder below the
+		// what the larger chips left. With a blind of 1 and an amount of 76 this gives one 50x
+		// chip (50), two 10x (20), one 5x (5) and one 1x (1). Any remainder below the
 		// smallest chip is dropped by integer division and gets no chip. The blind must be
 		// non-zero on this branch, because long division by zero throws.
 		long num6 = 0, num7 = 0, num8 = 0, num9 = 0;
-		if(mTableBlind<1000){
+		if(mTableBlind<=1L){
 			num6 = num3 / (50*mTableBlind);
 			num7 = ((num3 - num6*50*mTableBlind) / (10*mTableBlind));
 			num8 = ((num3 - num6*50*mTableBlind - num7*10*mTableBlind)/(5*mTableBlind));
