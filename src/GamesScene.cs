@@ -409,7 +409,7 @@ public class GamesScene : BaseScene {
 			x += 205;
 		}
 
-		if(!IsGameDisable("tienlenmn"))
+		if(!IsGameDisable("tienlenmn") && !IsGameDisable("tienlenmnnhatantat"))
 		{
 			AddGameButton("game_tlmn_nhat_antat", BUTTON_GAME_TIENLEN_MN_NHAT_AN_TAT, x, y);
 			x += 205;
