@@ -132,11 +132,12 @@ public class LotteryLoDeBacang : MonoBehaviour
 
         // Raising the cap to the minimum makes the span zero, so the slider can only ever pick the
         // minimum stake.
-        if (mMaxKoinHave < mKoinStart)
+        long maxKoin = mMaxKoinHave;
+        if (maxKoin < mKoinStart)
         {
-            mMaxKoinHave = mKoinStart;
+            maxKoin = mKoinStart;
         }
-        long koinSo = (long)((mMaxKoinHave - mKoinStart) * ratioValue);
+        long koinSo = (long)((maxKoin - mKoinStart) * ratioValue);
         // Rounds down to the step. Example: start 1200, balance 10000, slider 0.5 gives 4400,
         // floored to 4000, stake 5200.
         long koinSo2 = (koinSo / mKoinStep) * mKoinStep;
