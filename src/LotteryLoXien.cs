@@ -80,9 +80,10 @@ public class LotteryLoXien : MonoBehaviour
 
     public void ButtonPlusClick()
     {
-        if (mKoinChoose + mKoinStep < mMaxKoinHave)
+        long koinBase = Math.Max(mKoinChoose, mKoinStart);
+        if (koinBase + mKoinStep < mMaxKoinHave)
         {
-            mKoinChoose += mKoinStep;
+            mKoinChoose = koinBase + mKoinStep;
             float ratioValue = (mKoinChoose - mKoinStart) * 1.0f / (mMaxKoinHave - mKoinStart);
             mTempStopCheckSlider = true;
             mSlider.value = ratioValue;

@@ -239,10 +239,10 @@ namespace Game.Tests
                             continue;
                         }
                         h.Do("call ConfirmBoxScript.ButtonYesClick");
-                        h.RunUntilShown("Đặt cược thành công: " + bet[2] + ", 1.000 koin.");
+                        h.RunUntilShown("Đặt cược thành công: " + bet[2] + (bet[0] == "3" ? ", 2.000" : ", 1.000") + " koin.");
                         Close(h);
                     }
-                    Assert.Equal(96000, a.Balance);
+                    Assert.Equal(95000, a.Balance);
 
                     h.Do("call LotteryScene.ButtonHistoryClick");
                     shown = h.RunUntilShown("CellHistoryLottery(Clone)/mLblContent: Lô 23");
@@ -260,12 +260,12 @@ namespace Game.Tests
                     int[] lo = drawn.Select(n => int.Parse(n.Substring(n.Length - 2))).ToArray();
                     int special = int.Parse(drawn[0]);
                     long win = 3500 * lo.Count(n => n == 23) + (special % 100 == 79 ? 70000 : 0) + (special % 1000 == 123 ? 400000 : 0)
-                        + (lo.Contains(23) && lo.Contains(45) ? 10000 : 0);
+                        + (lo.Contains(23) && lo.Contains(45) ? 20000 : 0);
 
                     h.Do("call LotteryScene.ButtonGetRewardClick");
                     shown = h.RunUntilShown("PanelMsgBox(Clone)/mLblContent: ");
                     Assert.Contains(win > 0 ? "Bạn nhận được " + RallatorUtil.FormatCurrency(win) + " koin" : "Bạn không có tiền thưởng", shown);
-                    Assert.Equal(96000 + win, a.Balance);
+                    Assert.Equal(95000 + win, a.Balance);
                     Close(h);
                     h.Do("call LotteryScene.ButtonTopClick");
                     h.Do("call LotteryScene.ButtonHistoryClick");
