@@ -84,7 +84,7 @@ public class PanelBuyIn : MonoBehaviour {
 			
 			this.mKoinValue = koin;
 			
-			UILabel lbl = TextInput.transform.Find ("Content/TextInput/LabelKoin").GetComponent<UILabel>();
+			UILabel lbl = transform.Find ("Content/TextInput/LabelKoin").GetComponent<UILabel>();
 			if(lbl != null)
 				lbl.text = RallatorUtil.FormatCurrency(mKoinValue);
 		}
