@@ -92,7 +92,8 @@ public class PanelChat : MonoBehaviour
         for (int i = 1; i <= 6; i++)
         {
             string name = "AnchorDefaultChat/ButtonDefaultChat" + i;
-            GameObject goBtn = transform.Find(name).gameObject;
+            Transform tBtn = transform.Find(name);
+            GameObject goBtn = tBtn != null ? tBtn.gameObject : null;
             if (goBtn == null)
             {
                 continue;
