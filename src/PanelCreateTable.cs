@@ -447,13 +447,13 @@ public class PanelCreateTable : MonoBehaviour {
         Debug.LogError("valuePlayer"+popUpList.value);
         Debug.LogError("Create Table" + RallatorContext.GetInstance().currentGameCode);
         int capacity = 4;
-        // Capacity defaults to 4. Xocdia gets 9 and xito gets 5. Poker gets 5 for its first item
+        // Capacity defaults to 4. Xocdia and taixiu get 9 and xito gets 5. Poker gets 5 for its first item
         // and 9 otherwise. Other games take index + 2 from the lblvaluePlayer text, or 2 if that
         // label is unset.
         if (goPopList != null)
         {
             
-            if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia"))
+            if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia") || RallatorContext.GetInstance().currentGameCode.Equals("taixiu"))
             {
                 capacity = 9;
             }
