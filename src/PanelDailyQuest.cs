@@ -49,7 +49,7 @@ public class PanelDailyQuest : MonoBehaviour
 		if (pack.status == 1)
 		{
 			// Zero means the player has not ticked the turn-off box. When it is set, status 1
-			// keeps the panel active but leaves its labels unfilled.
+			// skips this page and removes the panel.
 			if (SingletionMonoBehaviour<RemoteConfigDataFake>.Instance.GetCheckTurnOffDaily() == 0)
 			{
 				OnShowPanel(pack.koin_km, pack.koin_old, pack.day);
@@ -58,8 +58,10 @@ public class PanelDailyQuest : MonoBehaviour
 			}
 			else
 			{
+				SingletionMonoBehaviour<PanelScrollViewNapNew>.Instance.SetPageNext(-1);
 				// PanelDailyIAPDay reads this flag when deciding whether to shift itself to x 878.
 				SingletionMonoBehaviour<RemoteConfigDataFake>.Instance.isOpenPanelDailiQuest = false;
+				Destroy(gameObject);
 			}
 		}
 		else
@@ -96,7 +98,7 @@ public class PanelDailyQuest : MonoBehaviour
 	{
 		IconCheckTurnOffDaily.SetActive(true);
 		SingletionMonoBehaviour<RemoteConfigDataFake>.Instance.isOpenPanelDailiQuest = false;
-		// Storing 1 makes later SetupData calls leave the panel unfilled.
+		// Storing 1 makes later SetupData calls skip and remove the panel.
 		SingletionMonoBehaviour<RemoteConfigDataFake>.Instance.SetCheckTurnOffDaily(1);
 	}
 
