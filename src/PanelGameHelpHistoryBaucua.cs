@@ -94,9 +94,9 @@ public class PanelGameHelpHistoryBaucua : MonoBehaviour
         }
         else if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia"))
         {
-            // For xocdia the index rises before the check on every press. Beyond 4 no branch
-            // matches, and the picture stays as it is.
-            indexHistory++;
+            // For xocdia the index rises before the check on every press, but never beyond 4,
+            // so page 4 stays as it is.
+            indexHistory = Math.Min(indexHistory + 1, 4);
             if (indexHistory == 2)
             {
                 bgr.GetComponent<UISprite>().spriteName = spriteXd2;
@@ -153,9 +153,8 @@ public class PanelGameHelpHistoryBaucua : MonoBehaviour
         }
         else if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia"))
         {
-            // The index falls before the check. Below 1 no branch matches, and the sprites stay
-            // unchanged.
-            indexHistory--;
+            // The index falls before the check, but never below 1, so page 1 stays as it is.
+            indexHistory = Math.Max(indexHistory - 1, 1);
             if (indexHistory == 1)
             {
                 bgr.GetComponent<UISprite>().spriteName = spriteXd1;
