@@ -174,11 +174,11 @@ public class PanelTopNew : MonoBehaviour {
 
                 CellTopNew cell=null;
 
-                 // An existing row is reused by index i only when this username was seen before.
-                 // This assumes the earlier list order lines up with lstUserTop.
+                 // An existing row is reused only when this username was seen before; the row
+                 // created for that username is taken from lstUserTop.
                  if(lstTopNew.Length>1 && CheckUserTop(tops[i]))
                  {
-                      item = lstUserTop[i];
+                      item = lstUserTop[userTops.FindIndex(u => u.username == tops[i].username)];
                      cell = item.GetComponent<CellTopNew>();
                      // A reused row is marked as loaded, so LoadAvatar skips it.
                      cell.mIsLoadAvtImage = true;
