@@ -40,6 +40,7 @@ public class PlayerInfoScene : BaseScene
 	private bool isShowPersonalInfo;
 	private bool isShowAchiInfo;
 	private float timeUpdateCamera = 10f;
+	private Texture2D mCamPreview;
 
 	public override void Start ()
 	{
@@ -588,13 +589,13 @@ public class PlayerInfoScene : BaseScene
 			List<long> mListValue = new List<long> (new long[] {
 				minKoinGuivao, 
 				minKoinGuivao+(maxKoinGuivao-minKoinGuivao)/9, 
-				minKoinGuivao+2*(maxKoinGuivao-minKoinGuivao)/9,
-				minKoinGuivao+3*(maxKoinGuivao-minKoinGuivao)/9, 
-				minKoinGuivao+4*(maxKoinGuivao-minKoinGuivao)/9,
-				minKoinGuivao+5*(maxKoinGuivao-minKoinGuivao)/9, 
-				minKoinGuivao+6*(maxKoinGuivao-minKoinGuivao)/9,
-				minKoinGuivao+7*(maxKoinGuivao-minKoinGuivao)/9, 
-				minKoinGuivao+8*(maxKoinGuivao-minKoinGuivao)/9,
+				minKoinGuivao+2L*(maxKoinGuivao-minKoinGuivao)/9,
+				minKoinGuivao+3L*(maxKoinGuivao-minKoinGuivao)/9, 
+				minKoinGuivao+4L*(maxKoinGuivao-minKoinGuivao)/9,
+				minKoinGuivao+5L*(maxKoinGuivao-minKoinGuivao)/9, 
+				minKoinGuivao+6L*(maxKoinGuivao-minKoinGuivao)/9,
+				minKoinGuivao+7L*(maxKoinGuivao-minKoinGuivao)/9, 
+				minKoinGuivao+8L*(maxKoinGuivao-minKoinGuivao)/9,
 				maxKoinGuivao});
 			List<long> fixedValues = mListValue;
 			panel.SetSliderFixedValue(fixedValues);
@@ -754,6 +755,10 @@ public class PlayerInfoScene : BaseScene
 			GameObject goTextuteAvt = GameObject.Find("TextureAvt");
 			UITexture texture = goTextuteAvt.GetComponent<UITexture>();
 			texture.mainTexture = photo;
+			if (mCamPreview != null) {
+				Destroy (mCamPreview);
+			}
+			mCamPreview = photo;
 		}
 	}
 }
