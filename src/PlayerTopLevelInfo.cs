@@ -144,12 +144,13 @@ public class PlayerTopLevelInfo : MonoBehaviour
 	IEnumerator DownloadAndShowAvatar(Transform transform, string urlAvt)
 	{
 		WWW www = new WWW(urlAvt);
+		string username = protoUser.username;
 		yield return www;
 		byte[] arr = www.bytes;
 		// The bytes are stored before the length check, so an empty download is cached under the
 		// username too.
-		UrlAvatar.Instance.SetUrlAvatarOtherClient (new LoadAvatar (protoUser.username, arr));
-		if (arr != null && arr.Length > 0)
+		UrlAvatar.Instance.SetUrlAvatarOtherClient (new LoadAvatar (username, arr));
+		if (arr != null && arr.Length > 0 && protoUser != null && protoUser.username == username)
 		{
 			mTextureAvt = new Texture2D(200, 200);
 			mTextureAvt.LoadImage(arr);	
