@@ -134,12 +134,13 @@ public class PlayerTopRickInfo : MonoBehaviour
 	
 	IEnumerator DownloadAndShowAvatar(Transform transform, string urlAvt)
 	{
+		rallator.proto.User user = protoUser;
 		WWW www = new WWW(urlAvt);
 		yield return www;
 		byte[] arr = www.bytes;
 		// This is cached even when empty, because the store happens before the length check.
-		UrlAvatar.Instance.SetUrlAvatarOtherClient (new LoadAvatar (protoUser.username, arr));
-		if (arr != null && arr.Length > 0)
+		UrlAvatar.Instance.SetUrlAvatarOtherClient (new LoadAvatar (user.username, arr));
+		if (arr != null && arr.Length > 0 && protoUser == user)
 		{
 			mTextureAvt = new Texture2D(200, 200);
 			mTextureAvt.LoadImage(arr);	
