@@ -128,12 +128,13 @@ public class PlayerTopVipInfo : MonoBehaviour {
 	}
 
 	private IEnumerator DownloadAndShowAvatar(Transform transform, string urlAvt) {
+		string username = protoUser.username;
 		WWW www = new WWW(urlAvt);
 		yield return www;
 		byte[] arr = www.bytes;
 		// The download is cached even when it is empty.
-		SingletionMonoBehaviour<UrlAvatar>.Instance.SetUrlAvatarOtherClient (new LoadAvatar (protoUser.username, arr));
-		if (arr != null && arr.Length > 0) {
+		SingletionMonoBehaviour<UrlAvatar>.Instance.SetUrlAvatarOtherClient (new LoadAvatar (username, arr));
+		if (arr != null && arr.Length > 0 && protoUser != null && protoUser.username == username) {
 			mTextureAvt = new Texture2D(200, 200);
 			mTextureAvt.LoadImage(arr);
 			transform.GetComponent<UITexture>().mainTexture = BemUtil.CalculateTexture (200, 200, 100f, 100f, 100f, mTextureAvt);
