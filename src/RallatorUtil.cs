@@ -105,7 +105,9 @@ public class RallatorUtil
 
 		try
 		{
-			AndroidJavaObject jo = new AndroidJavaObject ("android.telephony.TelephonyManager");
+			AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
+			AndroidJavaObject jo = activity.Call<AndroidJavaObject> ("getSystemService", "phone");
 
 			var getDeviceId  = jo.Call<string> ("getDeviceId");
 
