@@ -7,7 +7,7 @@ public static class SaveSystem
 	/// Files live under the app data path in a Saves folder; Init must run before Save, or the
 	/// write fails when the folder is missing.
 	/// </summary>
-	private static readonly string SAVE_FOLDER = Application.dataPath + "/Saves/";
+	private static readonly string SAVE_FOLDER = Application.persistentDataPath + "/Saves/";
 
 	public static void Init()
 	{
