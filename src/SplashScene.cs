@@ -104,6 +104,7 @@ public class SplashScene : BaseScene
         catch (Exception e)
         {
             Debug.Log("error reading file cp info:" + e.ToString());
+            StartCoroutine(LoadCpInfo());
         }
 
         Debug.Log("---------- LOAD CONFIG ---------");
@@ -130,7 +131,9 @@ public class SplashScene : BaseScene
         string fileCpInfo = Path.Combine(Application.streamingAssetsPath, "cp_info.txt");
 
         Debug.Log("---- file cp info:" + fileCpInfo);
-        string cpInfo = string.Empty;
+        WWW www = new WWW(fileCpInfo);
+        yield return www;
+        string cpInfo = string.IsNullOrEmpty(www.error) ? www.text : string.Empty;
         Debug.Log("------------ Content file cp info:" + cpInfo);
 
         if (cpInfo == null)
