@@ -170,7 +170,7 @@ public class SwipingPage : MonoBehaviour
             {
                 // While idle, the scroll is held at the stop for the current page. Right-direction
                 // indexing needs PageNext to be at least 2.
-                if (positionDistance == POSIDISTANCE.Right && PageNext >= 2)
+                if ((positionDistance == POSIDISTANCE.Right || PageNext > LstPositionNextLeft.Length) && PageNext >= 2)
                 {
                     Scroll.localPosition = new Vector2(LstPositionNextRight[PageNext - 2], pointA.y);
                 }
