@@ -76,7 +76,7 @@ public class TaiXiuInfo : MonoBehaviour {
 		// ==> User don wasn't present on UI => run-to koin
 		if (koinPlayerBet > mPrivateKoinRunTo)
 		{
-			long addKoin = koinPlayerBet - mPrivateKoin;
+			long addKoin = koinPlayerBet - System.Math.Max(mPrivateKoin, mPrivateKoinRunTo);
 			AddPrivateKoin(addKoin);
 		}
 		
