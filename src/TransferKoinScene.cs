@@ -340,9 +340,10 @@ public class TransferKoinScene : BaseScene
         }
 
 		Debug.Log (playerId + " , " + valueKoin);
-		// The input is cleared before sending, but strKoin keeps the last amount, so a later click
-		// with an empty field resends it.
+		// The input and strKoin are cleared before sending, so a later click with an empty field
+		// does not resend the last amount.
 		mInputKoin.value = string.Empty; 
+		strKoin = string.Empty;
 		// The "sPass" prefix is part of the value handed to the session, so the server expects it
 		// in this form.
 		RallatorContext.GetInstance().session.TransferKoin (playerId, valueKoin, "sPass" + transferPwd);

@@ -361,6 +361,9 @@ namespace Game.Tests
                 h.RunUntilShown("mLblContent: Đã chuyển 20.000 Koin tới bob");
                 Assert.Equal(30000, alice.Balance);
                 Close(h);
+                // The amount field is empty after a send; a second click sends nothing.
+                h.Do("call TransferKoinScene.ButtonTransferClick");
+                Assert.Contains("LabelMessage: Số Koin không hợp lệ", h.Show());
                 h.Do("call TabTopupScript.ButtonClick \"UI Root/mGoTabSend\"");
                 h.RunUntilShown("CellLogTransfer(Clone)/LabelContent: ");
                 Assert.Contains("CellLogTransfer(Clone)/LabelName: bob", h.Show());
