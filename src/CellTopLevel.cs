@@ -150,12 +150,15 @@ public class CellTopLevel : MonoBehaviour
     }
     System.Collections.IEnumerator DownloadAndShowAvatar(Transform transform, string urlAvt)
     {        
+        string requestedUserName = protoUser.username;
         WWW www = new WWW(urlAvt);
         yield return www;
         byte[] arr = www.bytes;
         // The result is cached before its length is checked, so later rows for the same username
         // take the cached branch.
-        UrlAvatar.Instance.SetUrlAvatarOtherClient(new LoadAvatar(protoUser.username, arr));
+        UrlAvatar.Instance.SetUrlAvatarOtherClient(new LoadAvatar(requestedUserName, arr));
+        if (protoUser == null || protoUser.username != requestedUserName)
+            yield break;
         if (arr != null)
         {
             if (arr.Length > 0)

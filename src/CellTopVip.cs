@@ -166,11 +166,14 @@ public class CellTopVip : MonoBehaviour
 
     System.Collections.IEnumerator DownloadAndShowAvatar(Transform transform, string urlAvt)
     {
+        string requestedUserName = protoUser.username;
         WWW www = new WWW(urlAvt);
         yield return www;
         byte[] arr = www.bytes;
         // Cached before the length check, so later rows for this username take the cached branch.
-        UrlAvatar.Instance.SetUrlAvatarOtherClient(new LoadAvatar(protoUser.username, arr));
+        UrlAvatar.Instance.SetUrlAvatarOtherClient(new LoadAvatar(requestedUserName, arr));
+        if (protoUser == null || protoUser.username != requestedUserName)
+            yield break;
         if (arr != null)
         {
             if (arr.Length > 0)
