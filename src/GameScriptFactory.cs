@@ -65,7 +65,8 @@ public class GameScriptFactory : MonoBehaviour
 
             case "poker":
                 // Poker and xito expect both scripts on UI Root already. Each disables the other's
-                // script. Poker adds GamePoker9 only if it is missing, while xito keeps its existing GameXito.
+                // script. Poker adds GamePoker9 only if it is missing, while xito keeps its existing
+                // GameXito.
                 uiRootGo.GetComponent<GameXito>().enabled = false;
                 if (uiRootGo.GetComponent<GamePoker9>() == null)
                 {

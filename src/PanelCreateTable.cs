@@ -447,9 +447,9 @@ public class PanelCreateTable : MonoBehaviour {
         Debug.LogError("valuePlayer"+popUpList.value);
         Debug.LogError("Create Table" + RallatorContext.GetInstance().currentGameCode);
         int capacity = 4;
-        // Capacity defaults to 4. Xocdia and taixiu get 9 and xito gets 5. Poker gets 5 for its first item
-        // and 9 otherwise. Other games take index + 2 from the lblvaluePlayer text, or 2 if that
-        // label is unset.
+        // Capacity defaults to 4. Xocdia and taixiu get 9 and xito gets 5. Poker gets 5 for its
+        // first item and 9 otherwise. Other games take index + 2 from the lblvaluePlayer text, or 2
+        // if that label is unset.
         if (goPopList != null)
         {
             
