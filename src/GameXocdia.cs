@@ -118,14 +118,14 @@ public class GameXocdia : Gamb9Scene {
 	public override void Start() {
 		base.Start ();
 		GameObject gameObject = GameObject.Find("AnchorTopLeft/ButtonMenu");
-		GameObject gameObject2 = GameObject.Find("AnchorTopLeft");
+		GameObject goAnchorTopLeft = GameObject.Find("AnchorTopLeft");
 		UnityEngine.Object btnHelp = Resources.Load("ButtonHelp", typeof(UnityEngine.Object));
-		GameObject gameObject3 = NGUITools.AddChild(gameObject2, (GameObject)btnHelp);
-		ButtonBaseScript component = gameObject3.GetComponent<ButtonBaseScript>();
+		GameObject goHelp = NGUITools.AddChild(goAnchorTopLeft, (GameObject)btnHelp);
+		ButtonBaseScript btnScript = goHelp.GetComponent<ButtonBaseScript>();
 		Vector2 localPosition = (Vector2)gameObject.transform.localPosition;
 		// The help button sits 80 units below the menu button.
-		component.SetPostion(new Vector2(localPosition.x, localPosition.y - 80f));
-		component.callback = new ButtonBaseCallback(this.ButtonHelpClick);
+		btnScript.SetPostion(new Vector2(localPosition.x, localPosition.y - 80f));
+		btnScript.callback = new ButtonBaseCallback(this.ButtonHelpClick);
 		QualitySettings.vSyncCount = 1;
 		Application.targetFrameRate = 60;
 		// The virtual layout height is 640, so the width scales with aspect: 16:9 gives about
@@ -176,17 +176,17 @@ public class GameXocdia : Gamb9Scene {
 		if (gameObject == null) {
 			return;
 		}
-		GameObject gameObject2 = GameObject.Find("UI Root");
-		if (gameObject2 == null) {
+		GameObject goUIRoot = GameObject.Find("UI Root");
+		if (goUIRoot == null) {
 			return;
 		}
-		UnityEngine.Object o = Resources.Load("PanelGuide", typeof(UnityEngine.Object));
-		GameObject gameObject3 = NGUITools.AddChild(gameObject2, (GameObject)o);
-		PanelGuide component = gameObject3.GetComponent<PanelGuide>();
-		component.AddGuide("Guide/Guide2");
-		component.AddGuide("Guide/Guide5");
-		component.AddGuide("Guide/Guide6");
-		component.AddGuide("Guide/Guide7");
+		UnityEngine.Object prefab = Resources.Load("PanelGuide", typeof(UnityEngine.Object));
+		GameObject goGuide = NGUITools.AddChild(goUIRoot, (GameObject)prefab);
+		PanelGuide panelGuide = goGuide.GetComponent<PanelGuide>();
+		panelGuide.AddGuide("Guide/Guide2");
+		panelGuide.AddGuide("Guide/Guide5");
+		panelGuide.AddGuide("Guide/Guide6");
+		panelGuide.AddGuide("Guide/Guide7");
 	}
 	
 	private void SetupLayoutXocdia() {
@@ -229,9 +229,9 @@ public class GameXocdia : Gamb9Scene {
 		if (this.mArrXdPlayer != null) {
 			// Every entry must be an XocdiaPlayer, or the foreach cast throws. This loop yields
 			// the same position as the one above.
-			foreach (XocdiaPlayer xocdiaPlayer2 in this.mArrXdPlayer) {
-				if (xocdiaPlayer2.username == RallatorContext.GetInstance().username) {
-					roomMonPos = xocdiaPlayer2.serverPos;
+			foreach (XocdiaPlayer xocdiaPlayer in this.mArrXdPlayer) {
+				if (xocdiaPlayer.username == RallatorContext.GetInstance().username) {
+					roomMonPos = xocdiaPlayer.serverPos;
 				}
 			}
 		}
@@ -243,18 +243,18 @@ public class GameXocdia : Gamb9Scene {
 		this.mGamePlaying = false;
 		this.HideAllAvatar();
 		if (this.mArrXdPlayer != null) {
-			foreach (XocdiaPlayer xocdiaPlayer3 in this.mArrXdPlayer) {
-				if (xocdiaPlayer3.isPlaying) {
+			foreach (XocdiaPlayer xocdiaPlayer in this.mArrXdPlayer) {
+				if (xocdiaPlayer.isPlaying) {
 					this.mGamePlaying = true;
 				}
-				int clientPos = (int)base.mapServerPosToClientPos[xocdiaPlayer3.serverPos];
-				xocdiaPlayer3.clientPos = clientPos;
-				base.ShowInfoOnAvatar(xocdiaPlayer3);
-				if (this.IsMe(xocdiaPlayer3.username)) {
-					this.SetMoneyForPlayer(xocdiaPlayer3.serverPos, xocdiaPlayer3.balance);
+				int clientPos = (int)base.mapServerPosToClientPos[xocdiaPlayer.serverPos];
+				xocdiaPlayer.clientPos = clientPos;
+				base.ShowInfoOnAvatar(xocdiaPlayer);
+				if (this.IsMe(xocdiaPlayer.username)) {
+					this.SetMoneyForPlayer(xocdiaPlayer.serverPos, xocdiaPlayer.balance);
 				}
-				if (xocdiaPlayer3.isHost) {
-					this.mHostName = xocdiaPlayer3.username;
+				if (xocdiaPlayer.isHost) {
+					this.mHostName = xocdiaPlayer.username;
 				}
 			}
 		}
@@ -270,11 +270,11 @@ public class GameXocdia : Gamb9Scene {
 		this.CreateActionGroup();
 		base.CheckShowInvite();
 		GameObject gameObject = GameObject.Find("UI Root");
-		GameObject gameObject2 = NGUITools.AddChild(gameObject);
-		gameObject2.name = "PanelEffect";
-		UIPanel uipanel = gameObject2.AddComponent<UIPanel>();
-		uipanel.depth = DEPTH_EFFECT;
-		base.mEffect = gameObject2.AddComponent<EffectPanel>();
+		GameObject goPanelEffect = NGUITools.AddChild(gameObject);
+		goPanelEffect.name = "PanelEffect";
+		UIPanel panelEffect = goPanelEffect.AddComponent<UIPanel>();
+		panelEffect.depth = DEPTH_EFFECT;
+		base.mEffect = goPanelEffect.AddComponent<EffectPanel>();
 		base.mEffect.getAvatarScreenPointFromClientPos = new EffectPanel.GetAvatarScreenPositionDelegate(this.GetAvatarScreenPosition);
 		this.mTableBlind = StaticData.tableBlind;
 		// Above a blind of 1, the chip buttons show fixed values matching the ButtonKoin handlers.
@@ -316,8 +316,8 @@ public class GameXocdia : Gamb9Scene {
 		if (gameObject == null) {
 			return;
 		}
-		UnityEngine.Object o = Resources.Load("PopupMini", typeof(UnityEngine.Object));
-		GameObject gameObject3 = NGUITools.AddChild(gameObject, (GameObject)o);
+		UnityEngine.Object prefab = Resources.Load("PopupMini", typeof(UnityEngine.Object));
+		GameObject goPopupMini = NGUITools.AddChild(gameObject, (GameObject)prefab);
 	}
 	
 	void TestGame(){
@@ -333,16 +333,16 @@ public class GameXocdia : Gamb9Scene {
 	
 	public virtual void CreateActionGroup() {
 		ButtonBaseCallback callback = new ButtonBaseCallback(this.ButtonActionClick);
-		List<ActionItem> list = new List<ActionItem>();
-		list.Add(new ActionItem(ACTION_CANCEL_BET, "Hủy cược"));
-		list.Add(new ActionItem(ACTION_RETRY_BET, "Đặt lại"));
-		list.Add(new ActionItem(ACTION_DOUBLE_BET, "Đặt gấp đôi"));
-		mActionBtnGroup.AddActionGroup(GROUP_PLAY, list, callback,false);
-		List<ActionItem> list2 = new List<ActionItem>();
-		list2.Add(new ActionItem(ACTION_BAN_CHAN, "Bán chẵn"));
-		list2.Add(new ActionItem(ACTION_BAN_LE, "Bán lẻ"));
-		list2.Add(new ActionItem(ACTION_CAI_CAN, "Cân hết"));
-		mActionBtnGroup.AddActionGroup(GROUP_HOST, list2, callback,false);
+		List<ActionItem> playActions = new List<ActionItem>();
+		playActions.Add(new ActionItem(ACTION_CANCEL_BET, "Hủy cược"));
+		playActions.Add(new ActionItem(ACTION_RETRY_BET, "Đặt lại"));
+		playActions.Add(new ActionItem(ACTION_DOUBLE_BET, "Đặt gấp đôi"));
+		mActionBtnGroup.AddActionGroup(GROUP_PLAY, playActions, callback,false);
+		List<ActionItem> hostActions = new List<ActionItem>();
+		hostActions.Add(new ActionItem(ACTION_BAN_CHAN, "Bán chẵn"));
+		hostActions.Add(new ActionItem(ACTION_BAN_LE, "Bán lẻ"));
+		hostActions.Add(new ActionItem(ACTION_CAI_CAN, "Cân hết"));
+		mActionBtnGroup.AddActionGroup(GROUP_HOST, hostActions, callback,false);
 		mActionBtnGroup.SetActiveGroup(GROUP_PLAY, true);
 	}
 
@@ -387,8 +387,8 @@ public class GameXocdia : Gamb9Scene {
 	/// are not throttled.
 	/// </summary>
 	protected virtual void ButtonActionClick(GameObject goBtn) {
-		ButtonBaseScript component = goBtn.GetComponent<ButtonBaseScript>();
-		int buttonId = component.buttonId;
+		ButtonBaseScript btnScript = goBtn.GetComponent<ButtonBaseScript>();
+		int buttonId = btnScript.buttonId;
 		switch (buttonId) {
 		case ACTION_CANCEL_BET:
 			float interval = 5.0f;
@@ -433,36 +433,36 @@ public class GameXocdia : Gamb9Scene {
 	
 	private void RunTime() {
 		GameObject gameObject = GameObject.Find("Dia");
-		DiaView component = gameObject.GetComponent<DiaView>();
-		component.SetTotalTimeRun(this.TIME_BET);
-		component.RunTimeCicle();
+		DiaView diaView = gameObject.GetComponent<DiaView>();
+		diaView.SetTotalTimeRun(this.TIME_BET);
+		diaView.RunTimeCicle();
 	}
 	
 	private void StopRunTime() {
 		GameObject gameObject = GameObject.Find("Dia");
-		DiaView component = gameObject.GetComponent<DiaView>();
-		component.StopTimeCircle();
+		DiaView diaView = gameObject.GetComponent<DiaView>();
+		diaView.StopTimeCircle();
 	}
 	
 	private void ShakeBat() {
 		GameObject gameObject = GameObject.Find("Bat");
-		XocdiaVIew component = gameObject.GetComponent<XocdiaVIew>();
-		component.mOnMove = false;
-		component.Shake();
+		XocdiaVIew batView = gameObject.GetComponent<XocdiaVIew>();
+		batView.mOnMove = false;
+		batView.Shake();
 	}
 	
 	private void OpenBat() {
 		GameObject gameObject = GameObject.Find("Bat");
-		XocdiaVIew component = gameObject.GetComponent<XocdiaVIew>();
-		component.mOnMove = false;
-		component.nextTo = new Vector2(0f, 0f);
-		component.Open();
+		XocdiaVIew batView = gameObject.GetComponent<XocdiaVIew>();
+		batView.mOnMove = false;
+		batView.nextTo = new Vector2(0f, 0f);
+		batView.Open();
 	}
 	
 	private void CloseBat() {
 		GameObject gameObject = GameObject.Find("Bat");
-		XocdiaVIew component = gameObject.GetComponent<XocdiaVIew>();
-		component.Close();
+		XocdiaVIew batView = gameObject.GetComponent<XocdiaVIew>();
+		batView.Close();
 	}
 	
 	/// <summary>
@@ -484,19 +484,19 @@ public class GameXocdia : Gamb9Scene {
 		this.MyMoney4Le.text = RallatorUtil.FormatCurrency(lstIntValue[9]);
 		this.MyMoney1Le3Chan.text = RallatorUtil.FormatCurrency(lstIntValue[10]);
 		this.MyMoney3Le1Chan.text = RallatorUtil.FormatCurrency(lstIntValue[11]);
-		long num = lstIntValue[12];
-		long num2 = lstIntValue[13];
-		int clientPos = (int)base.mapServerPosToClientPos[(int)num];
+		long svPos = lstIntValue[12];
+		long balance = lstIntValue[13];
+		int clientPos = (int)base.mapServerPosToClientPos[(int)svPos];
 		// For this client, both the coin board and the stored context balance are updated.
-		if (this.IsMe((int)num)) {
-			this.mBoardKoin.transform.Find("Label").GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(num2);
-			RallatorContext.GetInstance().balance = num2;
+		if (this.IsMe((int)svPos)) {
+			this.mBoardKoin.transform.Find("Label").GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(balance);
+			RallatorContext.GetInstance().balance = balance;
 		}
 		else {
-			base.UpdatePlayerBalance(clientPos, num2);
+			base.UpdatePlayerBalance(clientPos, balance);
 		}
 		Vector2 screenPoint = Vector2.zero;
-		if (this.IsMe((int)num)) {
+		if (this.IsMe((int)svPos)) {
 			screenPoint = new Vector2(this.mBoardKoin.transform.localPosition.x + this.SCREEN_WIDTH / 2f, this.mBoardKoin.transform.localPosition.y);
 		}
 		else {
@@ -504,38 +504,38 @@ public class GameXocdia : Gamb9Scene {
 		}
 		foreach (GameObject gameObject in this.arrChan[clientPos]) {
 			if (gameObject != null) {
-				KoinFly component = gameObject.GetComponent<KoinFly>();
-				component.Move(screenPoint, 0.5f, true);
+				KoinFly kf = gameObject.GetComponent<KoinFly>();
+				kf.Move(screenPoint, 0.5f, true);
 			}
 		}
-		foreach (GameObject gameObject2 in this.arrLe[clientPos]) {
-			if (gameObject2 != null) {
-				KoinFly component2 = gameObject2.GetComponent<KoinFly>();
-				component2.Move(screenPoint, 0.5f, true);
+		foreach (GameObject goKoin in this.arrLe[clientPos]) {
+			if (goKoin != null) {
+				KoinFly kf = goKoin.GetComponent<KoinFly>();
+				kf.Move(screenPoint, 0.5f, true);
 			}
 		}
-		foreach (GameObject gameObject3 in this.arr4Trang[clientPos]) {
-			if (gameObject3 != null) {
-				KoinFly component3 = gameObject3.GetComponent<KoinFly>();
-				component3.Move(screenPoint, 0.5f, true);
+		foreach (GameObject goKoin in this.arr4Trang[clientPos]) {
+			if (goKoin != null) {
+				KoinFly kf = goKoin.GetComponent<KoinFly>();
+				kf.Move(screenPoint, 0.5f, true);
 			}
 		}
-		foreach (GameObject gameObject4 in this.arr4Do[clientPos]) {
-			if (gameObject4 != null) {
-				KoinFly component4 = gameObject4.GetComponent<KoinFly>();
-				component4.Move(screenPoint, 0.5f, true);
+		foreach (GameObject goKoin in this.arr4Do[clientPos]) {
+			if (goKoin != null) {
+				KoinFly kf = goKoin.GetComponent<KoinFly>();
+				kf.Move(screenPoint, 0.5f, true);
 			}
 		}
-		foreach (GameObject gameObject5 in this.arr3Trang[clientPos]) {
-			if (gameObject5 != null) {
-				KoinFly component5 = gameObject5.GetComponent<KoinFly>();
-				component5.Move(screenPoint, 0.5f, true);
+		foreach (GameObject goKoin in this.arr3Trang[clientPos]) {
+			if (goKoin != null) {
+				KoinFly kf = goKoin.GetComponent<KoinFly>();
+				kf.Move(screenPoint, 0.5f, true);
 			}
 		}
-		foreach (GameObject gameObject6 in this.arr3Do[clientPos]) {
-			if (gameObject6 != null) {
-				KoinFly component6 = gameObject6.GetComponent<KoinFly>();
-				component6.Move(screenPoint, 0.5f, true);
+		foreach (GameObject goKoin in this.arr3Do[clientPos]) {
+			if (goKoin != null) {
+				KoinFly kf = goKoin.GetComponent<KoinFly>();
+				kf.Move(screenPoint, 0.5f, true);
 			}
 		}
 		this.arrChan[clientPos] = new List<GameObject>();
@@ -564,10 +564,10 @@ public class GameXocdia : Gamb9Scene {
 		this.MyMoney4Le.text = RallatorUtil.FormatCurrency(lstIntValue[9]);
 		this.MyMoney1Le3Chan.text = RallatorUtil.FormatCurrency(lstIntValue[10]);
 		this.MyMoney3Le1Chan.text = RallatorUtil.FormatCurrency(lstIntValue[11]);
-		long num = lstIntValue[12];
-		long num2 = lstIntValue[13];
-		if (this.IsMe((int)num)) {
-			this.mBoardKoin.transform.Find("Label").GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(num2);
+		long svPos = lstIntValue[12];
+		long balance = lstIntValue[13];
+		if (this.IsMe((int)svPos)) {
+			this.mBoardKoin.transform.Find("Label").GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(balance);
 		}
 	}
 	
@@ -716,18 +716,18 @@ public class GameXocdia : Gamb9Scene {
 			CommonVectorValue cvv2 = (CommonVectorValue)kEvent.dataObject;
 			List<long> lstIntValue = cvv2.lstIntValue;
 			List<string> lstStringValue = cvv2.lstStringValue;
-			long num = lstIntValue[0];
+			long kickValue = lstIntValue[0];
 			int svPos = (int)lstIntValue[1];
-			int svPos2 = (int)lstIntValue[2];
-			if (svPos2 != -1) {
-				BasePlayer player = this.GetPlayer(getClientPosFromSvPos(svPos2));
+			int hostSvPos = (int)lstIntValue[2];
+			if (hostSvPos != -1) {
+				BasePlayer player = this.GetPlayer(getClientPosFromSvPos(hostSvPos));
 				this.mHostName = player.username;
 				this.avatarHost.SetActive(true);
 				this.imgNhaCai.SetActive(false);
 				btnLamCai.SetActive(false);
-				AvatarScript component = this.avatarHost.GetComponent<AvatarScript>();
-				component.SetAvatarInfo(player.clientPos, player.screenName, player.username, player.avatarName, player.balance, player.vipLevel);
-				component.CheckShowHostIcon(player.username);
+				AvatarScript avatarScript = this.avatarHost.GetComponent<AvatarScript>();
+				avatarScript.SetAvatarInfo(player.clientPos, player.screenName, player.username, player.avatarName, player.balance, player.vipLevel);
+				avatarScript.CheckShowHostIcon(player.username);
 				// The host is shown on avatarHost, so a host sitting at another seat has that seat
 				// hidden and offered as an invite slot.
 				if (!this.IsMe(player.username)) {
@@ -735,9 +735,9 @@ public class GameXocdia : Gamb9Scene {
 					if (gameObject != null) {
 						gameObject.SetActive(false);
 					}
-					GameObject gameObject2 = GameObject.Find("Invite" + player.clientPos);
-					if (gameObject2 != null) {
-						gameObject2.SetActive(true);
+					GameObject goInvite = GameObject.Find("Invite" + player.clientPos);
+					if (goInvite != null) {
+						goInvite.SetActive(true);
 					}
 				}
 				else {
@@ -753,7 +753,7 @@ public class GameXocdia : Gamb9Scene {
 				}
 				mActionBtnGroup.SetActiveGroup(GROUP_PLAY, true);
 			}
-			bool flag = num == 1L;
+			bool isKick = kickValue == 1L;
 			
 			BasePlayer basePlayer = this.GetPlayer(getClientPosFromSvPos(svPos));
 			// Nothing more is done when the leaver is not in the list.
@@ -797,7 +797,7 @@ public class GameXocdia : Gamb9Scene {
 			{
 				StaticData.isKicked = true;
 				Application.LoadLevel("SceneTables");
-			} else if (flag) 
+			} else if (isKick) 
 			{
 				string message = String.Format("{0} đã bị kick", basePlayer.screenName);
 				this.ShowToastMessage(message);
@@ -837,10 +837,10 @@ public class GameXocdia : Gamb9Scene {
 			if (this.IsMe(this.mHostName))
 			{
 				mActionBtnGroup.SetActiveGroup(GROUP_HOST,true);
-				GameObject gameObject3 = GameObject.Find("Dia");
-				DiaView component2 = gameObject3.GetComponent<DiaView>();
-				component2.SetTotalTimeRun(this.TIME_CAIHO);
-				component2.RunTimeCicle();
+				GameObject goDia = GameObject.Find("Dia");
+				DiaView diaView = goDia.GetComponent<DiaView>();
+				diaView.SetTotalTimeRun(this.TIME_CAIHO);
+				diaView.RunTimeCicle();
 			}
 			break;
 		}
@@ -936,17 +936,17 @@ public class GameXocdia : Gamb9Scene {
 			this.avatarHost.SetActive(true);
 			this.imgNhaCai.SetActive(false);
 			btnLamCai.SetActive(false);
-			AvatarScript component = this.avatarHost.GetComponent<AvatarScript>();
-			component.SetAvatarInfo(player.clientPos, player.screenName, player.username, player.avatarName, player.balance, player.vipLevel);
-			component.CheckShowHostIcon(player.username);
+			AvatarScript avatarScript = this.avatarHost.GetComponent<AvatarScript>();
+			avatarScript.SetAvatarInfo(player.clientPos, player.screenName, player.username, player.avatarName, player.balance, player.vipLevel);
+			avatarScript.CheckShowHostIcon(player.username);
 			if (!this.IsMe(player.username)) {
 				GameObject gameObject = GameObject.Find("Avatar" + myPos);
 				if (gameObject != null) {
 					gameObject.SetActive(false);
 				}
-				GameObject gameObject2 = GameObject.Find("Invite" + myPos);
-				if (gameObject2 != null) {
-					gameObject2.SetActive(true);
+				GameObject goInvite = GameObject.Find("Invite" + myPos);
+				if (goInvite != null) {
+					goInvite.SetActive(true);
 				}
 			}
 			else {
@@ -1064,20 +1064,20 @@ public class GameXocdia : Gamb9Scene {
 			gameObject.GetComponent<AvatarScript>().SetCallBack(new AvatarCallback(this.ClickOnAvatar));
 			this.mapClientPosToAvatar.Add(i, gameObject);
 		}
-		GameObject gameObject2 = GameObject.Find("Avatar" + 0);
-		gameObject2.GetComponent<AvatarScript>().SetCallBack(new AvatarCallback(this.ClickOnAvatar));
-		this.mapClientPosToAvatar.Add(0, gameObject2);
+		GameObject goAvatar0 = GameObject.Find("Avatar" + 0);
+		goAvatar0.GetComponent<AvatarScript>().SetCallBack(new AvatarCallback(this.ClickOnAvatar));
+		this.mapClientPosToAvatar.Add(0, goAvatar0);
 		for (int j = 1; j <= 8; j++){
-			GameObject gameObject3 = GameObject.Find("Invite" + j);
-			this.mapClientPosToInvite.Add(j, gameObject3);
+			GameObject goInvite = GameObject.Find("Invite" + j);
+			this.mapClientPosToInvite.Add(j, goInvite);
 		}
-		GameObject gameObject4 = GameObject.Find("UI Root");
-		GameObject gameObject5 = NGUITools.AddChild(gameObject4);
-		gameObject5.name = "PanelGameAction";
-		UIPanel uipanel = gameObject5.AddComponent<UIPanel>();
+		GameObject goUIRoot = GameObject.Find("UI Root");
+		GameObject goActionPanel = NGUITools.AddChild(goUIRoot);
+		goActionPanel.name = "PanelGameAction";
+		UIPanel panelAction = goActionPanel.AddComponent<UIPanel>();
 		// Depth 20 keeps the action buttons above the effect panel at depth 11.
-		uipanel.depth = 20;
-		this.mActionBtnGroup = gameObject5.AddComponent<ActionButtonGroup>();
+		panelAction.depth = 20;
+		this.mActionBtnGroup = goActionPanel.AddComponent<ActionButtonGroup>();
 		float dy = 15f;
 		if (RallatorContext.GetInstance().currentGameCode.Equals("lieng9p")){
 			dy = 20f;
@@ -1093,11 +1093,11 @@ public class GameXocdia : Gamb9Scene {
 	/// Each of seats 1-8 shows its invite exactly when its avatar is hidden. Seat 0 has no invite.
 	/// </summary>
 	protected override void CheckShowInvite() {
-		int[] list = new int[]{1,2,3,4,5,6,7,8};
-		foreach (int num in list) {
-			GameObject gameObject = (GameObject)this.mapClientPosToAvatar[num];
-			GameObject gameObject2 = (GameObject)this.mapClientPosToInvite[num];
-			gameObject2.SetActive(!gameObject.activeSelf);
+		int[] clientPositions = new int[]{1,2,3,4,5,6,7,8};
+		foreach (int clientPos in clientPositions) {
+			GameObject gameObject = (GameObject)this.mapClientPosToAvatar[clientPos];
+			GameObject goInvite = (GameObject)this.mapClientPosToInvite[clientPos];
+			goInvite.SetActive(!gameObject.activeSelf);
 		}
 	}
 	
@@ -1194,16 +1194,16 @@ public class GameXocdia : Gamb9Scene {
 	}
 	
 	protected void XocdiaKetqua(CommonVectorValue proto) {
-		List<int> list = new List<int>();
+		List<int> results = new List<int>();
 		List<long> lstIntValue = proto.lstIntValue;
-		int num = 0;
-		int num2 = 0;
+		int countChan = 0;
+		int countLe = 0;
 		for (int i = 2; i < lstIntValue.Count; i++) {
-			long num3 = lstIntValue[0];
-			long num4 = lstIntValue[1];
-			num = (int)num3;
-			num2 = (int)num4;
-			list.Add((int)lstIntValue[i]);
+			long countChanLong = lstIntValue[0];
+			long countLeLong = lstIntValue[1];
+			countChan = (int)countChanLong;
+			countLe = (int)countLeLong;
+			results.Add((int)lstIntValue[i]);
 		}
 	}
 	
@@ -1214,7 +1214,7 @@ public class GameXocdia : Gamb9Scene {
 	protected void XocdiaTinhdiem(GambResultResponse proto) {
 		List<GambPlayerResult> lstResult = proto.lstResult;
 		int point = lstResult[0].point;
-		int num = lstResult[0].tlThoi;
+		int tlThoi = lstResult[0].tlThoi;
 		this.KetQuaChanLe(point);
 		base.StartCoroutine(this.XocdiaKetquaMoney(point));
 		base.StartCoroutine(this.ShowGameResult(proto.lstResult));
@@ -1777,64 +1777,64 @@ public class GameXocdia : Gamb9Scene {
 	protected void Bet(CommonVectorValue proto) {
 		//chan le 4t 4d 3t 3d
 		List<long> lstIntValue = proto.lstIntValue;
-		List<long> list = new List<long>();
-		List<long> list2 = new List<long>();
+		List<long> lstBetMe = new List<long>();
+		List<long> lstBetTotal = new List<long>();
 		for(int i=0;i<=5;i++){
-			list2.Add( lstIntValue[i]);	
+			lstBetTotal.Add( lstIntValue[i]);	
 		}
 		for (int i=6;i<12;i++){
-			list.Add(lstIntValue[i]);
+			lstBetMe.Add(lstIntValue[i]);
 		}
-		this.SumMoneyChan.text = RallatorUtil.FormatCurrency(list2[0]);
-		this.SumMoneyLe.text = RallatorUtil.FormatCurrency(list2[1]);
-		this.SumMoney4Chan.text = RallatorUtil.FormatCurrency(list2[2]);
-		this.SumMoney4Le.text = RallatorUtil.FormatCurrency(list2[3]);
-		this.SumMoney1Le3Chan.text = RallatorUtil.FormatCurrency(list2[4]);
-		this.SumMoney3Le1Chan.text = RallatorUtil.FormatCurrency(list2[5]);
-		this.MyMoneyChan.text = RallatorUtil.FormatCurrency(list[0]);
-		this.MyMoneyLe.text = RallatorUtil.FormatCurrency(list[1]);
-		this.MyMoney4Chan.text = RallatorUtil.FormatCurrency(list[2]);
-		this.MyMoney4Le.text = RallatorUtil.FormatCurrency(list[3]);
-		this.MyMoney1Le3Chan.text = RallatorUtil.FormatCurrency(list[4]);
-		this.MyMoney3Le1Chan.text = RallatorUtil.FormatCurrency(list[5]);
+		this.SumMoneyChan.text = RallatorUtil.FormatCurrency(lstBetTotal[0]);
+		this.SumMoneyLe.text = RallatorUtil.FormatCurrency(lstBetTotal[1]);
+		this.SumMoney4Chan.text = RallatorUtil.FormatCurrency(lstBetTotal[2]);
+		this.SumMoney4Le.text = RallatorUtil.FormatCurrency(lstBetTotal[3]);
+		this.SumMoney1Le3Chan.text = RallatorUtil.FormatCurrency(lstBetTotal[4]);
+		this.SumMoney3Le1Chan.text = RallatorUtil.FormatCurrency(lstBetTotal[5]);
+		this.MyMoneyChan.text = RallatorUtil.FormatCurrency(lstBetMe[0]);
+		this.MyMoneyLe.text = RallatorUtil.FormatCurrency(lstBetMe[1]);
+		this.MyMoney4Chan.text = RallatorUtil.FormatCurrency(lstBetMe[2]);
+		this.MyMoney4Le.text = RallatorUtil.FormatCurrency(lstBetMe[3]);
+		this.MyMoney1Le3Chan.text = RallatorUtil.FormatCurrency(lstBetMe[4]);
+		this.MyMoney3Le1Chan.text = RallatorUtil.FormatCurrency(lstBetMe[5]);
 		// ACTION_BAN_LE is 12, so this reads index 12, the bettor's server position. Only the
 		// constant's value matters here.
-		long num = lstIntValue[ ACTION_BAN_LE];
-		long num2 = lstIntValue[13];
-		long num3 = lstIntValue[14];
+		long svPos = lstIntValue[ ACTION_BAN_LE];
+		long betType = lstIntValue[13];
+		long betAmount = lstIntValue[14];
 
-		long num5 = lstIntValue[15];
-		SetMoneyForPlayer((int)num, num5);
+		long balance = lstIntValue[15];
+		SetMoneyForPlayer((int)svPos, balance);
 		
 		// Splits the bet amount into as few chips as possible, largest first, each step working on
 		// what the larger chips left. With a blind of 1 and an amount of 76 this gives one 50x
 		// chip (50), two 10x (20), one 5x (5) and one 1x (1). Any remainder below the
 		// smallest chip is dropped by integer division and gets no chip. The blind must be
 		// non-zero on this branch, because long division by zero throws.
-		long num6 = 0, num7 = 0, num8 = 0, num9 = 0;
+		long countX50 = 0, countX10 = 0, countX5 = 0, countX1 = 0;
 		if(mTableBlind<=1L){
-			num6 = num3 / (50*mTableBlind);
-			num7 = ((num3 - num6*50*mTableBlind) / (10*mTableBlind));
-			num8 = ((num3 - num6*50*mTableBlind - num7*10*mTableBlind)/(5*mTableBlind));
-			num9 = ((num3 - num6*50*mTableBlind - num7*10*mTableBlind-num8*5*mTableBlind )/mTableBlind);
+			countX50 = betAmount / (50*mTableBlind);
+			countX10 = ((betAmount - countX50*50*mTableBlind) / (10*mTableBlind));
+			countX5 = ((betAmount - countX50*50*mTableBlind - countX10*10*mTableBlind)/(5*mTableBlind));
+			countX1 = ((betAmount - countX50*50*mTableBlind - countX10*10*mTableBlind-countX5*5*mTableBlind )/mTableBlind);
 		}else{
-			num6 = num3 / 5000000;
-			num7 = ((num3 - num6*5000000) / (1000000));
-			num8 = ((num3 - num6*5000000 - num7*1000000)/(100000));
-			num9 = ((num3 - num6*5000000 - num7*1000000-num8*100000 )/5000);
+			countX50 = betAmount / 5000000;
+			countX10 = ((betAmount - countX50*5000000) / (1000000));
+			countX5 = ((betAmount - countX50*5000000 - countX10*1000000)/(100000));
+			countX1 = ((betAmount - countX50*5000000 - countX10*1000000-countX5*100000 )/5000);
 		}
 
-		for (long num10 = 0; num10 < num6; num10 += 1L) {
-			this.FlyKoin((int)num2, DEFAULT_X50, (int)num);
+		for (long i = 0; i < countX50; i += 1L) {
+			this.FlyKoin((int)betType, DEFAULT_X50, (int)svPos);
 		}
-		for (long num11 = 0; num11 < num7; num11 ++) {
-			this.FlyKoin((int)num2, DEFAULT_X10, (int)num);
+		for (long i = 0; i < countX10; i ++) {
+			this.FlyKoin((int)betType, DEFAULT_X10, (int)svPos);
 		}
-		for (long num12 = 0; num12 < num8; num12 ++) {
-			this.FlyKoin((int)num2, DEFAULT_X5, (int)num);
+		for (long i = 0; i < countX5; i ++) {
+			this.FlyKoin((int)betType, DEFAULT_X5, (int)svPos);
 		}
-		for (long num13 = 0; num13 < num9; num13 ++) {
-			this.FlyKoin((int)num2, DEFAULT_X1, (int)num);
+		for (long i = 0; i < countX1; i ++) {
+			this.FlyKoin((int)betType, DEFAULT_X1, (int)svPos);
 		}
 	}
 	
@@ -1848,46 +1848,46 @@ public class GameXocdia : Gamb9Scene {
 	/// </summary>
 	protected GameObject FlyKoin(int type, int koinType, int svPos) {
 		
-		UnityEngine.Object o = Resources.Load("Koin", typeof(UnityEngine.Object));
-		GameObject gameObject = NGUITools.AddChild(this.gameplay, (GameObject)o);
-		// vector is the destination slot and to is the starting point.
-		Vector2 vector = Vector2.zero;
+		UnityEngine.Object prefab = Resources.Load("Koin", typeof(UnityEngine.Object));
+		GameObject gameObject = NGUITools.AddChild(this.gameplay, (GameObject)prefab);
+		// slotPos is the destination slot and to is the starting point.
+		Vector2 slotPos = Vector2.zero;
 		Vector2 to = Vector2.zero;
 		int myPos = getClientPosFromSvPos(svPos);
 		string spriteName = string.Empty;
 		switch (type) {
 		case TYPE_CHAN_SRV:
-			vector = (Vector2)this.betChan.transform.localPosition;
+			slotPos = (Vector2)this.betChan.transform.localPosition;
 			if(svPos != POS_NHACAI){
 				this.arrChan[myPos].Add(gameObject);	
 			}
 			break;
 		case TYPE_LE_SRV:
-			vector = (Vector2)this.betLe.transform.localPosition;
+			slotPos = (Vector2)this.betLe.transform.localPosition;
 			if(svPos != POS_NHACAI){
 				this.arrLe[myPos].Add(gameObject);	
 			}
 			break;
 		case TYPE_4TRANG:
-			vector = (Vector2)this.bet4Chan.transform.localPosition;
+			slotPos = (Vector2)this.bet4Chan.transform.localPosition;
 			if(svPos != POS_NHACAI){
 				this.arr4Trang[myPos].Add(gameObject);	
 			}
 			break;
 		case TYPE_4DO:
-			vector = (Vector2)this.bet4Le.transform.localPosition;
+			slotPos = (Vector2)this.bet4Le.transform.localPosition;
 			if(svPos != POS_NHACAI){
 				this.arr4Do[myPos].Add(gameObject);	
 			}
 			break;
 		case TYPE_3TRANG:
-			vector = (Vector2)this.bet1Le3Chan.transform.localPosition;
+			slotPos = (Vector2)this.bet1Le3Chan.transform.localPosition;
 			if(svPos != POS_NHACAI){
 				this.arr3Trang[myPos].Add(gameObject);	
 			}
 			break;
 		case TYPE_3DO:
-			vector = (Vector2)this.bet3Le1Chan.transform.localPosition;
+			slotPos = (Vector2)this.bet3Le1Chan.transform.localPosition;
 			if(svPos != POS_NHACAI){
 				this.arr3Do[myPos].Add(gameObject);
 			}
@@ -1931,14 +1931,14 @@ public class GameXocdia : Gamb9Scene {
 		}
 		// Jitter stays within ±60 horizontally and ±30 vertically (half of 100, less 20 on each
 		// side), keeping chips inside the slot box.
-		Vector2 vector2 = new Vector2(UnityEngine.Random.Range(-this.BOX_WIDTH / 2f, this.BOX_WIDTH / 2f), UnityEngine.Random.Range(-this.BOX_HEIGHT / 2f + 20f, this.BOX_HEIGHT / 2f - 20f));
+		Vector2 jitter = new Vector2(UnityEngine.Random.Range(-this.BOX_WIDTH / 2f, this.BOX_WIDTH / 2f), UnityEngine.Random.Range(-this.BOX_HEIGHT / 2f + 20f, this.BOX_HEIGHT / 2f - 20f));
 		gameObject.GetComponent<UISprite>().spriteName = spriteName;
 		gameObject.transform.localPosition = to;
-		KoinFly component = gameObject.GetComponent<KoinFly>();
-		component.mFromPlayerIndex = svPos;
-		component.mXocdia = type;
-		component.mKoinType = koinType;
-		component.Move(vector + vector2, 0.5f);
+		KoinFly kf = gameObject.GetComponent<KoinFly>();
+		kf.mFromPlayerIndex = svPos;
+		kf.mXocdia = type;
+		kf.mKoinType = koinType;
+		kf.Move(slotPos + jitter, 0.5f);
 		return gameObject;
 	}
 	
@@ -2032,25 +2032,25 @@ public class GameXocdia : Gamb9Scene {
 			return (Vector2)gameObject.transform.localPosition;
 		}
 		else if (clientPos == 1 || clientPos == 2) {
-			UIAnchor component = base.transform.Find("PanelAvatar/AnchorRight").GetComponent<UIAnchor>();
-			GameObject gameObject2 = (GameObject)this.mapClientPosToAvatar[clientPos];
-			if (gameObject2 == null) {
+			UIAnchor anchor = base.transform.Find("PanelAvatar/AnchorRight").GetComponent<UIAnchor>();
+			GameObject goAvatar = (GameObject)this.mapClientPosToAvatar[clientPos];
+			if (goAvatar == null) {
 				return new Vector2(0f, 0f);
 			}
-			return (Vector2)(gameObject2.transform.localPosition + component.transform.localPosition);
+			return (Vector2)(goAvatar.transform.localPosition + anchor.transform.localPosition);
 		}
 		else if (clientPos == 8 || clientPos == 7) {
-			UIAnchor component2 = base.transform.Find("PanelAvatar/AnchorLeft").GetComponent<UIAnchor>();
-			GameObject gameObject3 = (GameObject)this.mapClientPosToAvatar[clientPos];
-			if (gameObject3 == null) {
+			UIAnchor anchor = base.transform.Find("PanelAvatar/AnchorLeft").GetComponent<UIAnchor>();
+			GameObject goAvatar = (GameObject)this.mapClientPosToAvatar[clientPos];
+			if (goAvatar == null) {
 				return new Vector2(0f, 0f);
 			}
-			return (Vector2)(gameObject3.transform.localPosition + component2.transform.localPosition);
+			return (Vector2)(goAvatar.transform.localPosition + anchor.transform.localPosition);
 		}
 		else {
 			if (clientPos == 0) {
-				UIAnchor component3 = base.transform.Find("PanelAvatar/AnchorRight").GetComponent<UIAnchor>();
-				return (Vector2)(this.mBoardKoin.transform.localPosition + component3.transform.localPosition);
+				UIAnchor anchor = base.transform.Find("PanelAvatar/AnchorRight").GetComponent<UIAnchor>();
+				return (Vector2)(this.mBoardKoin.transform.localPosition + anchor.transform.localPosition);
 			}
 			return new Vector2(0f, 0f);
 		}
@@ -2082,8 +2082,8 @@ public class GameXocdia : Gamb9Scene {
 			int clientPos = getClientPosFromSvPos(svPos);
 			GameObject gameObject = (GameObject)this.mapClientPosToAvatar[clientPos];
 			if (gameObject != null) {
-				AvatarScript component = gameObject.GetComponent<AvatarScript>();
-				component.SetKoin(money);
+				AvatarScript avatarScript = gameObject.GetComponent<AvatarScript>();
+				avatarScript.SetKoin(money);
 			}
 		}
 		foreach (XocdiaPlayer item in mArrXdPlayer)
@@ -2105,44 +2105,44 @@ public class GameXocdia : Gamb9Scene {
 			return;
 		}
 		string resourceName = (koin >= 0L) ? "LabelKoinYellow" : "LabelKoinGrey";
-		UnityEngine.Object o = Resources.Load(resourceName, typeof(UnityEngine.Object));
-		GameObject gameObject = NGUITools.AddChild(base.gameObject, (GameObject)o);
-		LabelKoinScript component = gameObject.GetComponent<LabelKoinScript>();
-		component.SetKoin(koin);
+		UnityEngine.Object prefab = Resources.Load(resourceName, typeof(UnityEngine.Object));
+		GameObject gameObject = NGUITools.AddChild(base.gameObject, (GameObject)prefab);
+		LabelKoinScript labelScript = gameObject.GetComponent<LabelKoinScript>();
+		labelScript.SetKoin(koin);
 		Vector2 avatarScreenPosition = this.GetAvatarScreenPosition(clientPos);
-		float x = avatarScreenPosition.x;
-		float num = x;
-		float num2 = avatarScreenPosition.y - 80f;
-		float num3 = avatarScreenPosition.y + 80f;
-		float num4 = 10f;
-		Vector2 labelSize = component.GetLabelSize();
-		float x2 = labelSize.x;
-		float y = labelSize.y;
-		float num5 = 640f;
-		float num6 = 640f * UICamera.mainCamera.aspect;
-		if (x - x2 / 2f - num4 < -num6 / 2f) {
-			x = -num6 / 2f + x2 / 2f + num4;
-			num = x;
+		float fromX = avatarScreenPosition.x;
+		float toX = fromX;
+		float fromY = avatarScreenPosition.y - 80f;
+		float toY = avatarScreenPosition.y + 80f;
+		float margin = 10f;
+		Vector2 labelSize = labelScript.GetLabelSize();
+		float labelWidth = labelSize.x;
+		float labelHeight = labelSize.y;
+		float screenHeight = 640f;
+		float screenWidth = 640f * UICamera.mainCamera.aspect;
+		if (fromX - labelWidth / 2f - margin < -screenWidth / 2f) {
+			fromX = -screenWidth / 2f + labelWidth / 2f + margin;
+			toX = fromX;
 		}
-		if (x + x2 / 2f + num4 > num6 / 2f) {
-			x = num6 / 2f - x2 / 2f - num4;
-			num = x;
+		if (fromX + labelWidth / 2f + margin > screenWidth / 2f) {
+			fromX = screenWidth / 2f - labelWidth / 2f - margin;
+			toX = fromX;
 		}
-		if (num2 - y / 2f - num4 < -num5 / 2f) {
-			num2 = -num5 / 2f + y / 2f + num4;
+		if (fromY - labelHeight / 2f - margin < -screenHeight / 2f) {
+			fromY = -screenHeight / 2f + labelHeight / 2f + margin;
 		}
-		if (num2 + y / 2f + num4 > num5 / 2f) {
-			num2 = num5 / 2f - y / 2f - num4;
+		if (fromY + labelHeight / 2f + margin > screenHeight / 2f) {
+			fromY = screenHeight / 2f - labelHeight / 2f - margin;
 		}
-		if (num3 - y / 2f - num4 < -num5 / 2f) {
-			num3 = -num5 / 2f + y / 2f + num4;
+		if (toY - labelHeight / 2f - margin < -screenHeight / 2f) {
+			toY = -screenHeight / 2f + labelHeight / 2f + margin;
 		}
-		if (num3 + y / 2f + num4 > num5 / 2f) {
-			num3 = num5 / 2f - y / 2f - num4;
+		if (toY + labelHeight / 2f + margin > screenHeight / 2f) {
+			toY = screenHeight / 2f - labelHeight / 2f - margin;
 		}
-		num2 += yOffset;
-		num3 += yOffset;
-		component.Move(new Vector2(x, num2), new Vector2(num, num3));
+		fromY += yOffset;
+		toY += yOffset;
+		labelScript.Move(new Vector2(fromX, fromY), new Vector2(toX, toY));
 	}
 
 	/// <summary>
