@@ -98,13 +98,13 @@ public class GameMaubinh2 : Gamb4Scene2
         base.Start();
         SetupLayoutBinh();
         GameObject gameObject = GameObject.Find("AnchorTopLeft/ButtonMenu");
-        GameObject gameObject2 = GameObject.Find("AnchorTopLeft");
-        UnityEngine.Object original = Resources.Load("ButtonHelp", typeof(UnityEngine.Object));
-        GameObject gameObject3 = NGUITools.AddChild(gameObject2, (GameObject)original);
-        ButtonBaseScript component = gameObject3.GetComponent<ButtonBaseScript>();
-        Vector2 vector = gameObject.transform.localPosition;
-        component.SetPostion(new Vector2(vector.x, vector.y - 80f));
-        component.callback = new ButtonBaseCallback(ButtonHelpClick);
+        GameObject goAnchorTopLeft = GameObject.Find("AnchorTopLeft");
+        UnityEngine.Object prefab = Resources.Load("ButtonHelp", typeof(UnityEngine.Object));
+        GameObject goButtonHelp = NGUITools.AddChild(goAnchorTopLeft, (GameObject)prefab);
+        ButtonBaseScript btnHelp = goButtonHelp.GetComponent<ButtonBaseScript>();
+        Vector2 menuPos = gameObject.transform.localPosition;
+        btnHelp.SetPostion(new Vector2(menuPos.x, menuPos.y - 80f));
+        btnHelp.callback = new ButtonBaseCallback(ButtonHelpClick);
     }
 
     private void LateUpdate()
@@ -123,10 +123,10 @@ public class GameMaubinh2 : Gamb4Scene2
         {
             return;
         }
-        UnityEngine.Object original = Resources.Load("PanelHelpMb", typeof(UnityEngine.Object));
-        GameObject gameObject2 = NGUITools.AddChild(gameObject, (GameObject)original);
-        PanelHelpMb component = gameObject2.GetComponent<PanelHelpMb>();
-        component.SetTextHelp("- Hướng dẫn:\nKhi cuối ván sẽ so sánh thêm cây Át trong bài, với mỗi cây Át hơn sẽ được tính ăn 1 chi");
+        UnityEngine.Object prefab = Resources.Load("PanelHelpMb", typeof(UnityEngine.Object));
+        GameObject goPanelHelp = NGUITools.AddChild(gameObject, (GameObject)prefab);
+        PanelHelpMb panelHelpMb = goPanelHelp.GetComponent<PanelHelpMb>();
+        panelHelpMb.SetTextHelp("- Hướng dẫn:\nKhi cuối ván sẽ so sánh thêm cây Át trong bài, với mỗi cây Át hơn sẽ được tính ăn 1 chi");
     }
 
     private void SetupLayoutBinh()
@@ -148,11 +148,11 @@ public class GameMaubinh2 : Gamb4Scene2
         int serverPos = -1;
         if (mArrPlayer != null)
         {
-            foreach (BasePlayer current in mArrPlayer)
+            foreach (BasePlayer player in mArrPlayer)
             {
-                if (current.username == RallatorContext.GetInstance().username)
+                if (player.username == RallatorContext.GetInstance().username)
                 {
-                    serverPos = current.serverPos;
+                    serverPos = player.serverPos;
                 }
             }
         }
@@ -163,21 +163,21 @@ public class GameMaubinh2 : Gamb4Scene2
         mGamePlaying = false;
         if (mArrPlayer != null)
         {
-            foreach (BasePlayer current2 in mArrPlayer)
+            foreach (BasePlayer player in mArrPlayer)
             {
-                if (current2.isPlaying)
+                if (player.isPlaying)
                 {
                     mGamePlaying = true;
                 }
-                if (IsMe(current2.username))
+                if (IsMe(player.username))
                 {
                     mSitOnTable = true;
                     SetStandUpVisibility(true);
                 }
-                ShowInfoOnAvatar(current2);
-                if (current2.isHost)
+                ShowInfoOnAvatar(player);
+                if (player.isHost)
                 {
-                    mHostName = current2.username;
+                    mHostName = player.username;
                 }
             }
         }
@@ -190,23 +190,23 @@ public class GameMaubinh2 : Gamb4Scene2
         CheckShowHostIcon();
         CreateActionGroup();
         // Panels stack by depth: deck at 3, own cards at 4, effects at 5 on top.
-        GameObject original = (UnityEngine.Resources.Load("PanelMb2Deck") as GameObject);
-        GameObject gameObject = NGUITools.AddChild(GameObject.Find("UI Root"), original);
-        UIPanel component = gameObject.GetComponent<UIPanel>();
-        component.depth = 3;
+        GameObject prefabDeck = (UnityEngine.Resources.Load("PanelMb2Deck") as GameObject);
+        GameObject gameObject = NGUITools.AddChild(GameObject.Find("UI Root"), prefabDeck);
+        UIPanel panelDeck = gameObject.GetComponent<UIPanel>();
+        panelDeck.depth = 3;
         mDeck = gameObject.GetComponent<MaubinhDeck2>();
         mDeck.ShowDimBackground(false);
         mDeck.GetAvatarScreenPointFromClientPos = new GambDeck.GetAvatarScreenPositionDelegate(GetAvatarPositionFromClientPos);
-        UnityEngine.Object original2 = Resources.Load("PanelCardMb6h", typeof(UnityEngine.Object));
-        GameObject gameObject2 = NGUITools.AddChild(GameObject.Find("UI Root"), (GameObject)original2);
-        UIPanel component2 = gameObject2.GetComponent<UIPanel>();
-        component2.depth = 4;
-        mCard6h = gameObject2.GetComponent<CardMaubinh6h>();
-        GameObject gameObject3 = NGUITools.AddChild(GameObject.Find("UI Root"));
-        gameObject3.name = "PanelEffect";
-        UIPanel uIPanel = gameObject3.AddComponent<UIPanel>();
-        uIPanel.depth = 5;
-        mEffect = gameObject3.AddComponent<MaubinhEffectPanel>();
+        UnityEngine.Object prefabCard6h = Resources.Load("PanelCardMb6h", typeof(UnityEngine.Object));
+        GameObject goCard6h = NGUITools.AddChild(GameObject.Find("UI Root"), (GameObject)prefabCard6h);
+        UIPanel panelCard6h = goCard6h.GetComponent<UIPanel>();
+        panelCard6h.depth = 4;
+        mCard6h = goCard6h.GetComponent<CardMaubinh6h>();
+        GameObject goEffect = NGUITools.AddChild(GameObject.Find("UI Root"));
+        goEffect.name = "PanelEffect";
+        UIPanel panelEffect = goEffect.AddComponent<UIPanel>();
+        panelEffect.depth = 5;
+        mEffect = goEffect.AddComponent<MaubinhEffectPanel>();
         mEffect.getAvatarScreenPointFromClientPos = new EffectPanel.GetAvatarScreenPositionDelegate(GetAvatarPositionFromClientPos);
         UpdateTableInfo();
         if (!mSitOnTable)
@@ -228,11 +228,11 @@ public class GameMaubinh2 : Gamb4Scene2
         if (mGamePlaying)
         {
             mActionBtnGroup.SetActiveGroup(-1, true);
-            foreach (BasePlayer current in mArrPlayer)
+            foreach (BasePlayer player in mArrPlayer)
             {
-                if (current.isPlaying && !IsMe(current.username))
+                if (player.isPlaying && !IsMe(player.username))
                 {
-                    mDeck.InitCardView(current.clientPos);
+                    mDeck.InitCardView(player.clientPos);
                 }
             }
             if (!StaticData.isResume)
@@ -292,15 +292,15 @@ public class GameMaubinh2 : Gamb4Scene2
     public void CreateActionGroup()
     {
         ButtonBaseCallback callback = new ButtonBaseCallback(ButtonActionClick);
-        List<ActionItem> list = new List<ActionItem>();
-        list.Add(new ActionItem(5, "Cài đặt"));
-        mActionBtnGroup.AddActionGroup(1, list, callback, false);
-        List<ActionItem> list2 = new List<ActionItem>();
-        list2.Add(new ActionItem(7, "Xếp xong"));
-        mActionBtnGroup.AddActionGroup(6, list2, callback, false);
-        List<ActionItem> list3 = new List<ActionItem>();
-        list3.Add(new ActionItem(8, "Xếp lại"));
-        mActionBtnGroup.AddActionGroup(5, list3, callback, false);
+        List<ActionItem> lstGroupStart = new List<ActionItem>();
+        lstGroupStart.Add(new ActionItem(5, "Cài đặt"));
+        mActionBtnGroup.AddActionGroup(1, lstGroupStart, callback, false);
+        List<ActionItem> lstGroupArrange = new List<ActionItem>();
+        lstGroupArrange.Add(new ActionItem(7, "Xếp xong"));
+        mActionBtnGroup.AddActionGroup(6, lstGroupArrange, callback, false);
+        List<ActionItem> lstGroupArrangeDone = new List<ActionItem>();
+        lstGroupArrangeDone.Add(new ActionItem(8, "Xếp lại"));
+        mActionBtnGroup.AddActionGroup(5, lstGroupArrangeDone, callback, false);
     }
 
     public override void TimerNextRoundReachZero()
@@ -329,8 +329,8 @@ public class GameMaubinh2 : Gamb4Scene2
 
     protected virtual void ButtonActionClick(GameObject goBtn)
     {
-        ButtonBaseScript component = goBtn.GetComponent<ButtonBaseScript>();
-        switch (component.buttonId)
+        ButtonBaseScript btnScript = goBtn.GetComponent<ButtonBaseScript>();
+        switch (btnScript.buttonId)
         {
             case 5:
                 ShowHostActionMenu();
@@ -382,12 +382,12 @@ public class GameMaubinh2 : Gamb4Scene2
                     int maxTo = (int)joinTableResponse.maxTo;
                     if (maxTo > 0 && !mGamePlaying)
                     {
-                        bool flag = false;
+                        bool visibleBtnReady = false;
                         if (mRoundEndGame.IsButtonReadyVisible())
                         {
-                            flag = true;
+                            visibleBtnReady = true;
                         }
-                        mRoundEndGame.SetTime(maxTo, flag);
+                        mRoundEndGame.SetTime(maxTo, visibleBtnReady);
                         mRoundEndGame.ShowRunCircle();
                     }
                     if (!mGamePlaying && AmIHost())
@@ -419,31 +419,31 @@ public class GameMaubinh2 : Gamb4Scene2
                 {
                     CommonVectorValue commonVectorValue = (CommonVectorValue)kEvent.dataObject;
                     List<long> lstIntValue = commonVectorValue.lstIntValue;
-                    List<int> list = RallatorUtil.ConvertListLongToInt(lstIntValue);
-                    if (list.Count > 0)
+                    List<int> lstCardId = RallatorUtil.ConvertListLongToInt(lstIntValue);
+                    if (lstCardId.Count > 0)
                     {
-                        mCard6h.InitCard(list);
+                        mCard6h.InitCard(lstCardId);
                         mActionBtnGroup.SetActiveGroup(6, true);
                     }
                     break;
                 }
             case 8:
                 {
-                    CommonVectorValue commonVectorValue2 = (CommonVectorValue)kEvent.dataObject;
-                    var lstStringValue = commonVectorValue2.lstStringValue;
-                    var lstIntValue2 = commonVectorValue2.lstIntValue;
-                    string text = lstStringValue[0];
-                    string text2 = text;
+                    CommonVectorValue commonVectorValue = (CommonVectorValue)kEvent.dataObject;
+                    var lstStringValue = commonVectorValue.lstStringValue;
+                    var lstIntValue = commonVectorValue.lstIntValue;
+                    string username = lstStringValue[0];
+                    string displayName = username;
                     string hostPlayer = lstStringValue[1];
-                    int num = (int)lstIntValue2[0];
+                    int isKick = (int)lstIntValue[0];
                     // A flag of 1 marks a kick rather than a voluntary leave.
-                    bool flag2 = num == 1;
+                    bool kicked = isKick == 1;
                     // Host status is read before mHostName changes, to detect when this user just
                     // became host.
-                    bool flag3 = AmIHost();
-                    if (IsMe(text))
+                    bool wasHost = AmIHost();
+                    if (IsMe(username))
                     {
-                        if (flag2)
+                        if (kicked)
                         {
                             StaticData.isKicked = true;
                             Application.LoadLevel("SceneTables");
@@ -451,22 +451,22 @@ public class GameMaubinh2 : Gamb4Scene2
                     }
                     else
                     {
-                        BasePlayer player = GetPlayer(text);
+                        BasePlayer player = GetPlayer(username);
                         if (player != null)
                         {
-                            PlayerStandUp(text);
+                            PlayerStandUp(username);
                             CheckShowHostIcon();
                             if (mArrPlayer.Count <= 1)
                             {
                                 mRoundEndGame.HideContent();
                             }
-                            if (flag2)
+                            if (kicked)
                             {
-                                ShowToastMessage(text2 + " đã bị kick");
+                                ShowToastMessage(displayName + " đã bị kick");
                             }
                             mHostName = hostPlayer;
                             CheckShowHostIcon();
-                            if (!flag3 && AmIHost())
+                            if (!wasHost && AmIHost())
                             {
                                 ShowToastMessage("Bạn đã thành chủ bàn", 2f);
                             }
@@ -491,31 +491,31 @@ public class GameMaubinh2 : Gamb4Scene2
                     mShowingGameResult = false;
                     mRoundEndGame.HideContent();
                     mDeck.ShowDimBackground(false);
-                    CommonVectorValue commonVectorValue3 = (CommonVectorValue)kEvent.dataObject;
-                    List<long> lstIntValue3 = commonVectorValue3.lstIntValue;
-                    List<int> list2 = RallatorUtil.ConvertListLongToInt(lstIntValue3);
+                    CommonVectorValue commonVectorValue = (CommonVectorValue)kEvent.dataObject;
+                    List<long> lstIntValue = commonVectorValue.lstIntValue;
+                    List<int> lstCardId = RallatorUtil.ConvertListLongToInt(lstIntValue);
                     mDeck.Reset();
                     mCard6h.Reset();
                     mRoundEndGame.SetTime(mTimeEachTurn, false);
                     mRoundEndGame.ShowRunCircle();
-                    foreach (BasePlayer current in mArrPlayer)
+                    foreach (BasePlayer player in mArrPlayer)
                     {
-                        SetNameOnAvatar(current.username);
-                        current.isPlaying = true;
-                        current.isReady = false;
-                        if (!IsMe(current.username))
+                        SetNameOnAvatar(player.username);
+                        player.isPlaying = true;
+                        player.isReady = false;
+                        if (!IsMe(player.username))
                         {
-                            mDeck.InitCardView(current.clientPos);
+                            mDeck.InitCardView(player.clientPos);
                         }
                     }
                     // Only a seated player gets 13 cards; spectators get an empty list and only
                     // see others' card backs.
-                    if (list2.Count == 13)
+                    if (lstCardId.Count == 13)
                     {
                         mMePlaying = true;
                         mNeedToRegisterLeaveTable = true;
                         SoundMng.GetInstance().PlaySoundDeal13();
-                        mCard6h.InitCard(list2, true);
+                        mCard6h.InitCard(lstCardId, true);
                         mCard6h.SetRunTime(mTimeEachTurn, 0f);
                         mActionBtnGroup.SetActiveGroup(6, true);
                     }
@@ -523,15 +523,15 @@ public class GameMaubinh2 : Gamb4Scene2
                 }
             case 261:
                 {
-                    CommonVectorValue commonVectorValue4 = (CommonVectorValue)kEvent.dataObject;
-                    List<long> lstIntValue4 = commonVectorValue4.lstIntValue;
-                    List<string> lstStringValue2 = commonVectorValue4.lstStringValue;
-                    int isDone = (int)lstIntValue4[0];
-                    bool flag4 = isDone == 1;
-                    string username = lstStringValue2[0];
+                    CommonVectorValue commonVectorValue = (CommonVectorValue)kEvent.dataObject;
+                    List<long> lstIntValue = commonVectorValue.lstIntValue;
+                    List<string> lstStringValue = commonVectorValue.lstStringValue;
+                    int isDone = (int)lstIntValue[0];
+                    bool arrangeDone = isDone == 1;
+                    string username = lstStringValue[0];
                     if (IsMe(username))
                     {
-                        if (flag4)
+                        if (arrangeDone)
                         {
                             mCard6h.SetDoneMode();
                             mActionBtnGroup.SetActiveGroup(5, true);
@@ -549,16 +549,16 @@ public class GameMaubinh2 : Gamb4Scene2
                     {
                         // Assumes the user is still at the table; GetPlayer returning null would
                         // throw here.
-                        int num2 = GetPlayer(username).clientPos;
-                        if (flag4)
+                        int clientPos = GetPlayer(username).clientPos;
+                        if (arrangeDone)
                         {
                             VisibleTime(username, false);
-                            mDeck.SetArrangeDone(num2, true);
+                            mDeck.SetArrangeDone(clientPos, true);
                         }
                         else
                         {
                             VisibleTime(username, true);
-                            mDeck.SetArrangeDone(num2, false);
+                            mDeck.SetArrangeDone(clientPos, false);
                         }
                     }
                     // Brings back the arrange button group for a playing user if another group was
@@ -573,25 +573,25 @@ public class GameMaubinh2 : Gamb4Scene2
                 {
                     GambResultResponse gambResultResponse = (GambResultResponse)kEvent.dataObject;
                     mShowingGameResult = true;
-                    string hostPlayer2 = gambResultResponse.hostPlayer;
-                    string[] array = hostPlayer2.Split(new char[]
+                    string hostPlayer = gambResultResponse.hostPlayer;
+                    string[] hostParts = hostPlayer.Split(new char[]
                     {
                         '@'
                     });
-                    string text2 = string.Empty;
+                    string winnerName = string.Empty;
                     // Without a "winner@seconds" host string, no winner is assumed and the next
                     // round is 30 s away.
-                    string text3 = "30";
-                    if (array.Length == 2)
+                    string timeNextRound = "30";
+                    if (hostParts.Length == 2)
                     {
-                        text2 = array[0];
-                        text3 = array[1];
-                        Debug.Log("================== player win: " + text2);
-                        Debug.Log("================== time to next round: " + text3);
+                        winnerName = hostParts[0];
+                        timeNextRound = hostParts[1];
+                        Debug.Log("================== player win: " + winnerName);
+                        Debug.Log("================== time to next round: " + timeNextRound);
                     }
                     // Throws if the part after '@' is not an integer.
-                    int timeServer = int.Parse(text3);
-                    bool visibleBtnReady = IsMe(text2);
+                    int timeServer = int.Parse(timeNextRound);
+                    bool visibleBtnReady = IsMe(winnerName);
                     mRoundEndGame.SetTime(timeServer, visibleBtnReady);
                     mCard6h.ClearBlackLayoutForCards();
                     mActionBtnGroup.SetActiveGroup(-1, true);
@@ -608,11 +608,11 @@ public class GameMaubinh2 : Gamb4Scene2
         // Each result's lstCardId is a flat list: 3 cards of chi 3, 5 of chi 2, 5 of chi 1, then
         // 11 fixed fields, then (serverPos, amount) pairs for an sap, a -1 separator, then
         // (serverPos, amount) pairs for thang trang.
-        foreach (GambPlayerResult current in proto.lstResult)
+        foreach (GambPlayerResult playerResult in proto.lstResult)
         {
-            int num = current.point;
-            string username = current.username;
-            List<int> lstCardId = current.lstCardId;
+            int point = playerResult.point;
+            string username = playerResult.username;
+            List<int> lstCardId = playerResult.lstCardId;
             Debug.Log("------- SIZE LIST INT CARD ID:" + lstCardId.Count);
             RallatorUtil.PrintListInt(lstCardId);
             List<int> cardsChi3 = new List<int>();
@@ -647,112 +647,112 @@ public class GameMaubinh2 : Gamb4Scene2
             int typeChi = lstCardId[indexSurplus];
             // Amounts arrive as multiples of the table blind, so a 2 with a blind of 1000 becomes
             // 2000 coins.
-            long num2 = (long)lstCardId[indexSurplus + 1] * mTableBlind;
+            long koinChi1 = (long)lstCardId[indexSurplus + 1] * mTableBlind;
             int typeChi2 = lstCardId[indexSurplus + 2];
-            long num3 = (long)lstCardId[indexSurplus + 3] * mTableBlind;
+            long koinChi2 = (long)lstCardId[indexSurplus + 3] * mTableBlind;
             int typeChi3 = lstCardId[indexSurplus + 4];
-            long num4 = (long)lstCardId[indexSurplus + 5] * mTableBlind;
-            int num5 = lstCardId[indexSurplus + 6];
-            int num6 = lstCardId[indexSurplus + 7];
-            int num7 = lstCardId[indexSurplus + 8];
-            int num8 = lstCardId[indexSurplus + 9];
-            int num9 = lstCardId[indexSurplus + 10];
-            int num10 = -1;
+            long koinChi3 = (long)lstCardId[indexSurplus + 5] * mTableBlind;
+            int chiAtOn = lstCardId[indexSurplus + 6];
+            int numChiAtWinLose = lstCardId[indexSurplus + 7];
+            int allChiStatus = lstCardId[indexSurplus + 8];
+            int numChiWinLose = lstCardId[indexSurplus + 9];
+            int latTat = lstCardId[indexSurplus + 10];
+            int indexSeparator = -1;
             for (int l = indexSurplus + 11; l < lstCardId.Count; l++)
             {
                 if (lstCardId[l] == -1)
                 {
-                    num10 = l;
+                    indexSeparator = l;
                     break;
                 }
             }
             // With no -1 separator the list cannot be split, and this leaves the parse loop, so
             // players after this one get no result entry.
-            if (num10 < 0)
+            if (indexSeparator < 0)
             {
                 break;
             }
             // Pairs between the fixed fields and the separator; with the separator at index 28
             // that is (28 - 24) / 2 = 2 an sap entries.
-            var num11 = (num10 - (indexSurplus + 11)) / 2;
-            List<SpecialWinStatus> list = new List<SpecialWinStatus>();
-            for (int m = 0; m < num11; m++)
+            var numAnSap = (indexSeparator - (indexSurplus + 11)) / 2;
+            List<SpecialWinStatus> lstAnSap = new List<SpecialWinStatus>();
+            for (int m = 0; m < numAnSap; m++)
             {
-                int num12 = lstCardId[indexSurplus + 11 + m * 2];
-                long num13 = lstCardId[indexSurplus + 11 + (m * 2 + 1)] * mTableBlind;
+                int serverPosThua = lstCardId[indexSurplus + 11 + m * 2];
+                long koinThua = lstCardId[indexSurplus + 11 + (m * 2 + 1)] * mTableBlind;
                 Debug.Log("--------- ======================================================== -------------");
                 Debug.Log(string.Concat(new object[]
                 {
                     "------------ server pos: ",
-                    (this.GetPlayer(current.username) != null ? this.GetPlayer(current.username).serverPos : -1),
+                    (this.GetPlayer(playerResult.username) != null ? this.GetPlayer(playerResult.username).serverPos : -1),
                     "  an sap:   ",
-                    num12
+                    serverPosThua
                 }));
-                list.Add(new SpecialWinStatus(num12, num13));
+                lstAnSap.Add(new SpecialWinStatus(serverPosThua, koinThua));
             }
-            int num14 = num10 + 1;
+            int indexThangTrang = indexSeparator + 1;
             // Everything after the separator is thang trang pairs; an odd trailing value is
             // dropped by the integer division.
-            int num15 = (lstCardId.Count - num14) / 2;
-            List<SpecialWinStatus> list2 = new List<SpecialWinStatus>();
-            for (int n = 0; n < num15; n++)
+            int numThangTrang = (lstCardId.Count - indexThangTrang) / 2;
+            List<SpecialWinStatus> lstThangTrang = new List<SpecialWinStatus>();
+            for (int n = 0; n < numThangTrang; n++)
             {
-                int num16 = lstCardId[num14 + n * 2];
-                long num17 = (long)lstCardId[num14 + (n * 2 + 1)] * mTableBlind;
+                int serverPosThua = lstCardId[indexThangTrang + n * 2];
+                long koinThua = (long)lstCardId[indexThangTrang + (n * 2 + 1)] * mTableBlind;
                 Debug.Log("--------- ======================================================== -------------");
                 Debug.Log(string.Concat(new object[]
                 {
                     "------------ server pos: ",
-                    (this.GetPlayer(current.username) != null ? this.GetPlayer(current.username).serverPos : -1),
+                    (this.GetPlayer(playerResult.username) != null ? this.GetPlayer(playerResult.username).serverPos : -1),
                     "  thang trang:   ",
-                    num16
+                    serverPosThua
                 }));
-                list2.Add(new SpecialWinStatus(num16, num17));
+                lstThangTrang.Add(new SpecialWinStatus(serverPosThua, koinThua));
             }
-            Maubinh2Result item = new Maubinh2Result();
-            item.mUsername = current.username;
-            BasePlayer player = GetPlayer(current.username);
+            Maubinh2Result mbResult = new Maubinh2Result();
+            mbResult.mUsername = playerResult.username;
+            BasePlayer player = GetPlayer(playerResult.username);
             // A result for a user no longer at the table is skipped after parsing, so it never
             // shows in the animation or the payout.
             if (player == null)
             {
                 continue;
             }
-            item.mClientPos = player.clientPos;
-            item.lstCardIdChi1 = cardsChi1;
-            item.lstCardIdChi2 = cardsChi2;
-            item.lstCardIdChi3 = cardsChi3;
+            mbResult.mClientPos = player.clientPos;
+            mbResult.lstCardIdChi1 = cardsChi1;
+            mbResult.lstCardIdChi2 = cardsChi2;
+            mbResult.lstCardIdChi3 = cardsChi3;
             // Card order matches the wire order, chi 3 first, which is the order ShowCard and
             // ShowAllCard receive.
-            item.lstAllCardId.AddRange(cardsChi3);
-            item.lstAllCardId.AddRange(cardsChi2);
-            item.lstAllCardId.AddRange(cardsChi1);
-            item.typeChi1 = typeChi;
-            item.typeChi2 = typeChi2;
-            item.typeChi3 = typeChi3;
-            item.koinChi1 = num2;
-            item.koinChi2 = num3;
-            item.koinChi3 = num4;
-            item.chiAtOn = (num5 == 1);
-            item.numChiAtWinLose = num6;
-            item.allChiStatus = num7;
-            item.numChiWinLose = num8;
-            item.latTat = (num9 == 1);
-            item.lstAnSap = list;
-            item.lstThangTrang = list2;
-            if (item.latTat)
+            mbResult.lstAllCardId.AddRange(cardsChi3);
+            mbResult.lstAllCardId.AddRange(cardsChi2);
+            mbResult.lstAllCardId.AddRange(cardsChi1);
+            mbResult.typeChi1 = typeChi;
+            mbResult.typeChi2 = typeChi2;
+            mbResult.typeChi3 = typeChi3;
+            mbResult.koinChi1 = koinChi1;
+            mbResult.koinChi2 = koinChi2;
+            mbResult.koinChi3 = koinChi3;
+            mbResult.chiAtOn = (chiAtOn == 1);
+            mbResult.numChiAtWinLose = numChiAtWinLose;
+            mbResult.allChiStatus = allChiStatus;
+            mbResult.numChiWinLose = numChiWinLose;
+            mbResult.latTat = (latTat == 1);
+            mbResult.lstAnSap = lstAnSap;
+            mbResult.lstThangTrang = lstThangTrang;
+            if (mbResult.latTat)
             {
                 Debug.Log("=========================================================================================");
                 Debug.Log("=========================================================================================");
-                Debug.Log(" -- Lat tat " + item.mUsername + " type chi: " + item.allChiStatus);
+                Debug.Log(" -- Lat tat " + mbResult.mUsername + " type chi: " + mbResult.allChiStatus);
             }
-            item.totalKoinWinLose = current.money;
-            item.newBalance = current.balance;
-            lstMbResult.Add(item);
+            mbResult.totalKoinWinLose = playerResult.money;
+            mbResult.newBalance = playerResult.balance;
+            lstMbResult.Add(mbResult);
             // lstMbResult loses the lat tat players below, while lstMbResult2 keeps every player
             // for the final payout and the player count check.
-            lstMbResult2.Add(item);
-            if (!IsMe(current.username))
+            lstMbResult2.Add(mbResult);
+            if (!IsMe(playerResult.username))
             {
                 mDeck.SetArrangeDone(player.clientPos, true);
             }
@@ -833,38 +833,38 @@ public class GameMaubinh2 : Gamb4Scene2
             {
                 foreach (Maubinh2Result cur2 in lstMbResult)
                 {
-                    long num18;
-                    List<int> array;
+                    long koinChi;
+                    List<int> lstCardIdChi;
                     int typeChi;
                     if (chi == 1)
                     {
-                        array = cur2.lstCardIdChi1;
+                        lstCardIdChi = cur2.lstCardIdChi1;
                         typeChi = cur2.typeChi1;
-                        num18 = cur2.koinChi1;
+                        koinChi = cur2.koinChi1;
                     }
                     else if (chi == 2)
                     {
-                        array = cur2.lstCardIdChi2;
+                        lstCardIdChi = cur2.lstCardIdChi2;
                         typeChi = cur2.typeChi2;
-                        num18 = cur2.koinChi2;
+                        koinChi = cur2.koinChi2;
                     }
                     else
                     {
-                        array = cur2.lstCardIdChi3;
+                        lstCardIdChi = cur2.lstCardIdChi3;
                         typeChi = cur2.typeChi3;
-                        num18 = cur2.koinChi3;
+                        koinChi = cur2.koinChi3;
                     }
                     if (IsMe(cur2.mUsername))
                     {
-                        mCard6h.ShowCard(array, chi);
+                        mCard6h.ShowCard(lstCardIdChi, chi);
                     }
                     else
                     {
-                        mDeck.FlipChiCard(cur2.mClientPos, chi, array);
+                        mDeck.FlipChiCard(cur2.mClientPos, chi, lstCardIdChi);
                     }
-                    string binhSpriteName2 = MaubinhChiChecker.getBinhSpriteName(typeChi);
-                    mEffect.AddOnAvatarEffectToPos(cur2.mClientPos, binhSpriteName2);
-                    mEffect.AddKoinEffectToPos(cur2.mClientPos, num18);
+                    string binhSpriteName = MaubinhChiChecker.getBinhSpriteName(typeChi);
+                    mEffect.AddOnAvatarEffectToPos(cur2.mClientPos, binhSpriteName);
+                    mEffect.AddKoinEffectToPos(cur2.mClientPos, koinChi);
                 }
                 SoundMng.GetInstance().PlaySoundFlipCard();
                 if (chi < 3)
