@@ -46,8 +46,8 @@ public class InputHandler
                     {
                         using (MemoryStream memoryStream = new MemoryStream(packet.body))
                         {
-                            PbMethodSerializer pbMethodSerializer2 = new PbMethodSerializer();
-                            LoginResponse loginResponse = (LoginResponse)((TypeModel)pbMethodSerializer2).Deserialize((Stream)memoryStream, (object)null, typeof(LoginResponse));
+                            PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
+                            LoginResponse loginResponse = (LoginResponse)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(LoginResponse));
                             RallatorContext.GetInstance().isKoinOnSale = loginResponse.hasKM;
                             // With a seed code, the resume reply only triggers re-authentication;
                             // no event is raised for it.
@@ -57,9 +57,9 @@ public class InputHandler
                                 RallatorContext.GetInstance().session.TransmitAuth(loginResponse.seedCode);
                                 RallatorContext.GetInstance().lstDisableGame = loginResponse.lstDisableGame;
                                 List<string> lstDisableGame = loginResponse.lstDisableGame;
-                                foreach (string current in lstDisableGame)
+                                foreach (string disabledGame in lstDisableGame)
                                 {
-                                    Debug.Log((object)("----- disable game:" + current + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
+                                    Debug.Log((object)("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
                                 }
                             }
                             else
@@ -68,10 +68,10 @@ public class InputHandler
                                 if (loginResponse.lstDisableGame != null)
                                 {
                                     RallatorContext.GetInstance().lstDisableGame = loginResponse.lstDisableGame;
-                                    List<string> lstDisableGame2 = loginResponse.lstDisableGame;
-                                    foreach (string current2 in lstDisableGame2)
+                                    List<string> lstDisableGame = loginResponse.lstDisableGame;
+                                    foreach (string disabledGame in lstDisableGame)
                                     {
-                                        Debug.Log((object)("----- disable game:" + current2 + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
+                                        Debug.Log((object)("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
                                     }
                                 }
                             }
@@ -83,9 +83,9 @@ public class InputHandler
                     {
                         using (MemoryStream memoryStream = new MemoryStream(packet.body))
                         {
-                            PbMethodSerializer pbMethodSerializer3 = new PbMethodSerializer();
-                            CommonVectorValue commonVectorValue2 = (CommonVectorValue)((TypeModel)pbMethodSerializer3).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
-                            List<string> lstStringValue = commonVectorValue2.lstStringValue;
+                            PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
+                            CommonVectorValue commonVectorValue = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                            List<string> lstStringValue = commonVectorValue.lstStringValue;
                             string text = lstStringValue[1];
                             string text2 = lstStringValue[2];
                         }
@@ -96,8 +96,8 @@ public class InputHandler
                     {
                         using (MemoryStream memoryStream = new MemoryStream(packet.body))
                         {
-                            PbMethodSerializer pbMethodSerializer3 = new PbMethodSerializer();
-                            LoginResponse loginResponse = (LoginResponse)((TypeModel)pbMethodSerializer3).Deserialize((Stream)memoryStream, (object)null, typeof(LoginResponse));
+                            PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
+                            LoginResponse loginResponse = (LoginResponse)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(LoginResponse));
                             // A login reply that carries a seed sends the auth step and raises no
                             // login event. Only the reply without a seed reaches the app, as event
                             // 2.
@@ -108,10 +108,10 @@ public class InputHandler
                                 if (loginResponse.lstDisableGame != null)
                                 {
                                     RallatorContext.GetInstance().lstDisableGame = loginResponse.lstDisableGame;
-                                    List<string> lstDisableGame3 = loginResponse.lstDisableGame;
-                                    foreach (string current3 in lstDisableGame3)
+                                    List<string> lstDisableGame = loginResponse.lstDisableGame;
+                                    foreach (string disabledGame in lstDisableGame)
                                     {
-                                        Debug.Log((object)("----- disable game:" + current3 + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
+                                        Debug.Log((object)("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
                                     }
                                 }
                             }
@@ -120,10 +120,10 @@ public class InputHandler
                                 if (loginResponse.lstDisableGame != null)
                                 {
                                     RallatorContext.GetInstance().lstDisableGame = loginResponse.lstDisableGame;
-                                    List<string> lstDisableGame3 = loginResponse.lstDisableGame;
-                                    foreach (string current3 in lstDisableGame3)
+                                    List<string> lstDisableGame = loginResponse.lstDisableGame;
+                                    foreach (string disabledGame in lstDisableGame)
                                     {
-                                        Debug.Log((object)("----- disable game:" + current3 + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
+                                        Debug.Log((object)("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
                                     }
                                 }
 
@@ -145,40 +145,40 @@ public class InputHandler
                             // The raw flat list is kept as well as the parsed ranges, so both stay
                             // available to callers.
                             StaticData.lstblind = lstIntValue;
-                            List<BlindRange> list = new List<BlindRange>();
-                            List<long> list2 = new List<long>();
+                            List<BlindRange> blindRanges = new List<BlindRange>();
+                            List<long> buffer = new List<long>();
                             for (int i = 0; i < lstIntValue.Count; i++)
                             {
-                                long num = lstIntValue[i];
+                                long value = lstIntValue[i];
                                 // Groups of values end with -1. A -1 closes a group only once at
                                 // least three values are buffered (min, max and one or more fixed
                                 // stakes). Otherwise -1 is kept as an ordinary value. Values after
                                 // the last closing -1 are dropped. Example: 100,500,10,20,-1 gives
                                 // min 100, max 500, fixed [10,20].
-                                if (list2.Count >= 3 && num == -1)
+                                if (buffer.Count >= 3 && value == -1)
                                 {
                                     BlindRange blindRange = new BlindRange();
-                                    blindRange.minBalance = list2[0];
-                                    blindRange.maxBalance = list2[1];
+                                    blindRange.minBalance = buffer[0];
+                                    blindRange.maxBalance = buffer[1];
                                     // Removing min and max leaves only the fixed stakes in the
                                     // buffer, so the rest can be copied in one go.
-                                    list2.RemoveRange(0, 2);
+                                    buffer.RemoveRange(0, 2);
                                     List<long> lstFixedValue = blindRange.lstFixedValue;
-                                    lstFixedValue.AddRange(list2);
-                                    list.Add(blindRange);
+                                    lstFixedValue.AddRange(buffer);
+                                    blindRanges.Add(blindRange);
                                     // A new buffer is needed because lstFixedValue received a copy
                                     // of the items, not the list itself.
-                                    list2 = new List<long>();
+                                    buffer = new List<long>();
                                 }
                                 else
                                 {
-                                    list2.Add(num);
+                                    buffer.Add(value);
                                 }
                             }
 
                             // The whole list is replaced, not merged, so each packet fully defines
                             // the current ranges.
-                            RallatorContext.GetInstance().mLstBlindRange = list;
+                            RallatorContext.GetInstance().mLstBlindRange = blindRanges;
                         }
 
                         break;
@@ -187,8 +187,8 @@ public class InputHandler
                 {
                     using (MemoryStream memoryStream = new MemoryStream(packet.body))
                     {
-                        PbMethodSerializer pbMethodSerializer5 = new PbMethodSerializer();
-                        CommonVectorValue proto = (CommonVectorValue)((TypeModel)pbMethodSerializer5).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                        PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
+                        CommonVectorValue proto = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
                         this.ParsePriceLegend(proto);
                     }
 
@@ -198,9 +198,9 @@ public class InputHandler
                 {
                     using (MemoryStream memoryStream = new MemoryStream(packet.body))
                     {
-                        PbMethodSerializer pbMethodSerializer9 = new PbMethodSerializer();
-                        CommonVectorValue proto5 = (CommonVectorValue)((TypeModel)pbMethodSerializer9).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
-                        this.ParsePaymentData(proto5);
+                        PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
+                        CommonVectorValue proto = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                        this.ParsePaymentData(proto);
                     }
 
                     break;
@@ -209,9 +209,9 @@ public class InputHandler
                 {
                     using (MemoryStream memoryStream = new MemoryStream(packet.body))
                     {
-                        PbMethodSerializer pbMethodSerializer6 = new PbMethodSerializer();
-                        CommonVectorValue proto2 = (CommonVectorValue)((TypeModel)pbMethodSerializer6).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
-                        this.ParseIAP(proto2);
+                        PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
+                        CommonVectorValue proto = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                        this.ParseIAP(proto);
                     }
 
                     break;
@@ -220,9 +220,9 @@ public class InputHandler
                 {
                     using (MemoryStream memoryStream = new MemoryStream(packet.body))
                     {
-                        PbMethodSerializer pbMethodSerializer8 = new PbMethodSerializer();
-                        CommonVectorValue proto4 = (CommonVectorValue)((TypeModel)pbMethodSerializer8).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
-                        this.ParseLogNap(proto4);
+                        PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
+                        CommonVectorValue proto = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                        this.ParseLogNap(proto);
                     }
 
                     break;
@@ -231,9 +231,9 @@ public class InputHandler
                 {
                     using (MemoryStream memoryStream = new MemoryStream(packet.body))
                     {
-                        PbMethodSerializer pbMethodSerializer7 = new PbMethodSerializer();
-                        CommonVectorValue proto3 = (CommonVectorValue)((TypeModel)pbMethodSerializer7).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
-                        this.ParseQuyenLoi(proto3);
+                        PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
+                        CommonVectorValue proto = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                        this.ParseQuyenLoi(proto);
                     }
 
                     break;
@@ -254,16 +254,16 @@ public class InputHandler
                     }
                 default:
                     {
-                        int serviceId2 = packet.serviceId;
-                        KEvent kEventFromData2 = this.GetKEventFromData(serviceId2, packet.body);
-                        if (kEventFromData2 != null)
+                        int serviceId = packet.serviceId;
+                        KEvent kEventFromData = this.GetKEventFromData(serviceId, packet.body);
+                        if (kEventFromData != null)
                         {
-                            if (serviceId2 == 63994)
+                            if (serviceId == 63994)
                             {
                                 Debug.Log((object)"------------ Send event msg popup to scene");
                             }
 
-                            RallatorContext.GetInstance().ProcessKEvent(kEventFromData2);
+                            RallatorContext.GetInstance().ProcessKEvent(kEventFromData);
                         }
                         else
                         {
@@ -295,24 +295,24 @@ public class InputHandler
 		{
 			List<long> lstIntValue = proto.lstIntValue;
 			List<string> lstStringValue = proto.lstStringValue;
-			List<IapLegend> list = new List<IapLegend>();
+			List<IapLegend> iapLegends = new List<IapLegend>();
 			for (int i = 0; i < lstIntValue.Count; i++)
 			{
-				long num = lstIntValue[i];
-				long num2 = num;
-				int num3 = 1;
+				long baseAmount = lstIntValue[i];
+				long bonus = baseAmount;
+				int multiplier = 1;
 				string str = "1";
 				if (lstStringValue.Count - 1 >= i)
 				{
 					str = lstStringValue[i];
 				}
-				int.TryParse(str, out num3);
-				num2 = num * (long)num3;
-				Debug.Log((object)("------- Ty gia iap: " + num + " - km:" + num2));
-				list.Add(new IapLegend(num, num2));
+				int.TryParse(str, out multiplier);
+				bonus = baseAmount * (long)multiplier;
+				Debug.Log((object)("------- Ty gia iap: " + baseAmount + " - km:" + bonus));
+				iapLegends.Add(new IapLegend(baseAmount, bonus));
 			}
 			// Only assigned after the whole loop succeeds, so a failure keeps the previous table.
-			RallatorContext.GetInstance().mLstIapLegend = list;
+			RallatorContext.GetInstance().mLstIapLegend = iapLegends;
 		}
 		catch (Exception ex)
 		{
@@ -333,14 +333,14 @@ public class InputHandler
 		paymentInfo.mHtmlTyGia = lstStringValue[0];
 		// Set before the loop, so this value is already updated even if a later index throws.
 		RallatorContext.GetInstance().htmlTygia = paymentInfo.mHtmlTyGia;
-		int num = (int)lstIntValue[0];
-		int num2 = (int)lstIntValue[1];
+		int theCaoStatus = (int)lstIntValue[0];
+		int mobiStatus = (int)lstIntValue[1];
 		int isXsollaActive = (int)lstIntValue[2];
-		int num3 = (int)lstIntValue[3];
-		Debug.Log((object)("------- Mobi status:" + num2));
-		Debug.Log((object)("------ iap status: " + num3));
-		paymentInfo.SetTheCaoStatus(isXsollaActive, num2, num);
-		paymentInfo.mIapStatus = num3;
+		int iapStatus = (int)lstIntValue[3];
+		Debug.Log((object)("------- Mobi status:" + mobiStatus));
+		Debug.Log((object)("------ iap status: " + iapStatus));
+		paymentInfo.SetTheCaoStatus(isXsollaActive, mobiStatus, theCaoStatus);
+		paymentInfo.mIapStatus = iapStatus;
 		Debug.Log((object)("------ Num sms = :" + (lstIntValue.Count - 4) / 2));
 		// Example: 10 ints give (10-4)/2 = 3 entries, using ints 4 to 9 and strings 1 to 9. An odd
 		// trailing int is ignored by the integer division.
@@ -388,18 +388,18 @@ public class InputHandler
 		{
 			List<string> lstStringValue = proto.lstStringValue;
 			List<long> lstIntValue = proto.lstIntValue;
-			string str = string.Empty;
-			int num = 1;
-			foreach (long item in lstIntValue)
+			string benefitLines = string.Empty;
+			int index = 1;
+			foreach (long vipLevel in lstIntValue)
 			{
-				string vipTittleFromLevel = RallatorUtil.GetVipTittleFromLevel((int)item);
-				string vipImageNameFromLevel = RallatorUtil.GetVipImageNameFromLevel((int)item);
-				string str2 = lstStringValue[num];
-				num++;
-				string str3 = str;
-				str = str3 + string.Empty + vipTittleFromLevel + ": " + str2 + "\n";
+				string vipTittleFromLevel = RallatorUtil.GetVipTittleFromLevel((int)vipLevel);
+				string vipImageNameFromLevel = RallatorUtil.GetVipImageNameFromLevel((int)vipLevel);
+				string benefit = lstStringValue[index];
+				index++;
+				string previousLines = benefitLines;
+				benefitLines = previousLines + string.Empty + vipTittleFromLevel + ": " + benefit + "\n";
 			}
-			string text = lstStringValue[0] + "\n\nBảng mô tả quyền lợi các VIP khi nạp tiền (Sắp xếp từ thấp lên cao)\n\n" + str + string.Empty;
+			string text = lstStringValue[0] + "\n\nBảng mô tả quyền lợi các VIP khi nạp tiền (Sắp xếp từ thấp lên cao)\n\n" + benefitLines + string.Empty;
 			RallatorContext.GetInstance().htmlQuyenloi = text;
 			Debug.Log((object)("================> log quyen loi" + text));
 		}
@@ -420,53 +420,53 @@ public class InputHandler
 		{
 			List<string> lstStringValue = proto.lstStringValue;
 			int num = 0;
-			int num2 = -1;
-			int num3 = -1;
+			int cardIndex = -1;
+			int afterXsollaIndex = -1;
 			for (int i = num + 1; i < lstStringValue.Count; i++)
 			{
 				if (lstStringValue[i].Equals("xsolla"))
 				{
-					num3 = i + 1;
+					afterXsollaIndex = i + 1;
 				}
 			}
-            string htmlTyGia = lstStringValue[num3 + 1];
-            string htmlLogNapAll = lstStringValue[num3 + 2];
-            string htmlNewCard = lstStringValue[num3 + 3];
+            string htmlTyGia = lstStringValue[afterXsollaIndex + 1];
+            string htmlLogNapAll = lstStringValue[afterXsollaIndex + 2];
+            string htmlNewCard = lstStringValue[afterXsollaIndex + 3];
             // Assigned before the legends are parsed, so a later parse error leaves this updated
             // while the two lists keep their old values.
             RallatorContext.GetInstance().htmlNewCard = htmlNewCard;
-			List<long> list = new List<long>();
+			List<long> smsLegend = new List<long>();
 			// Every value here must parse as a long. A stray text entry throws, and the catch
 			// keeps the old lists.
 			for (int j = num + 1; j < lstStringValue.Count; j += 2)
 			{
-				string value = lstStringValue[j];
-				string value2 = lstStringValue[j + 1];
-				long item = long.Parse(value);
-				long item2 = long.Parse(value2);
-				list.Add(item);
-				list.Add(item2);
-				string text2 = lstStringValue[j + 2];
-				if (text2 == "card")
+				string priceText = lstStringValue[j];
+				string koinText = lstStringValue[j + 1];
+				long price = long.Parse(priceText);
+				long koin = long.Parse(koinText);
+				smsLegend.Add(price);
+				smsLegend.Add(koin);
+				string marker = lstStringValue[j + 2];
+				if (marker == "card")
 				{
-					num2 = j + 2;
+					cardIndex = j + 2;
 					break;
 				}
 			}
-			RallatorContext.GetInstance().lstSmsLegend = list;
-			List<long> list2 = new List<long>();
+			RallatorContext.GetInstance().lstSmsLegend = smsLegend;
+			List<long> cardLegend = new List<long>();
 			// A missing trailing partner in the last pair throws and the card legend is not
 			// replaced.
-			for (int k = num2 + 1; k < lstStringValue.Count; k += 2)
+			for (int k = cardIndex + 1; k < lstStringValue.Count; k += 2)
 			{
 				string value3 = lstStringValue[k];
 				string value4 = lstStringValue[k + 1];
 				long item3 = long.Parse(value3);
 				long item4 = long.Parse(value4);
-				list2.Add(item3);
-				list2.Add(item4);
+				cardLegend.Add(item3);
+				cardLegend.Add(item4);
 			}
-			RallatorContext.GetInstance().lstCardLegend = list2;
+			RallatorContext.GetInstance().lstCardLegend = cardLegend;
 		}
 		catch (Exception ex)
 		{
@@ -488,16 +488,16 @@ public class InputHandler
 		using (MemoryStream memoryStream = new MemoryStream(data))
 		{
 			PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
-			int eventIdFromServiceId2 = this.GetEventIdFromServiceId(serviceId);
+			int eventIdFromServiceId = this.GetEventIdFromServiceId(serviceId);
 			Type typeOfProtoFromServiceId = this.GetTypeOfProtoFromServiceId(serviceId);
 			if (typeOfProtoFromServiceId == null)
 			{
-				return new KEvent(eventIdFromServiceId2, serviceId);
+				return new KEvent(eventIdFromServiceId, serviceId);
 			}
 			// The type depends on the service code alone, except for 61, which depends on the
 			// current game, so the lookup must run at dispatch time.
 			object proto = ((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeOfProtoFromServiceId);
-			KEvent result = new KEvent(eventIdFromServiceId2, proto, serviceId);
+			KEvent result = new KEvent(eventIdFromServiceId, proto, serviceId);
 			return result;
 		}
 	}
