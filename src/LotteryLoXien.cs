@@ -220,8 +220,8 @@ public class LotteryLoXien : MonoBehaviour
             GameObject mItem = mListTextLoXien[i];
             UIInput inputText = mItem.GetComponent<UIInput>();
             string sNumber = inputText.value.Trim();
-            int num2 = 0;
-            bool longType = int.TryParse(sNumber, out num2);
+            int parsed = 0;
+            bool longType = int.TryParse(sNumber, out parsed);
             if (sNumber.Length != 2 || !longType)
             {
                 sceneLottery.ShowToastMessage("Số đặt cược phải ở trong khoảng 00 đến 99");
@@ -291,8 +291,8 @@ public class LotteryLoXien : MonoBehaviour
                 GameObject mItem = mListTextLoXien[i];
                 UIInput inputText = mItem.GetComponent<UIInput>();
                 string sNumber = inputText.value.Trim();
-                int num2 = 0;
-                bool longType = int.TryParse(sNumber, out num2);
+                int parsed = 0;
+                bool longType = int.TryParse(sNumber, out parsed);
                 if (sNumber.Length != 2 || !longType)
                 {
                     return;

@@ -64,25 +64,25 @@ public class ToastBoxScript : MonoBehaviour
 	public void SetMessage(string message)
 	{
 		GameObject gameObject = base.transform.Find("LabelMessage").gameObject;
-		UILabel component = gameObject.GetComponent<UILabel>();
+		UILabel label = gameObject.GetComponent<UILabel>();
 		// Messages longer than 60 characters get a 700-wide label that grows downward up to 5
 		// lines.
 		if (message.Length > 60)
 		{
-			component.overflowMethod = UILabel.Overflow.ResizeHeight;
-			component.maxLineCount = 5;
-			component.width = 700;
+			label.overflowMethod = UILabel.Overflow.ResizeHeight;
+			label.maxLineCount = 5;
+			label.width = 700;
 		}
-		component.text = message;
+		label.text = message;
 		// The background is 30 larger than the label in both directions, 15 per side. For example,
 		// a 700×120 label gets a 730×150 sprite.
-		int num = 30;
-		GameObject gameObject2 = base.transform.Find("SpriteBgr").gameObject;
-		UISprite component2 = gameObject2.GetComponent<UISprite>();
-		component2.width = component.width + num;
-		component2.height = component.height + num;
-		UIPanel component3 = GetComponent<UIPanel>();
-		component3.depth += countToastBox;
+		int bgPadding = 30;
+		GameObject bgObject = base.transform.Find("SpriteBgr").gameObject;
+		UISprite bgSprite = bgObject.GetComponent<UISprite>();
+		bgSprite.width = label.width + bgPadding;
+		bgSprite.height = label.height + bgPadding;
+		UIPanel panel = GetComponent<UIPanel>();
+		panel.depth += countToastBox;
 	}
 
 	private void FlyUp()

@@ -412,9 +412,9 @@ public class TransferKoinScene : BaseScene
 		{
 			case SubGames.EVENT_GET_STATUS_TRANSFER_KOIN:
 
-				CommonVectorValue result3 = (CommonVectorValue)kEvent.dataObject;
-				List<Int64> resultInt = result3.lstIntValue;
-				List<string> resultString = result3.lstStringValue;
+				CommonVectorValue result = (CommonVectorValue)kEvent.dataObject;
+				List<Int64> resultInt = result.lstIntValue;
+				List<string> resultString = result.lstStringValue;
 				
 	
 				// The layout relied on here is ints [min, max, status] and strings [help text,
@@ -479,8 +479,8 @@ public class TransferKoinScene : BaseScene
 				break;	
 
 			case SubGames.EVENT_RECEIVE_TRANSFER_KOIN_GS:
-				ListMessageResponse value12 = (ListMessageResponse)kEvent.dataObject; 
-				ShowLog (value12.lstMessage);
+				ListMessageResponse logResponse = (ListMessageResponse)kEvent.dataObject; 
+				ShowLog (logResponse.lstMessage);
 				//Load avatar đầu tiên
 				StartCoroutine(DelayFirstLoadAvatar());
 				break;

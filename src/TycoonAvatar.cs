@@ -24,10 +24,10 @@ public class TycoonAvatar : MonoBehaviour
 		if ((object)mProtoUser != null)
 		{
 			GameObject gameObject = GameObject.Find("UI Root");
-			Object original = Resources.Load("PanelPlayerInfo", typeof(Object));
-			GameObject gameObject2 = NGUITools.AddChild(gameObject, (GameObject)(object)original);
-			PanelPlayerInfo component = gameObject2.GetComponent<PanelPlayerInfo>();
-			component.SetPlayerInfo(mProtoUser, mTexture2D, true);
+			Object prefab = Resources.Load("PanelPlayerInfo", typeof(Object));
+			GameObject panelObject = NGUITools.AddChild(gameObject, (GameObject)(object)prefab);
+			PanelPlayerInfo panelPlayerInfo = panelObject.GetComponent<PanelPlayerInfo>();
+			panelPlayerInfo.SetPlayerInfo(mProtoUser, mTexture2D, true);
 		}
 	}
 
@@ -109,17 +109,17 @@ public class TycoonAvatar : MonoBehaviour
 		Texture2D texture2D = new Texture2D(h, w);
 		for (int i = 0; i < h * w; i++)
 		{
-			int num = Mathf.FloorToInt((float)i / (float)w);
-			int num2 = Mathf.FloorToInt((float)i - (float)(num * w));
+			int row = Mathf.FloorToInt((float)i / (float)w);
+			int column = Mathf.FloorToInt((float)i - (float)(row * w));
 			// The test is inclusive. With r = 100 and centre (100, 100), column 0 of row 100 is
 			// kept.
-			if (r * r >= ((float)num2 - cx) * ((float)num2 - cx) + ((float)num - cy) * ((float)num - cy))
+			if (r * r >= ((float)column - cx) * ((float)column - cx) + ((float)row - cy) * ((float)row - cy))
 			{
-				texture2D.SetPixel(num2, num, pixels[i]);
+				texture2D.SetPixel(column, row, pixels[i]);
 			}
 			else
 			{
-				texture2D.SetPixel(num2, num, Color.clear);
+				texture2D.SetPixel(column, row, Color.clear);
 			}
 		}
 		texture2D.Apply();

@@ -57,8 +57,8 @@ public class UrlAvatar : SingletionMonoBehaviour<UrlAvatar>
 		else
 		{
 			ClearUrl();
-			string value = DateTime.Now.ToString("yyyyMMdd");
-			PlayerPrefs.SetString("StartSaveCacheURL", value);
+			string today = DateTime.Now.ToString("yyyyMMdd");
+			PlayerPrefs.SetString("StartSaveCacheURL", today);
 			SaveData();
 		}
 	}
@@ -87,9 +87,9 @@ public class UrlAvatar : SingletionMonoBehaviour<UrlAvatar>
 	public void SetUrlAvatarMe(byte[] arrValue)
 	{
 		// The local player always uses id "1" under its own key.
-		LoadAvatar value = new LoadAvatar("1", arrValue);
-		string value2 = JsonUtility.ToJson(value);
-		PlayerPrefs.SetString("avatarMe", value2);
+		LoadAvatar loadAvatar = new LoadAvatar("1", arrValue);
+		string json = JsonUtility.ToJson(loadAvatar);
+		PlayerPrefs.SetString("avatarMe", json);
 		SaveData();
 	}
 
@@ -97,8 +97,8 @@ public class UrlAvatar : SingletionMonoBehaviour<UrlAvatar>
 	{
 		if (PlayerPrefs.HasKey("avatarMe"))
 		{
-			string text = PlayerPrefs.GetString("avatarMe");
-			LoadAvatar loadAvatar = JsonUtility.FromJson<LoadAvatar>(text);
+			string json = PlayerPrefs.GetString("avatarMe");
+			LoadAvatar loadAvatar = JsonUtility.FromJson<LoadAvatar>(json);
 			return loadAvatar.UrlAvatar;
 		}
 		return null;
@@ -106,10 +106,10 @@ public class UrlAvatar : SingletionMonoBehaviour<UrlAvatar>
 
 	public void SetUrlAvatarOtherClient(LoadAvatar data)
 	{
-		string value = JsonUtility.ToJson(data);
+		string json = JsonUtility.ToJson(data);
 		// The key is the client id alone, so a newer download for the same id overwrites the
 		// entry.
-		PlayerPrefs.SetString(data.IdClient.ToString(), value);
+		PlayerPrefs.SetString(data.IdClient.ToString(), json);
 		SaveData();
 	}
 
@@ -117,8 +117,8 @@ public class UrlAvatar : SingletionMonoBehaviour<UrlAvatar>
 	{
 		if (PlayerPrefs.HasKey(IdClient))
 		{
-			string text = PlayerPrefs.GetString(IdClient.ToString());
-			LoadAvatar loadAvatar = JsonUtility.FromJson<LoadAvatar>(text);
+			string json = PlayerPrefs.GetString(IdClient.ToString());
+			LoadAvatar loadAvatar = JsonUtility.FromJson<LoadAvatar>(json);
 			return loadAvatar.UrlAvatar;
 		}
 		return null;
@@ -131,17 +131,17 @@ public class UrlAvatar : SingletionMonoBehaviour<UrlAvatar>
 
 	private LoadAvatar[] Load()
 	{
-		string text = SaveSystem.LoadData();
+		string json = SaveSystem.LoadData();
 		return null;
 	}
 
 	private void SaveData(LoadAvatar data)
 	{
-		LoadAvatar[] value = Load();
+		LoadAvatar[] avatars = Load();
 		result.Clear();
-		result.Add("data", value);
-		string value2 = JsonConvert.SerializeObject(result);
-		SaveSystem.Save(value2);
+		result.Add("data", avatars);
+		string json = JsonConvert.SerializeObject(result);
+		SaveSystem.Save(json);
 	}
 }
 [Serializable]
