@@ -491,7 +491,7 @@ public class FreeKoinScene : BaseScene {
 		{
 			// This builds an sms: URI such as "sms:123?body=ABC" so the platform's messaging app
 			// opens prefilled.
-			string major=(string)"sms:" + serviceNo + "?body=" + serviceCode;
+			string major="sms:" + serviceNo + "?body=" + serviceCode;
 			Application.OpenURL(major);
 		}
 		catch (Exception)
@@ -513,7 +513,7 @@ public class FreeKoinScene : BaseScene {
 		// The entered code is sent as the code-present completion, and the panel is destroyed
 		// after that call.
 		go.GetComponent<PanelCodePresent> ().onComplete ((string data)=>{
-			BemContext.GetInstance().session.MissionCompleted(MISSION_CODE_PRESENT,((object)data).ToString());
+			BemContext.GetInstance().session.MissionCompleted(MISSION_CODE_PRESENT,data.ToString());
 			Destroy(go);
 		});
 

@@ -577,7 +577,7 @@ public class FriendScene : BaseScene
         ShowDelayLoadingBox(1f);
         // The room and table are read from the friend selected when the password is entered, not
         // when the panel opened.
-        RallatorContext.GetInstance().session.JoinTable((int)mCurrentFriendProto.roomId, (int)mCurrentFriendProto.tableId, pwd);
+        RallatorContext.GetInstance().session.JoinTable(mCurrentFriendProto.roomId, mCurrentFriendProto.tableId, pwd);
     }
     private void showListRequest(List<string> listScreenName,List<long> listId)
     {
@@ -759,7 +759,7 @@ public class FriendScene : BaseScene
             return;
         }
 
-        UIInput txt = (UIInput)num.GetComponent<UIInput>();
+        UIInput txt = num.GetComponent<UIInput>();
         string info = txt.value.Trim();
         GameObject delGO = null;
         foreach (GameObject goItem in mLstGoCellFriend)

@@ -370,7 +370,7 @@ public abstract class Gamb4Scene : GambCommon
                 List<ActionItem> lstAction = new List<ActionItem>();
                 for (int i = 2; i <= mapClientPosToAvatar.Count; i++)
                 {
-                    lstAction.Add(new ActionItem(-1, i + " người chơi", (object)i));
+                    lstAction.Add(new ActionItem(-1, i + " người chơi", i));
                 }
                 ShowSelection("Số người chơi", lstAction, SelectionSetPlayerClick);
                 break;

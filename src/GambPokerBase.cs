@@ -200,7 +200,7 @@ public abstract class GambPokerBase : GambCommon
 				
 				if(go != null)
 				{
-					AvatarPokerScript avt = (AvatarPokerScript)go.GetComponent<AvatarPokerScript>();
+					AvatarPokerScript avt = go.GetComponent<AvatarPokerScript>();
 					
 					Texture2D txt = avt.textureAvt;
 					
@@ -347,7 +347,7 @@ public abstract class GambPokerBase : GambCommon
 			GameObject go = GameObject.Find(PREFIX_AVATAR+i);
 			if(go != null)
 			{
-				AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+				AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 				aps.setStatus(AvatarPokerScript.STATUS_HIDDEN);
 			}
 		}
@@ -361,7 +361,7 @@ public abstract class GambPokerBase : GambCommon
 			GameObject go = GameObject.Find(PREFIX_AVATAR+i);
 			if(go != null)
 			{
-				AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+				AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 				aps.setStatus(AvatarPokerScript.STATUS_SITTING);
 			}
 		}
@@ -375,7 +375,7 @@ public abstract class GambPokerBase : GambCommon
 			GameObject go = GameObject.Find(PREFIX_AVATAR+i);
 			if(go != null)
 			{
-				AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+				AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 				aps.SetTotalTimeRun(time);
 			}
 		}
@@ -388,7 +388,7 @@ public abstract class GambPokerBase : GambCommon
 			GameObject go = GameObject.Find(PREFIX_AVATAR+i);
 			if(go != null)
 			{
-				AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+				AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 				aps.StopTimeCircle();
 			}
 		}
@@ -400,7 +400,7 @@ public abstract class GambPokerBase : GambCommon
 		GameObject go = GameObject.Find(PREFIX_AVATAR+srvPos);
 		if(go != null)
 		{
-			AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+			AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 			if(aps.srvPos == srvPos)
 				aps.RunTimeCicle();
 		}
@@ -412,7 +412,7 @@ public abstract class GambPokerBase : GambCommon
 		GameObject go = GameObject.Find(PREFIX_AVATAR+srvPos);
 		if(go != null)
 		{
-			AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+			AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 			if(aps.srvPos == srvPos)
 				aps.StopTimeCircle();
 		}
@@ -452,7 +452,7 @@ public abstract class GambPokerBase : GambCommon
 
 		if(go != null)
 		{
-			AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+			AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 			aps.setStatus(AvatarPokerScript.STATUS_NORMAL);
 			aps.SetAvatarInfo(bp.serverPos,bp.screenName,bp.username,bp.avatarName,bp.pokerMoney,bp.vipLevel);
 		}
@@ -526,7 +526,7 @@ public abstract class GambPokerBase : GambCommon
 		GameObject go = GameObject.Find(PREFIX_AVATAR+srvPos);
 		if(go != null)
 		{
-			AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+			AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 			bool isMe = false;
 			foreach(PokerPlayer pp in mArrPokerPlayer)
 			{
@@ -582,7 +582,7 @@ public abstract class GambPokerBase : GambCommon
 						
 			GameObject go = (GameObject)avatarHash[position];
 
-			AvatarPokerScript aops = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+			AvatarPokerScript aops = go.GetComponent<AvatarPokerScript>();
 			aops.SetReady(ready);
 		
 	}
@@ -593,7 +593,7 @@ public abstract class GambPokerBase : GambCommon
 
 		if(go != null)
 		{
-			AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+			AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 			aps.SetNameOnAvatar();
 		}
 		
@@ -607,7 +607,7 @@ public abstract class GambPokerBase : GambCommon
 
 		if(go != null)
 		{
-			AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+			AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 			aps.SetStatus(strStt);
 		}
 		
@@ -632,7 +632,7 @@ public abstract class GambPokerBase : GambCommon
 		{
 			return;
 		}
-		AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+		AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 		aps.SetKoin(pokerMoney);
 		PokerPlayer pp = GetPlayer(srvPos);
 		if(pp != null)
@@ -651,7 +651,7 @@ public abstract class GambPokerBase : GambCommon
 		{
 			return;
 		}
-		AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+		AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 		aps.SetKoin(pokerMoney);
 		PokerPlayer pp = GetPlayer(srvPos);
 		if(pp != null)
@@ -785,7 +785,7 @@ public abstract class GambPokerBase : GambCommon
 				if(go != null)
 				{
 			
-					AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+					AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 					aps.setStatus(AvatarPokerScript.STATUS_SITTING);
 				}
 				
@@ -844,7 +844,7 @@ public abstract class GambPokerBase : GambCommon
 	
 	public void PokerBuyIn(GambPlayer playerProto)
 	{
-		PokerPlayer pp = new PokerPlayer(playerProto.username,playerProto.screenName, playerProto.seatPosition, playerProto.balance,(playerProto.isPlaying==1),(playerProto.isHost==1),(int) playerProto.gender,playerProto.imgAvatar,(int)playerProto.quiter);
+		PokerPlayer pp = new PokerPlayer(playerProto.username,playerProto.screenName, playerProto.seatPosition, playerProto.balance,(playerProto.isPlaying==1),(playerProto.isHost==1), playerProto.gender,playerProto.imgAvatar,playerProto.quiter);
 		
 		pp.serverPos = playerProto.seatPosition;
 		
@@ -886,7 +886,7 @@ public abstract class GambPokerBase : GambCommon
 			// Same requirement as the layout: every avatar object must exist.
 			GameObject go = GameObject.Find(PREFIX_AVATAR+i);
 
-			AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+			AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 		
 			if(isMe)
 			{
@@ -1039,7 +1039,7 @@ public abstract class GambPokerBase : GambCommon
 					if(diffMoney > 0)
 					{
 					
-						StartCoroutine( mDeck.PlayerFlyChipToIndividualPot(srv6hPos,((PokerPlayer) pkLast).serverPos,moneyOfLastPlayer));
+						StartCoroutine( mDeck.PlayerFlyChipToIndividualPot(srv6hPos, pkLast.serverPos,moneyOfLastPlayer));
 					
 					
 					}
@@ -1088,7 +1088,7 @@ public abstract class GambPokerBase : GambCommon
 					case ACT_CALL:
 					actionCallIsCheck = false;
 					i++;
-					long value = (long)nextAction[i];
+					long value = nextAction[i];
 					
 					if(value > 0)
 					{
@@ -1142,7 +1142,7 @@ public abstract class GambPokerBase : GambCommon
 					// The raise minimum is only updated for a non-negative value, otherwise the
 					// previous minRaise is kept. A minimum at or above the stack turns the button
 					// into all-in.
-					long minRaiseVal = (long)nextAction[i];
+					long minRaiseVal = nextAction[i];
 
 					if(minRaiseVal >= 0)
 					{
@@ -1277,7 +1277,7 @@ public abstract class GambPokerBase : GambCommon
 		// Example: nPot 2 with contributions 100 and 50, plus one triple, gives a Count of 6, so
 		// (6 - 1 - 2) / 3 = 1 pot.
 		for (int i = 0; i < (vMoney.Count-1 - nPot)/3; i++) {
-			pots.Add(new PokerPot(vMoney[(int)nPot+1+3*i],vMoney[(int)nPot+1+3*i+1],vMoney[(int)nPot+1+3*i+2]));
+			pots.Add(new PokerPot(vMoney[nPot+1+3*i],vMoney[nPot+1+3*i+1],vMoney[nPot+1+3*i+2]));
 		}
 		float dl = 1f;
 		
@@ -1470,14 +1470,14 @@ public abstract class GambPokerBase : GambCommon
 	Debug.Log("EVENT_POKER_RE_BUYIN");
 		foreach(PokerPlayer pp in mArrPokerPlayer)
 		{
-			if(((PokerPlayer)pp).serverPos == pos)
+			if(pp.serverPos == pos)
 			{
 				pp.pokerMoney = buyin;
 				GameObject go = GameObject.Find(PREFIX_AVATAR+pos);
 		
 				if(go != null)
 				{
-					AvatarPokerScript aps = (AvatarPokerScript) go.GetComponent<AvatarPokerScript>();
+					AvatarPokerScript aps = go.GetComponent<AvatarPokerScript>();
 					aps.setStatus(AvatarPokerScript.STATUS_NORMAL);
 					aps.SetAvatarInfo(pp.serverPos,pp.screenName,pp.username,pp.avatarName,pp.pokerMoney);	
 				
@@ -1695,8 +1695,8 @@ public abstract class GambPokerBase : GambCommon
 				Debug.Log("SERVICE_POKER_STAND_UP onscene 9");
 				
 				CommonVectorValue cmUser = (CommonVectorValue)kEvent.dataObject;
-				List<string> userStand= (List<string>) cmUser.lstStringValue;
-				string username = (string) userStand[0];
+				List<string> userStand= cmUser.lstStringValue;
+				string username = userStand[0];
 				
 				PokerPlayerStandUp(username);
 				
@@ -1710,9 +1710,9 @@ public abstract class GambPokerBase : GambCommon
 			case EventId.OBJECT_CHAT:
 				
 				CommonVectorValue cmChat = (CommonVectorValue)kEvent.dataObject;
-				List<string> dataChat = (List<string>) cmChat.lstStringValue;
-				string usernameChat = (string) dataChat[0];
-				string strChatInfo = (string) dataChat[1];
+				List<string> dataChat = cmChat.lstStringValue;
+				string usernameChat = dataChat[0];
+				string strChatInfo = dataChat[1];
 				
 				int srvPosFromUsername = GetServerPositionFromUsername(usernameChat);				
 				
@@ -1738,10 +1738,10 @@ public abstract class GambPokerBase : GambCommon
 			// service leave table
 			case EventId.SERVICE_LEAVE_TABLE: 
 				CommonVectorValue cmLeaveTable = (CommonVectorValue)kEvent.dataObject;
-				List<string> dataLeave = (List<string>) cmLeaveTable.lstStringValue;
-				List<long> dataInt = (List<long>) cmLeaveTable.lstIntValue;
+				List<string> dataLeave = cmLeaveTable.lstStringValue;
+				List<long> dataInt = cmLeaveTable.lstIntValue;
 				
-				string username1 = (string) dataLeave[0];
+				string username1 = dataLeave[0];
 				
 				if (IsMe(username1)) 
 				    Application.LoadLevel("ScenePokerTables");

@@ -471,7 +471,7 @@ public class GambPokerHelp : BaseScene
 		if (lstCommonInit != null) {
 			for(int i=0;i<lstCommonInit.Count;i++)
 			{
-				GameObject goCard = (GameObject)lstCommonInit[i];
+				GameObject goCard = lstCommonInit[i];
 				CardScript cardScipt = goCard.GetComponent<CardScript>();
 				if (i==0 && cardScipt.cardId != 27)
 				{
@@ -501,7 +501,7 @@ public class GambPokerHelp : BaseScene
 		if (lstPos1Init != null) {
 			for(int i=0;i<lstPos1Init.Count;i++)
 			{
-				GameObject goCard =(GameObject) lstPos1Init[i];
+				GameObject goCard = lstPos1Init[i];
 				CardScript cardScipt = goCard.GetComponent<CardScript>();
 				if (i==0 && cardScipt.cardId != 10)
 				{
@@ -518,7 +518,7 @@ public class GambPokerHelp : BaseScene
 		if (lstPos2Init != null) {
 			for(int i=0;i<lstPos2Init.Count;i++)
 			{
-				GameObject goCard =(GameObject) lstPos2Init[i];
+				GameObject goCard = lstPos2Init[i];
 				CardScript cardScipt = goCard.GetComponent<CardScript>();
 				if (i==0 && cardScipt.cardId != 31)
 				{
@@ -535,7 +535,7 @@ public class GambPokerHelp : BaseScene
 		if (lstPos3Init != null) {
 			for(int i=0;i<lstPos3Init.Count;i++)
 			{
-				GameObject goCard =(GameObject) lstPos3Init[i];
+				GameObject goCard = lstPos3Init[i];
 				CardScript cardScipt = goCard.GetComponent<CardScript>();
 				if (i==0 && cardScipt.cardId != 39)
 				{
@@ -732,11 +732,11 @@ public class GambPokerHelp : BaseScene
 		// Turn and river slots are blanked so that only the three-card flop is showing before the
 		// turn card is dealt.
 		if (lstCommonInit != null&& lstCommonInit.Count > 4) {
-			GameObject goCard =(GameObject) lstCommonInit[3];
+			GameObject goCard = lstCommonInit[3];
 			CardScript crScript  = goCard.GetComponent<CardScript>();
 			crScript.SetCardId(-1);
 
-			GameObject goCard1 = (GameObject) lstCommonInit[4];
+			GameObject goCard1 = lstCommonInit[4];
 			CardScript crScript1 =goCard1.GetComponent<CardScript>();
 			crScript1.SetCardId(-1);
 		}
@@ -793,7 +793,7 @@ public class GambPokerHelp : BaseScene
 
 		List<GameObject> lstCommonInit = mDeck.lstCommonCard;
 		if (lstCommonInit != null && lstCommonInit.Count > 4) {
-			GameObject goCard =(GameObject) lstCommonInit[4];
+			GameObject goCard = lstCommonInit[4];
 			CardScript crScript  = goCard.GetComponent<CardScript>();
 			crScript.SetCardId(-1);
 		}
@@ -1617,7 +1617,7 @@ public class GambPokerHelp : BaseScene
 		// OnDispatch returns. Between events the wait is 300 seconds, not 300 ms, so after the
 		// first event each further one waits five minutes.
 		while (eventsQueue.Count > 0) {
-			OnDispatch((KEvent)eventsQueue[0]);
+			OnDispatch(eventsQueue[0]);
 			eventsQueue.RemoveAt(0);
 			yield return  new WaitForSeconds (300);	
 		}

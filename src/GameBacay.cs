@@ -106,7 +106,7 @@ public class GameBacay : Gamb4Scene
                 {
                     mGamePlaying = true;
                 }
-                int clientPos = (int)mapServerPosToClientPos[bp.serverPos];
+                int clientPos = mapServerPosToClientPos[bp.serverPos];
                 bp.clientPos = clientPos;
 
                 ShowInfoOnAvatar(bp);
@@ -354,7 +354,7 @@ public class GameBacay : Gamb4Scene
     /// </summary>
     void PlayerJoin(BacayPlayer bp)
     {
-        int clientPos = (int)mapServerPosToClientPos[bp.serverPos];
+        int clientPos = mapServerPosToClientPos[bp.serverPos];
         bp.clientPos = clientPos;
         mArrBcPlayer.Add(bp);
         ShowInfoOnAvatar(bp);

@@ -228,7 +228,7 @@ public class GameBaucua : Gamb9Scene
                     mGamePlaying = true;
                 }
 
-                int clientPos = (int)mapServerPosToClientPos[bp.serverPos];
+                int clientPos = mapServerPosToClientPos[bp.serverPos];
                 bp.clientPos = clientPos;
                 ShowInfoOnAvatar(bp);
                 if (bp.username.Equals(RallatorContext.GetInstance().username))
@@ -455,7 +455,7 @@ public class GameBaucua : Gamb9Scene
     private void PlayerJoin(XocdiaPlayer bp)
     {
 
-        int clientPos = (int)mapServerPosToClientPos[bp.serverPos];
+        int clientPos = mapServerPosToClientPos[bp.serverPos];
         bp.clientPos = clientPos;
         mArrXdPlayer.Add(bp);
         ShowInfoOnAvatar(bp);
@@ -1150,7 +1150,7 @@ public class GameBaucua : Gamb9Scene
         }
 
 
-        int clientPos = (int)mapServerPosToClientPos[(int)pos];
+        int clientPos = mapServerPosToClientPos[(int)pos];
 
 
         string Username = getUsernameFromSvPos((int)pos);
@@ -1207,7 +1207,7 @@ public class GameBaucua : Gamb9Scene
         }
 
 
-        int clientPos = (int)mapServerPosToClientPos[(int)pos];
+        int clientPos = mapServerPosToClientPos[(int)pos];
 
 
         string Username = getUsernameFromSvPos((int)pos);
@@ -1270,7 +1270,7 @@ public class GameBaucua : Gamb9Scene
         lstMoney[pos, type] = (int)betOff;
 
 
-        int clientPos = (int)mapServerPosToClientPos[(int)pos];
+        int clientPos = mapServerPosToClientPos[(int)pos];
 
 
 
@@ -1469,7 +1469,7 @@ public class GameBaucua : Gamb9Scene
         }
 
 
-        int clientPos = (int)mapServerPosToClientPos[userpos];
+        int clientPos = mapServerPosToClientPos[userpos];
 
         Vector2 pos = (Vector2)dia.transform.localPosition;
         locationFrom = pos;
@@ -1528,7 +1528,7 @@ public class GameBaucua : Gamb9Scene
                 if (go != null)
                 {
 
-                    int clientPos = (int)mapServerPosToClientPos[j];
+                    int clientPos = mapServerPosToClientPos[j];
                     Vector2 posTo = GetAvatarScreenPosition(clientPos);
                     KoinFly kf = go.GetComponent<KoinFly>();
                     kf.Move(posTo, 0.5f);
@@ -1575,7 +1575,7 @@ public class GameBaucua : Gamb9Scene
 
         }
 
-        int clientPos = (int)mapServerPosToClientPos[userpos];
+        int clientPos = mapServerPosToClientPos[userpos];
         locationFrom = GetAvatarScreenPosition(clientPos);
 
         switch (koinType) //check sprite theo kieu nguoi dung

@@ -1033,7 +1033,7 @@ public class GameCatte : GambCommon
                 for (int i = 5; i <= 5; i++)
                 {
 
-                    lstAction.Add(new ActionItem(-1, i + " người chơi", (object)i));
+                    lstAction.Add(new ActionItem(-1, i + " người chơi", i));
                 }
                 UnityEngine.Object actSelectionOb = Resources.Load("PanelSelection", typeof(UnityEngine.Object));
                 GameObject actPanel = NGUITools.AddChild(panelRoot, (GameObject)actSelectionOb);
@@ -2076,9 +2076,9 @@ public class GameCatte : GambCommon
                 CommonVectorValue foldData1 = (CommonVectorValue)kEvent.dataObject;
                 List<long> lstFold1 = foldData1.lstIntValue;
                 int posfold1 = (int)lstFold1[0];
-                long balanceCall1 = (long)lstFold1[1];
-                long curReRaise = (long)lstFold1[2];
-                long amount = (long)lstFold1[3];
+                long balanceCall1 = lstFold1[1];
+                long curReRaise = lstFold1[2];
+                long amount = lstFold1[3];
                 PokerPlayer p1 = GetPlayer(posfold1);
                 if (IsMe(p1.username))
                 {
@@ -2109,9 +2109,9 @@ public class GameCatte : GambCommon
                 CommonVectorValue foldData2 = (CommonVectorValue)kEvent.dataObject;
                 List<long> lstFold2 = foldData2.lstIntValue;
                 int posfold2 = (int)lstFold2[0];
-                long balanceCall2 = (long)lstFold2[1];
-                long call = (long)lstFold2[2];
-                long amount1 = (long)lstFold2[3];
+                long balanceCall2 = lstFold2[1];
+                long call = lstFold2[2];
+                long amount1 = lstFold2[3];
                 PokerPlayer p2 = GetPlayer(posfold2);
                 if (IsMe(p2.username))
                 {

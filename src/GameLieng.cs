@@ -105,7 +105,7 @@ public class GameLieng : Gamb4Scene
 
                 // The cast assumes every server seat exists in the mapping; an unknown serverPos
                 // throws.
-                int clientPos = (int)this.mapServerPosToClientPos[bp.serverPos];
+                int clientPos = this.mapServerPosToClientPos[bp.serverPos];
                 bp.clientPos = clientPos;
 
                 ShowInfoOnAvatar(bp);
@@ -325,7 +325,7 @@ public class GameLieng : Gamb4Scene
 
     private void PlayerJoin(BasePlayer bp)
     {
-        int clientPos = (int)this.mapServerPosToClientPos[bp.serverPos];
+        int clientPos = this.mapServerPosToClientPos[bp.serverPos];
         bp.clientPos = clientPos;
         this.mArrLiengPlayer.Add(bp);
         this.ShowInfoOnAvatar(bp);

@@ -136,7 +136,7 @@ public class GameLieng9 : Gamb9Scene
 				}
 				// Each player's client seat must be assigned before the avatar is drawn, because
 				// ShowInfoOnAvatar and the deck calls index by clientPos.
-				int clientPos = (int)mapServerPosToClientPos[mPlayer.serverPos];
+				int clientPos = mapServerPosToClientPos[mPlayer.serverPos];
 				mPlayer.clientPos = clientPos;
 				
 				ShowInfoOnAvatar(mPlayer);
@@ -319,7 +319,7 @@ public class GameLieng9 : Gamb9Scene
 	
 	void PlayerJoin(LiengPlayer bp)
 	{
-		int clientPos = (int)mapServerPosToClientPos[bp.serverPos];
+		int clientPos = mapServerPosToClientPos[bp.serverPos];
 		bp.clientPos = clientPos;
 		mArrLiengPlayer.Add(bp);
 		
@@ -695,7 +695,7 @@ public class GameLieng9 : Gamb9Scene
 				int userBlindChange = (int)lstBlidnChange[0];
 				// This message carries a server seat, not a username, so it is mapped through
 				// mapServerPosToClientPos.
-				int clientPosChange = (int)mapServerPosToClientPos[userBlindChange];
+				int clientPosChange = mapServerPosToClientPos[userBlindChange];
 				long blindChange = lstBlidnChange[1];
 				SoundMng.GetInstance().PlaySoundBlindChange();
 				mDeck.PlayerSetBlind(clientPosChange, blindChange);

@@ -113,7 +113,7 @@ public class GameMaubinh : Gamb4Scene {
                 }
                 // Server seats are mapped to client seats after the mapping above is computed from
                 // the local user's seat; this order is required.
-                int clientPos = (int) this.mapServerPosToClientPos[mbPlayer.serverPos];
+                int clientPos = this.mapServerPosToClientPos[mbPlayer.serverPos];
                 mbPlayer.clientPos = clientPos;
                 this.ShowInfoOnAvatar(mbPlayer);
 
@@ -209,7 +209,7 @@ public class GameMaubinh : Gamb4Scene {
     }
 
     public void PlayerJoin(BasePlayer bp) {
-        int clientPos = (int) this.mapServerPosToClientPos[bp.serverPos];
+        int clientPos = this.mapServerPosToClientPos[bp.serverPos];
         bp.clientPos = clientPos;
         this.mArrMbPlayer.Add(bp);
         

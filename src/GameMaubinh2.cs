@@ -647,11 +647,11 @@ public class GameMaubinh2 : Gamb4Scene2
             int typeChi = lstCardId[indexSurplus];
             // Amounts arrive as multiples of the table blind, so a 2 with a blind of 1000 becomes
             // 2000 coins.
-            long koinChi1 = (long)lstCardId[indexSurplus + 1] * mTableBlind;
+            long koinChi1 = lstCardId[indexSurplus + 1] * mTableBlind;
             int typeChi2 = lstCardId[indexSurplus + 2];
-            long koinChi2 = (long)lstCardId[indexSurplus + 3] * mTableBlind;
+            long koinChi2 = lstCardId[indexSurplus + 3] * mTableBlind;
             int typeChi3 = lstCardId[indexSurplus + 4];
-            long koinChi3 = (long)lstCardId[indexSurplus + 5] * mTableBlind;
+            long koinChi3 = lstCardId[indexSurplus + 5] * mTableBlind;
             int chiAtOn = lstCardId[indexSurplus + 6];
             int numChiAtWinLose = lstCardId[indexSurplus + 7];
             int allChiStatus = lstCardId[indexSurplus + 8];
@@ -698,7 +698,7 @@ public class GameMaubinh2 : Gamb4Scene2
             for (int n = 0; n < numThangTrang; n++)
             {
                 int serverPosThua = lstCardId[indexThangTrang + n * 2];
-                long koinThua = (long)lstCardId[indexThangTrang + (n * 2 + 1)] * mTableBlind;
+                long koinThua = lstCardId[indexThangTrang + (n * 2 + 1)] * mTableBlind;
                 Debug.Log("--------- ======================================================== -------------");
                 Debug.Log(string.Concat(new object[]
                 {
@@ -931,7 +931,7 @@ public class GameMaubinh2 : Gamb4Scene2
                     {
                         // Coins for the At comparison equal the win or loss count times the blind,
                         // so -2 at blind 1000 shows -2000.
-                        long koinChiAt = (long)mbResult5.numChiAtWinLose * mTableBlind;
+                        long koinChiAt = mbResult5.numChiAtWinLose * mTableBlind;
                         ((MaubinhEffectPanel)mEffect).AddChiAtEffect(mbResult5.mClientPos, mbResult5.numChiAtWinLose, koinChiAt);
                     }
                 }

@@ -175,7 +175,7 @@ public class GamePoker9 : GambPokerBase {
         GameObject deckGo = NGUITools.AddChild(uiRoot);
         deckGo.name = "PanelDeck";
         deckGo.AddComponent<UIPanel>();
-        mDeck = (PokerDeck)deckGo.AddComponent<PokerDeck>();
+        mDeck = deckGo.AddComponent<PokerDeck>();
         mDeck.GetAvatarPokerScreenPos = new PokerDeck.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
         // The deck panel is at depth 1 and the effect panel at DEPTH_EFFECT (11), so chat and
         // status pops draw above cards and pots.
@@ -188,7 +188,7 @@ public class GamePoker9 : GambPokerBase {
         effectGo.name = "PanelEffect";
         UIPanel panelDeckUI = effectGo.AddComponent<UIPanel>();
         panelDeckUI.depth = DEPTH_EFFECT;
-        effectPokerPanel = (EffectPokerPanel)effectGo.AddComponent<EffectPokerPanel>();
+        effectPokerPanel = effectGo.AddComponent<EffectPokerPanel>();
         effectPokerPanel.getAvatarPokerScreenPos = new EffectPokerPanel.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
 
         //----- setup blind pot
@@ -233,7 +233,7 @@ public class GamePoker9 : GambPokerBase {
         GameObject deckGo = NGUITools.AddChild(uiRoot);
         deckGo.name = "PanelDeck";
         deckGo.AddComponent<UIPanel>();
-        mDeck = (PokerDeck)deckGo.AddComponent<PokerDeck>();
+        mDeck = deckGo.AddComponent<PokerDeck>();
         mDeck.GetAvatarPokerScreenPos = new PokerDeck.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
         deckGo.GetComponent<UIPanel>().depth = (1);
 
@@ -510,7 +510,7 @@ public class GamePoker9 : GambPokerBase {
 
         //--------- deck for effect --------
         GameObject effectGo = GameObject.Find("PanelEffect");
-        effectPokerPanel = (EffectPokerPanel)effectGo.AddComponent<EffectPokerPanel>();
+        effectPokerPanel = effectGo.AddComponent<EffectPokerPanel>();
         effectPokerPanel.getAvatarPokerScreenPos = new EffectPokerPanel.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
 
         if (playerChat != null && IsMe(playerChat.username)) {

@@ -144,7 +144,7 @@ public class GameTienlen : Gamb4Scene
                 }
 
                 //Cac players
-                Int32 clientPos = (Int32)mapServerPosToClientPos[pl.serverPos];
+                Int32 clientPos = mapServerPosToClientPos[pl.serverPos];
                 pl.clientPos = clientPos;
 
                 ShowInfoOnAvatar(pl);
@@ -357,7 +357,7 @@ public class GameTienlen : Gamb4Scene
     /// </summary>
     private void PlayerJoin(TienlenPlayer bp)
     {
-        Int32 clientPos = (Int32)mapServerPosToClientPos[bp.serverPos];
+        Int32 clientPos = mapServerPosToClientPos[bp.serverPos];
         bp.clientPos = clientPos;
         mArrTlPlayer.Add(bp);
         ShowInfoOnAvatar(bp);
@@ -594,7 +594,7 @@ public class GameTienlen : Gamb4Scene
 
                 if (dealerClientPos >= 0)
                 {
-                    Int32 dealerTurnPos = (Int32)mapServerPosToClientPos[dealerClientPos];
+                    Int32 dealerTurnPos = mapServerPosToClientPos[dealerClientPos];
                     SetOnTurn(GetPlayer(dealerTurnPos).username);
                 }
 

@@ -1401,7 +1401,7 @@ public class GameXito : GambCommon
             {
                 screenName = username;
             }
-            options.Add(new ActionItem(-1, screenName, (System.Object)username));
+            options.Add(new ActionItem(-1, screenName, username));
         }
         if (options.Count == 0)
             return;

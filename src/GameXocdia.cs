@@ -247,7 +247,7 @@ public class GameXocdia : Gamb9Scene {
 				if (xocdiaPlayer.isPlaying) {
 					this.mGamePlaying = true;
 				}
-				int clientPos = (int)base.mapServerPosToClientPos[xocdiaPlayer.serverPos];
+				int clientPos = base.mapServerPosToClientPos[xocdiaPlayer.serverPos];
 				xocdiaPlayer.clientPos = clientPos;
 				base.ShowInfoOnAvatar(xocdiaPlayer);
 				if (this.IsMe(xocdiaPlayer.username)) {
@@ -374,7 +374,7 @@ public class GameXocdia : Gamb9Scene {
 	}
 	
 	private void PlayerJoin(XocdiaPlayer bp) {
-		int clientPos = (int)base.mapServerPosToClientPos[bp.serverPos];
+		int clientPos = base.mapServerPosToClientPos[bp.serverPos];
 		bp.clientPos = clientPos;
 		this.mArrXdPlayer.Add(bp);
 		base.ShowInfoOnAvatar(bp);
@@ -486,7 +486,7 @@ public class GameXocdia : Gamb9Scene {
 		this.MyMoney3Le1Chan.text = RallatorUtil.FormatCurrency(lstIntValue[11]);
 		long svPos = lstIntValue[12];
 		long balance = lstIntValue[13];
-		int clientPos = (int)base.mapServerPosToClientPos[(int)svPos];
+		int clientPos = base.mapServerPosToClientPos[(int)svPos];
 		// For this client, both the coin board and the stored context balance are updated.
 		if (this.IsMe((int)svPos)) {
 			this.mBoardKoin.transform.Find("Label").GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(balance);
@@ -1916,7 +1916,7 @@ public class GameXocdia : Gamb9Scene {
 			to = (Vector2)this.avatarHost.transform.localPosition;
 		}
 		else if (!this.IsMe(svPos)) {
-			int clientPos = (int)base.mapServerPosToClientPos[svPos];
+			int clientPos = base.mapServerPosToClientPos[svPos];
 			to = this.GetAvatarScreenPosition(clientPos);
 		}
 		else {

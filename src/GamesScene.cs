@@ -272,7 +272,7 @@ public class GamesScene : BaseScene {
 				return;
 
 			GameObject go = (GameObject) Resources.Load("PanelServerMessage",typeof(UnityEngine.Object));
-			go = NGUITools.AddChild(goParent,(GameObject) go);
+			go = NGUITools.AddChild(goParent, go);
 			PanelServerMessage panelServerMessage = go.GetComponent<PanelServerMessage>();
 			if(panelServerMessage != null)
 			{
@@ -590,7 +590,7 @@ public class GamesScene : BaseScene {
 
 			//----> New sprite button
 			{
-				go = (GameObject)NGUITools.AddChild (scrollView, (GameObject)pb);
+				go = NGUITools.AddChild (scrollView, (GameObject)pb);
 				button = go.GetComponent<ButtonBaseScript>();
 				button.SetSprite(spName.mSpriteName);
 				button.buttonId = spName.mButtonId;
@@ -612,7 +612,7 @@ public class GamesScene : BaseScene {
 		//----> New sprite button
 		{
 			GameObject scrollView = GameObject.Find("Scroll View");
-			go = (GameObject)NGUITools.AddChild (scrollView, (GameObject)pb);
+			go = NGUITools.AddChild (scrollView, (GameObject)pb);
 			button = go.GetComponent<ButtonBaseScript>();
 			button.SetSprite(spriteName);
 			button.buttonId = btnId;
@@ -636,7 +636,7 @@ public class GamesScene : BaseScene {
 		yield return null;
 		UnityEngine.Object objLoading = Resources.Load ("PanelLoadingBox", typeof(UnityEngine.Object));
 		GameObject goPanelTop = GameObject.Find("UI Root");
-		GameObject go = (GameObject) NGUITools.AddChild (goPanelTop, (GameObject) objLoading);
+		GameObject go = NGUITools.AddChild (goPanelTop, (GameObject) objLoading);
 		LoadingBoxScript script = go.GetComponent<LoadingBoxScript>();
 		script.SetMessage("Đang tải...");
 		script.Start ();
@@ -647,7 +647,7 @@ public class GamesScene : BaseScene {
 		if(panelTopRight == null)
 			return;
 		UnityEngine.Object panelHomeMenu = Resources.Load ("PanelHomeMenu", typeof(UnityEngine.Object));
-		GameObject goHomeMenu = (GameObject) NGUITools.AddChild(panelTopRight, (GameObject) panelHomeMenu);
+		GameObject goHomeMenu = NGUITools.AddChild(panelTopRight, (GameObject) panelHomeMenu);
 		goHomeMenu.transform.localPosition = new Vector3(0f, -360f, 0);
 		PanelHomeMenu homeMenu = goHomeMenu.GetComponent<PanelHomeMenu>();
 		homeMenu.callback = new PanelHomeMenu.HomeMenuClickDelegate(ButtonHomeMenuClick);
@@ -682,7 +682,7 @@ public class GamesScene : BaseScene {
 			if(panelTop == null)
 				return;
 
-			GameObject go = (GameObject) NGUITools.AddChild(panelTop, (GameObject) panelFacebookFirst);
+			GameObject go = NGUITools.AddChild(panelTop, (GameObject) panelFacebookFirst);
 		} else if (RallatorContext.GetInstance().showFormActiveType == 2)
 		{
 			UnityEngine.Object panelFacebookSecond = Resources.Load ("PanelMobileSecond", typeof(UnityEngine.Object));
@@ -690,7 +690,7 @@ public class GamesScene : BaseScene {
 			if(panelTop == null)
 				return;
 
-			GameObject go = (GameObject) NGUITools.AddChild(panelTop, (GameObject) panelFacebookSecond);
+			GameObject go = NGUITools.AddChild(panelTop, (GameObject) panelFacebookSecond);
 		} else if (RallatorContext.GetInstance().showFormActiveType == 3)
 		{
 			ShowMessageBox("Tài khoản của bạn đã được kích hoạt bởi SĐT " + RallatorContext.GetInstance().showFormActiveNumber);
@@ -763,7 +763,7 @@ public class GamesScene : BaseScene {
 			return;
 
 		UnityEngine.Object obGift = Resources.Load ("PanelGiftCode", typeof(UnityEngine.Object));
-		GameObject goPanelGiftCode = (GameObject)NGUITools.AddChild (panelTop,(GameObject)obGift);
+		GameObject goPanelGiftCode = NGUITools.AddChild (panelTop,(GameObject)obGift);
 	}
 
 	public void ButtonSettingClick()
@@ -990,7 +990,7 @@ public class GamesScene : BaseScene {
 		GameObject panelTop = GameObject.Find ("UI Root");
 		if(panelTop == null)
 			return;
-		this.panelSubGame = (GameObject)NGUITools.AddChild (panelTop, (GameObject)panelSubGame);
+		this.panelSubGame = NGUITools.AddChild (panelTop, (GameObject)panelSubGame);
 
 		UnityEngine.Object pb2 = Resources.Load ("ButtonGame",typeof(UnityEngine.Object));
 		GameObject goSub2 = null;
@@ -1315,7 +1315,7 @@ public class GamesScene : BaseScene {
 		if (panelTop == null)
 			return;	
 		UnityEngine.Object showPanelDailyQuest = Resources.Load (panel, typeof(UnityEngine.Object));
-		GameObject goPanelDailyQuest = (GameObject)NGUITools.AddChild (panelTop, (GameObject)showPanelDailyQuest);
+		GameObject goPanelDailyQuest = NGUITools.AddChild (panelTop, (GameObject)showPanelDailyQuest);
 	}
 
 	#endregion

@@ -274,7 +274,7 @@ public class HoidapScene : BaseScene
                             {
                                 objBtn = Resources.Load("CellHoidapAd", typeof(Object));
 
-                                goScrollView = (GameObject)NGUITools.AddChild(goEnd, (GameObject)objBtn);
+                                goScrollView = NGUITools.AddChild(goEnd, (GameObject)objBtn);
                                 CellHoidapAd cellMessageScript = goScrollView.GetComponent<CellHoidapAd>();
                                 cellMessageScript.SetMessage(new HoidapAdmin(lstTotalContent[i], lstTotalTime[i], lstTotalType[i]));
                                 cellMessageScript.SetPosition(new Vector2(xPos, yPos));
@@ -284,7 +284,7 @@ public class HoidapScene : BaseScene
                             {
                                 objBtn = Resources.Load("CellHoidapUs", typeof(Object));
 
-                                goScrollView = (GameObject)NGUITools.AddChild(goEnd, (GameObject)objBtn);
+                                goScrollView = NGUITools.AddChild(goEnd, (GameObject)objBtn);
                                 CellHoiDapUs cellMessageScript = goScrollView.GetComponent<CellHoiDapUs>();
                                 cellMessageScript.SetMessage(new HoidapAdmin(lstTotalContent[i], lstTotalTime[i], lstTotalType[i]));
                                 cellMessageScript.SetPosition(new Vector2(xPos, yPos));

@@ -27,12 +27,12 @@ public class InputHandler
                         using (MemoryStream memoryStream = new MemoryStream(packet.body))
                         {
                             PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
-                            CommonVectorValue commonVectorValue = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                            CommonVectorValue commonVectorValue = (CommonVectorValue)pbMethodSerializer.Deserialize(memoryStream, null, typeof(CommonVectorValue));
                             int bitOn = (int)commonVectorValue.lstIntValue[0];
                             RallatorContext.GetInstance().bitOn = bitOn;
                             string bitHelp = commonVectorValue.lstStringValue[0];
                             RallatorContext.GetInstance().bitHelp = bitHelp;
-                            Debug.Log((object)("bit on = " + bitOn));
+                            Debug.Log("bit on = " + bitOn);
                         }
 
                         break;
@@ -47,31 +47,31 @@ public class InputHandler
                         using (MemoryStream memoryStream = new MemoryStream(packet.body))
                         {
                             PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
-                            LoginResponse loginResponse = (LoginResponse)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(LoginResponse));
+                            LoginResponse loginResponse = (LoginResponse)pbMethodSerializer.Deserialize(memoryStream, null, typeof(LoginResponse));
                             RallatorContext.GetInstance().isKoinOnSale = loginResponse.hasKM;
                             // With a seed code, the resume reply only triggers re-authentication;
                             // no event is raised for it.
                             if (loginResponse.genSeed)
                             {
-                                Debug.Log((object)("-------- Login with seed code: SERVICE_GET_RESUME_INFO " + loginResponse.seedCode));
+                                Debug.Log("-------- Login with seed code: SERVICE_GET_RESUME_INFO " + loginResponse.seedCode);
                                 RallatorContext.GetInstance().session.TransmitAuth(loginResponse.seedCode);
                                 RallatorContext.GetInstance().lstDisableGame = loginResponse.lstDisableGame;
                                 List<string> lstDisableGame = loginResponse.lstDisableGame;
                                 foreach (string disabledGame in lstDisableGame)
                                 {
-                                    Debug.Log((object)("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
+                                    Debug.Log("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? ");
                                 }
                             }
                             else
                             {
-                                Debug.Log((object)"----- SEVICE GET RESUME 2");
+                                Debug.Log("----- SEVICE GET RESUME 2");
                                 if (loginResponse.lstDisableGame != null)
                                 {
                                     RallatorContext.GetInstance().lstDisableGame = loginResponse.lstDisableGame;
                                     List<string> lstDisableGame = loginResponse.lstDisableGame;
                                     foreach (string disabledGame in lstDisableGame)
                                     {
-                                        Debug.Log((object)("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
+                                        Debug.Log("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? ");
                                     }
                                 }
                             }
@@ -84,7 +84,7 @@ public class InputHandler
                         using (MemoryStream memoryStream = new MemoryStream(packet.body))
                         {
                             PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
-                            CommonVectorValue commonVectorValue = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                            CommonVectorValue commonVectorValue = (CommonVectorValue)pbMethodSerializer.Deserialize(memoryStream, null, typeof(CommonVectorValue));
                             List<string> lstStringValue = commonVectorValue.lstStringValue;
                             string text = lstStringValue[1];
                             string text2 = lstStringValue[2];
@@ -97,13 +97,13 @@ public class InputHandler
                         using (MemoryStream memoryStream = new MemoryStream(packet.body))
                         {
                             PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
-                            LoginResponse loginResponse = (LoginResponse)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(LoginResponse));
+                            LoginResponse loginResponse = (LoginResponse)pbMethodSerializer.Deserialize(memoryStream, null, typeof(LoginResponse));
                             // A login reply that carries a seed sends the auth step and raises no
                             // login event. Only the reply without a seed reaches the app, as event
                             // 2.
                             if (loginResponse.genSeed)
                             {
-                                Debug.Log((object)("-------- Login with seed code: SERVICE_LOGIN " + loginResponse.seedCode));
+                                Debug.Log("-------- Login with seed code: SERVICE_LOGIN " + loginResponse.seedCode);
                                 RallatorContext.GetInstance().session.TransmitAuth(loginResponse.seedCode);
                                 if (loginResponse.lstDisableGame != null)
                                 {
@@ -111,7 +111,7 @@ public class InputHandler
                                     List<string> lstDisableGame = loginResponse.lstDisableGame;
                                     foreach (string disabledGame in lstDisableGame)
                                     {
-                                        Debug.Log((object)("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
+                                        Debug.Log("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? ");
                                     }
                                 }
                             }
@@ -123,11 +123,11 @@ public class InputHandler
                                     List<string> lstDisableGame = loginResponse.lstDisableGame;
                                     foreach (string disabledGame in lstDisableGame)
                                     {
-                                        Debug.Log((object)("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? "));
+                                        Debug.Log("----- disable game:" + disabledGame + " <<<<<<<<< ????? <<<<<<<<< ????? <<<<<<<<< ????? ");
                                     }
                                 }
 
-                                Debug.Log((object)"-------- Received login event");
+                                Debug.Log("-------- Received login event");
                                 KEvent kEvent = new KEvent(2, loginResponse, 1);
                                 RallatorContext.GetInstance().ProcessKEvent(kEvent);
                             }
@@ -140,7 +140,7 @@ public class InputHandler
                         using (MemoryStream memoryStream = new MemoryStream(packet.body))
                         {
                             PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
-                            CommonVectorValue commonVectorValue = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                            CommonVectorValue commonVectorValue = (CommonVectorValue)pbMethodSerializer.Deserialize(memoryStream, null, typeof(CommonVectorValue));
                             List<long> lstIntValue = commonVectorValue.lstIntValue;
                             // The raw flat list is kept as well as the parsed ranges, so both stay
                             // available to callers.
@@ -188,7 +188,7 @@ public class InputHandler
                     using (MemoryStream memoryStream = new MemoryStream(packet.body))
                     {
                         PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
-                        CommonVectorValue proto = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                        CommonVectorValue proto = (CommonVectorValue)pbMethodSerializer.Deserialize(memoryStream, null, typeof(CommonVectorValue));
                         this.ParsePriceLegend(proto);
                     }
 
@@ -199,7 +199,7 @@ public class InputHandler
                     using (MemoryStream memoryStream = new MemoryStream(packet.body))
                     {
                         PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
-                        CommonVectorValue proto = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                        CommonVectorValue proto = (CommonVectorValue)pbMethodSerializer.Deserialize(memoryStream, null, typeof(CommonVectorValue));
                         this.ParsePaymentData(proto);
                     }
 
@@ -210,7 +210,7 @@ public class InputHandler
                     using (MemoryStream memoryStream = new MemoryStream(packet.body))
                     {
                         PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
-                        CommonVectorValue proto = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                        CommonVectorValue proto = (CommonVectorValue)pbMethodSerializer.Deserialize(memoryStream, null, typeof(CommonVectorValue));
                         this.ParseIAP(proto);
                     }
 
@@ -221,7 +221,7 @@ public class InputHandler
                     using (MemoryStream memoryStream = new MemoryStream(packet.body))
                     {
                         PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
-                        CommonVectorValue proto = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                        CommonVectorValue proto = (CommonVectorValue)pbMethodSerializer.Deserialize(memoryStream, null, typeof(CommonVectorValue));
                         this.ParseLogNap(proto);
                     }
 
@@ -232,7 +232,7 @@ public class InputHandler
                     using (MemoryStream memoryStream = new MemoryStream(packet.body))
                     {
                         PbMethodSerializer pbMethodSerializer = new PbMethodSerializer();
-                        CommonVectorValue proto = (CommonVectorValue)((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeof(CommonVectorValue));
+                        CommonVectorValue proto = (CommonVectorValue)pbMethodSerializer.Deserialize(memoryStream, null, typeof(CommonVectorValue));
                         this.ParseQuyenLoi(proto);
                     }
 
@@ -260,14 +260,14 @@ public class InputHandler
                         {
                             if (serviceId == 63994)
                             {
-                                Debug.Log((object)"------------ Send event msg popup to scene");
+                                Debug.Log("------------ Send event msg popup to scene");
                             }
 
                             RallatorContext.GetInstance().ProcessKEvent(kEventFromData);
                         }
                         else
                         {
-                            Debug.Log((object)("----------- Not parse service package:  " + packet.serviceId));
+                            Debug.Log("----------- Not parse service package:  " + packet.serviceId);
                         }
 
                         break;
@@ -278,7 +278,7 @@ public class InputHandler
 		{
 			// The socket is closed on any parse failure, so a reconnect path has to cover every
 			// service code handled here.
-			Debug.Log((object)("------ Error process packet: " + ex.Message + "\\n" + ex.StackTrace));
+			Debug.Log("------ Error process packet: " + ex.Message + "\\n" + ex.StackTrace);
 			RallatorContext.GetInstance().session.DisconnectSocket();
 		}
 	}
@@ -307,8 +307,8 @@ public class InputHandler
 					str = lstStringValue[i];
 				}
 				int.TryParse(str, out multiplier);
-				bonus = baseAmount * (long)multiplier;
-				Debug.Log((object)("------- Ty gia iap: " + baseAmount + " - km:" + bonus));
+				bonus = baseAmount * multiplier;
+				Debug.Log("------- Ty gia iap: " + baseAmount + " - km:" + bonus);
 				iapLegends.Add(new IapLegend(baseAmount, bonus));
 			}
 			// Only assigned after the whole loop succeeds, so a failure keeps the previous table.
@@ -316,7 +316,7 @@ public class InputHandler
 		}
 		catch (Exception ex)
 		{
-			Debug.Log((object)ex.Message);
+			Debug.Log(ex.Message);
 		}
 	}
 
@@ -337,11 +337,11 @@ public class InputHandler
 		int mobiStatus = (int)lstIntValue[1];
 		int isXsollaActive = (int)lstIntValue[2];
 		int iapStatus = (int)lstIntValue[3];
-		Debug.Log((object)("------- Mobi status:" + mobiStatus));
-		Debug.Log((object)("------ iap status: " + iapStatus));
+		Debug.Log("------- Mobi status:" + mobiStatus);
+		Debug.Log("------ iap status: " + iapStatus);
 		paymentInfo.SetTheCaoStatus(isXsollaActive, mobiStatus, theCaoStatus);
 		paymentInfo.mIapStatus = iapStatus;
-		Debug.Log((object)("------ Num sms = :" + (lstIntValue.Count - 4) / 2));
+		Debug.Log("------ Num sms = :" + (lstIntValue.Count - 4) / 2);
 		// Example: 10 ints give (10-4)/2 = 3 entries, using ints 4 to 9 and strings 1 to 9. An odd
 		// trailing int is ignored by the integer division.
 		for (int i = 0; i < (lstIntValue.Count - 4) / 2; i++)
@@ -352,7 +352,7 @@ public class InputHandler
 			string smsTarget = lstStringValue[1 + i * 3 + 1];
 			string simTypes = lstStringValue[1 + i * 3 + 2];
 			PaymentInfo.SmsInfo smsInfo = new PaymentInfo.SmsInfo(syntax, cashToak, smsTarget, simTypes, step);
-			Debug.Log((object)("------- SMS syntax: " + syntax + " , " + cashToak));
+			Debug.Log("------- SMS syntax: " + syntax + " , " + cashToak);
 			paymentInfo.AddSmsInfo(smsInfo);
 		}
 		RallatorContext.GetInstance().mPaymentInfo = paymentInfo;
@@ -369,11 +369,11 @@ public class InputHandler
 			List<string> lstStringValue = proto.lstStringValue;
 			RallatorContext.GetInstance().htmlLognap = lstStringValue[0];
 
-			Debug.Log((object)("================> log nap" + RallatorContext.GetInstance().htmlLognap));
+			Debug.Log("================> log nap" + RallatorContext.GetInstance().htmlLognap);
 		}
 		catch (Exception ex)
 		{
-			Debug.Log((object)ex.Message);
+			Debug.Log(ex.Message);
 		}
 	}
 
@@ -401,11 +401,11 @@ public class InputHandler
 			}
 			string text = lstStringValue[0] + "\n\nBảng mô tả quyền lợi các VIP khi nạp tiền (Sắp xếp từ thấp lên cao)\n\n" + benefitLines + string.Empty;
 			RallatorContext.GetInstance().htmlQuyenloi = text;
-			Debug.Log((object)("================> log quyen loi" + text));
+			Debug.Log("================> log quyen loi" + text);
 		}
 		catch (Exception ex)
 		{
-			Debug.Log((object)ex.Message);
+			Debug.Log(ex.Message);
 		}
 	}
 
@@ -470,7 +470,7 @@ public class InputHandler
 		}
 		catch (Exception ex)
 		{
-			Debug.Log((object)ex.Message);
+			Debug.Log(ex.Message);
 		}
 	}
 
@@ -496,7 +496,7 @@ public class InputHandler
 			}
 			// The type depends on the service code alone, except for 61, which depends on the
 			// current game, so the lookup must run at dispatch time.
-			object proto = ((TypeModel)pbMethodSerializer).Deserialize((Stream)memoryStream, (object)null, typeOfProtoFromServiceId);
+			object proto = pbMethodSerializer.Deserialize(memoryStream, null, typeOfProtoFromServiceId);
 			KEvent result = new KEvent(eventIdFromServiceId, proto, serviceId);
 			return result;
 		}
@@ -703,7 +703,7 @@ public class InputHandler
 		case 58931:
 			return null;
 		default:
-			Debug.Log((object)("============== Unparsing proto - service id:" + serviceId));
+			Debug.Log("============== Unparsing proto - service id:" + serviceId);
 			break;
 		}
 		return result;
@@ -1034,7 +1034,7 @@ public class InputHandler
 		case 58932:
 			return 58932;
 		default:
-			Debug.Log((object)("= Un mapping event of service id:" + serviceId));
+			Debug.Log("= Un mapping event of service id:" + serviceId);
 			break;
 		}
 		return -1;

@@ -1437,7 +1437,7 @@ public class K2Socket1 : K2SocketHandler
     public void RequestLogTransferKoin()
     {
         CommonVectorValue proto = new CommonVectorValue();
-        proto.lstIntValue.Add((long)0);
+        proto.lstIntValue.Add(0);
         SendProto(3517, proto);
     }
     public void RequestFirstWeekCardBIT(string serial, string idCard, string koinReceived, string day, string cartype)
@@ -1456,7 +1456,7 @@ public class K2Socket1 : K2SocketHandler
     public void RequestLogReceiveKoin()
     {
         CommonVectorValue proto = new CommonVectorValue();
-        proto.lstIntValue.Add((long)1);
+        proto.lstIntValue.Add(1);
         SendProto(3517, proto);
     }
 
@@ -1472,7 +1472,7 @@ public class K2Socket1 : K2SocketHandler
     public void ReportBadBehavior(string username, int violationId, string note)
     {
         CommonVectorValue proto = new CommonVectorValue();
-        proto.lstIntValue.Add((long)violationId);
+        proto.lstIntValue.Add(violationId);
         proto.lstStringValue.Add(username);
         proto.lstStringValue.Add(note);
         SendProto(3535, proto);
@@ -1488,7 +1488,7 @@ public class K2Socket1 : K2SocketHandler
     public void setXocdiaDeposit(int chanle, long deposit)
     {
         CommonVectorValue proto = new CommonVectorValue();
-        proto.lstIntValue.Add((long)chanle);
+        proto.lstIntValue.Add(chanle);
         proto.lstIntValue.Add(deposit);
         SendProto(202, proto);
     }
@@ -1525,7 +1525,7 @@ public class K2Socket1 : K2SocketHandler
     public void setXocdiaDeposit2(int chanle, long deposit)
     {
         CommonVectorValue proto = new CommonVectorValue();
-        proto.lstIntValue.Add((long)chanle);
+        proto.lstIntValue.Add(chanle);
         proto.lstIntValue.Add(deposit);
         SendProto(204, proto);
     }

@@ -355,8 +355,8 @@ public class LoginScene : BaseScene
             //clear list serverMsg
             RallatorContext.GetInstance().lstServerMsg.Clear();
 			for (int i = 0; i < length; i++) {				
-				string title = (string)values [i*2];
-				string content = (string)values [i*2 + 1];
+				string title = values [i*2];
+				string content = values [i*2 + 1];
 				lstServerMsg.Add(new ServerMessage(title, content));
                 RallatorContext.GetInstance().lstServerMsg.Add(new ServerMessage(title, content));
 

@@ -31,7 +31,7 @@ public class PackIapDay : MonoBehaviour
         Real.text = "+" + real + "%";
         Koin.text = BemUtil.FormatCurrency((long)koin) + " Koin";
         KoinOld.text = "Giá gốc : " + BemUtil.FormatCurrency((long)koinold) + " Koin";
-        PricePay.text = BemUtil.FormatCurrency((long)price) + " VND";
+        PricePay.text = BemUtil.FormatCurrency(price) + " VND";
         this.price = price;
 
         koinValue = koin;

@@ -119,7 +119,7 @@ public class PacksInfo : MonoBehaviour {
 
         // The prefab must exist under Resources with this exact name.
         Object ass = Resources.Load("PanelHelpShop", typeof(Object));
-        GameObject mm = NGUITools.AddChild(goRoot, (GameObject)ass as GameObject);
+        GameObject mm = NGUITools.AddChild(goRoot, (GameObject)ass);
         PanelHelpShop panel = mm.GetComponent<PanelHelpShop>();
         if (panel != null) {
             panel.SetUI(kointotal);

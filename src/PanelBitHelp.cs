@@ -30,7 +30,7 @@ public class PanelBitHelp : MonoBehaviour {
 			return;
 		
 		UnityEngine.Object obj = Resources.Load ("PanelTheCao", typeof(UnityEngine.Object));
-		GameObject o = (GameObject)NGUITools.AddChild(uiRoot, (GameObject)obj);
+		GameObject o = NGUITools.AddChild(uiRoot, (GameObject)obj);
 		Vector2 trans = o.transform.localPosition;
 		trans.y = 100;
 		o.transform.localPosition = trans;

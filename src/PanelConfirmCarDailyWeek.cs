@@ -62,7 +62,7 @@ public class PanelConfirmCarDailyWeek : MonoBehaviour
 		if(go == null)
 			return;
 		
-		GameObject o = (GameObject)NGUITools.AddChild (go, (GameObject)obj);
+		GameObject o = NGUITools.AddChild (go, (GameObject)obj);
 		LoadingBoxScript script =  o.GetComponent<LoadingBoxScript>();
 		
 		script.SetMessage ( string.Empty );

@@ -102,7 +102,7 @@ public class PanelKoinSlider: MonoBehaviour
 				// With the default 23-entry list each step is 1/22 of the slider.
 				rangeUnit = 1.0f / (lstFixedValue.Count - 1);
 				Debug.Log ("ValueSliderChanged -> rangeUnit = " + rangeUnit + ", rangeIndex = " + rangeIndex);
-				slider.value = (float)rangeIndex * rangeUnit;
+				slider.value = rangeIndex * rangeUnit;
 				isFirstSetup = false;
 			} else {
 				UISlider slider = gameObject.transform.Find ("Content/ControlSlider").GetComponent<UISlider> ();
@@ -120,11 +120,11 @@ public class PanelKoinSlider: MonoBehaviour
 				// Keeps the index within 1..Count-1 and snaps the thumb back into that range.
 				if (rangeIndex <= 1) {
 					rangeIndex = 1;
-					slider.value = (float)(1) * rangeUnit;
+					slider.value = 1 * rangeUnit;
 				} else if (rangeIndex >= lstFixedValue.Count - 1) {
 					
-					rangeIndex = (int)(lstFixedValue.Count - 1);
-					slider.value = (float)rangeIndex * rangeUnit;
+					rangeIndex = lstFixedValue.Count - 1;
+					slider.value = rangeIndex * rangeUnit;
 				}
 				
 				mKoinValue = lstFixedValue [rangeIndex];
@@ -174,7 +174,7 @@ public class PanelKoinSlider: MonoBehaviour
 			
 			UISlider slider = gameObject.transform.Find ("Content/ControlSlider").GetComponent<UISlider> ();
 			
-			float value = (float)(mKoinValue - koinMin) / (float)(koinMax - koinMin);
+			float value = (mKoinValue - koinMin) / (float)(koinMax - koinMin);
 			
 			// Forces exactly 1 at the maximum so float rounding cannot leave the thumb short of
 			// the end.
@@ -195,10 +195,10 @@ public class PanelKoinSlider: MonoBehaviour
 			rangeUnit = 1.0f / (lstFixedValue.Count - 1);
 			// The plus button stops at Count-2.
 			if (rangeIndex >= lstFixedValue.Count - 2) {
-				rangeIndex = (int)(lstFixedValue.Count - 2);
+				rangeIndex = lstFixedValue.Count - 2;
 				slider.value = (lstFixedValue.Count - 3) * rangeUnit;
 			} else {
-				slider.value = (float)rangeIndex * rangeUnit;
+				slider.value = rangeIndex * rangeUnit;
 			}
 			
 			
@@ -228,7 +228,7 @@ public class PanelKoinSlider: MonoBehaviour
 				mKoinValue = koinMin;
 			
 			UISlider slider = gameObject.transform.Find ("Content/ControlSlider").GetComponent<UISlider> ();
-			float value = (float)(mKoinValue - koinMin) / (float)(koinMax - koinMin);
+			float value = (mKoinValue - koinMin) / (float)(koinMax - koinMin);
 			
 			if (mKoinValue <= koinMin)
 				value = 0;
@@ -262,9 +262,9 @@ public class PanelKoinSlider: MonoBehaviour
             rangeIndex --;
 			if (rangeIndex < 1) {
 				rangeIndex = 1;
-				slider.value = (float)(1) * rangeUnit;
+				slider.value = 1 * rangeUnit;
 			} else {
-				slider.value = (float)rangeIndex * rangeUnit;
+				slider.value = rangeIndex * rangeUnit;
 			}
 			
 			
@@ -388,7 +388,7 @@ public class PanelKoinSlider: MonoBehaviour
 
 
 		rangeUnit = 1.0f / numRange;
-		slider.value = (float)rangeIndex * rangeUnit;
+		slider.value = rangeIndex * rangeUnit;
 		setKoinLabel (tienCuocToiDa);
 		
 	}

@@ -57,7 +57,7 @@ public class PanelMoreIAPShowNew : MonoBehaviour
         {
             Debug.Log(lstBtn[i].status + "__" + i);
             Object prefab = Resources.Load("ButtonCard", typeof(Object));
-            GameObject newObject = (GameObject)NGUITools.AddChild(BtnGroup.gameObject, (GameObject)prefab);
+            GameObject newObject = NGUITools.AddChild(BtnGroup.gameObject, (GameObject)prefab);
             // Even indexes go in the left column and odd ones in the right. i / 2 is integer
             // division, so each pair shares a row, and each row sits 100 units lower. Example: i =
             // 3 gives (165, -42.1).

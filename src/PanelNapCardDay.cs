@@ -39,7 +39,7 @@ public class PanelNapCardDay : SingletionMonoBehaviour<PanelNapCardDay>
     {
         // Every setup resets the selected card type to BIT.
         CardType = CardType.BIT;
-        Card.text = "Nạp thẻ đúng mệnh giá : " + RallatorUtil.FormatCurrency((long)card) + " VND";
+        Card.text = "Nạp thẻ đúng mệnh giá : " + RallatorUtil.FormatCurrency(card) + " VND";
         Koin.text = "Nhận ngay khuyến mãi : " + RallatorUtil.FormatCurrency((long)koin) + " VND";
         
         CardValue = card;

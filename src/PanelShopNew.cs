@@ -82,7 +82,7 @@ public class PanelShopNew : SingletionMonoBehaviour<PanelShopNew>
             for (int i = 0; i < tabs.Count; i++)
             {
                 Object prefab = Resources.Load("BtnSelectShopNew", typeof(Object));
-                GameObject newObject = (GameObject)NGUITools.AddChild(ScrollView.gameObject, (GameObject)prefab);
+                GameObject newObject = NGUITools.AddChild(ScrollView.gameObject, (GameObject)prefab);
                 // Tabs stack 98 units apart, starting from y 175. For example, i = 2 gives y -21.
                 newObject.transform.localPosition = new Vector3(25.3f, 175 - i * spaceBtn, 0f);
                 newObject.GetComponent<ButtonShopNew>().SetUI(tabs[i]);

@@ -88,13 +88,13 @@ public class PanelTaiXiuMini : MonoBehaviour {
 
         Object obj = Resources.Load("PrefabsTaiXiu/BoxTaiXiuBet", typeof(Object));
         mGoBoxBetTai = NGUITools.AddChild(mGoContent, (GameObject)obj);
-        mGoBoxBetTai.transform.localPosition = (Vector3)mGoPointBoxBetTai.transform.localPosition;
+        mGoBoxBetTai.transform.localPosition = mGoPointBoxBetTai.transform.localPosition;
         mGoBoxBetTai.GetComponent<TaiXiuBoxBet>().SetTai(true);
         mGoBoxBetTai.GetComponent<TaiXiuBoxBet>().mPanelTxMini = this;
         mGoBoxBetTai.SetActive(false);
 
         mGoBoxBetXiu = NGUITools.AddChild(mGoContent, (GameObject)obj);
-        mGoBoxBetXiu.transform.localPosition = (Vector3)mGoPointBoxBetXiu.transform.localPosition;
+        mGoBoxBetXiu.transform.localPosition = mGoPointBoxBetXiu.transform.localPosition;
         mGoBoxBetXiu.GetComponent<TaiXiuBoxBet>().SetTai(false);
         mGoBoxBetXiu.GetComponent<TaiXiuBoxBet>().mPanelTxMini = this;
         mGoBoxBetXiu.SetActive(false);
@@ -727,7 +727,7 @@ public class PanelTaiXiuMini : MonoBehaviour {
                 if(mLstPendingBet.Count == 1) {
                     mCounterAddFlyKoin.mInterval = 0.01f;
                 }else if (mLstPendingBet.Count >= 1) {
-                    float interval = mTimeIntervalReturnListPlayerBet / (float)(mLstPendingBet.Count );
+                    float interval = mTimeIntervalReturnListPlayerBet / mLstPendingBet.Count;
                     mCounterAddFlyKoin.mInterval = interval;
                 }  
                 Debug.Log("----------- Interval show fly koin:" + mCounterAddFlyKoin.mInterval);

@@ -144,7 +144,7 @@ public class PanelTopNew : MonoBehaviour {
 
              Object resourcePb = Resources.Load("PanelLoadingBox", typeof(Object));
             GameObject notification = GameObject.Find("UI Root");
-            GameObject nof = (GameObject)NGUITools.AddChild(notification, (GameObject)resourcePb);
+            GameObject nof = NGUITools.AddChild(notification, (GameObject)resourcePb);
             LoadingBoxScript loading = nof.GetComponent<LoadingBoxScript>();
             loading.Show(1f);
         }
@@ -187,7 +187,7 @@ public class PanelTopNew : MonoBehaviour {
                  else
                  {
                      Object resourcePb = Resources.Load("CellPlayerTopNew", typeof(Object));
-                     item = (GameObject)NGUITools.AddChild(goScrollUser, (GameObject)resourcePb);
+                     item = NGUITools.AddChild(goScrollUser, (GameObject)resourcePb);
 					cell = item.GetComponent<CellTopNew>();
                     cell.mIsLoadAvtImage = false;
 					lstUserTop.Add(item);

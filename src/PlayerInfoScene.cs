@@ -349,7 +349,7 @@ public class PlayerInfoScene : BaseScene
 		base.OnDispatch(kEvent);
 		switch (kEvent.eventId)
 		{
-		case (int)KeventId.ACTION_RESPONSE_CHECK_USER_SAVEBOX:
+		case KeventId.ACTION_RESPONSE_CHECK_USER_SAVEBOX:
 			CommonVectorValue mobj = (CommonVectorValue)kEvent.dataObject;
 			List<long> mListLongReceived = mobj.lstIntValue;
 			int status = 0;
@@ -366,10 +366,10 @@ public class PlayerInfoScene : BaseScene
 				goCaiMatKhau.GetComponent<UILabel>().text = "Đổi mật khẩu";
 			}
 			break;
-		case (int)KeventId.ACTION_RESPONSE_REGET_SAFEBOX_INFO:
+		case KeventId.ACTION_RESPONSE_REGET_SAFEBOX_INFO:
 			BemContext.GetInstance().session.UpdateSafeBox();
 			break;
-		case (int)KeventId.ACTION_RESPONSE_SAFEBOX_INFO:
+		case KeventId.ACTION_RESPONSE_SAFEBOX_INFO:
 			// Fixed positional layout. Longs are [0] money in box, [1] password status, [2..3]
 			// deposit min/max, [4..5] withdraw min/max. Strings [1] hold the instruction text.
 			// Shorter lists throw.
@@ -401,7 +401,7 @@ public class PlayerInfoScene : BaseScene
 				goCaiMatKhau.GetComponent<UILabel>().text = "Đổi mật khẩu";
 			}
 			break;
-		case (int)KeventId.ACTION_RESPONSE_USER_IMAGE_UPLOAD:
+		case KeventId.ACTION_RESPONSE_USER_IMAGE_UPLOAD:
 			// mArrBytePicture is sent once and then cleared, so a repeated response does not
 			// upload it again.
 			if(mArrBytePicture != null){
@@ -410,7 +410,7 @@ public class PlayerInfoScene : BaseScene
 				mArrBytePicture = null;
 			}
 			break;
-		case (int)KeventId.ACTION_RESPONSE_SHOW_USER_INFO:
+		case KeventId.ACTION_RESPONSE_SHOW_USER_INFO:
 			rallator.proto.User mUser = (rallator.proto.User)kEvent.dataObject;
 			mUserProto = mUser;
 
@@ -437,7 +437,7 @@ public class PlayerInfoScene : BaseScene
 				ShowSafeBoxInfo(mUserProto);
 			}
 			break;
-		case (int)KeventId.ACTION_RESPONSE_SET_AVATAR:
+		case KeventId.ACTION_RESPONSE_SET_AVATAR:
 			CommonString cs = (CommonString)kEvent.dataObject;
 			BemContext.GetInstance ().session.SetAvatar (cs.value);
 			BemContext.GetInstance().imageAvatarName = cs.value;

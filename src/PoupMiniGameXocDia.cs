@@ -52,7 +52,7 @@ public class PoupMiniGameXocDia : MonoBehaviour {
             return;
         }
        
-        UnityEngine.Object prefab = Resources.Load("PanelMiniGameXocdia", typeof(UnityEngine.Object)) as UnityEngine.Object;
+        UnityEngine.Object prefab = Resources.Load("PanelMiniGameXocdia", typeof(UnityEngine.Object));
         NGUITools.AddChild(uiroot, prefab as GameObject);
         ClosePupGame();
      

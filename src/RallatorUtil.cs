@@ -79,7 +79,7 @@ public class RallatorUtil
 		{
 			
 			AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject activity = (AndroidJavaObject) unityClass.GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject activity = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
 
 			AndroidJavaObject javaClass = new AndroidJavaObject("com.weldarel.lib.GrepLib");
 

@@ -21,7 +21,7 @@ public class TycoonAvatar : MonoBehaviour
 	public void TycoonClick()
 	{
 		// Nothing opens until SetInfo has supplied a user.
-		if ((object)mProtoUser != null)
+		if (mProtoUser != null)
 		{
 			GameObject gameObject = GameObject.Find("UI Root");
 			Object prefab = Resources.Load("PanelPlayerInfo", typeof(Object));
@@ -57,7 +57,7 @@ public class TycoonAvatar : MonoBehaviour
 		Texture2D textureAvt = null;
 		textureAvt = new Texture2D(200, 200);
 		textureAvt.LoadImage(value);
-		if ((Object)textureAvt != (Object)null)
+		if (textureAvt != null)
 		{
 			Debug.Log("show avata in cache");
 			mTexture2D = CalculateTexture(200, 200, 100f, 100f, 100f, textureAvt);
@@ -72,7 +72,7 @@ public class TycoonAvatar : MonoBehaviour
 		// The texture cache is keyed by the full URL, size included, so a cached portrait skips
 		// the download.
 		textureAvt = AvatarMng.GetInstance().GetAvatarTexture(urlAvt);
-		if ((Object)textureAvt == (Object)null)
+		if (textureAvt == null)
 		{
 			Debug.Log("--------- Load avatar for tycoon: " + mProtoUser.username);
 			Debug.Log("--------- Url: " + urlAvt);
@@ -89,7 +89,7 @@ public class TycoonAvatar : MonoBehaviour
 				AvatarMng.GetInstance().AddTexute(urlAvt, textureAvt);
 			}
 		}
-		if ((Object)textureAvt != (Object)null)
+		if (textureAvt != null)
 		{
 			Debug.Log("Download and show ok");
 			mTexture2D = CalculateTexture(200, 200, 100f, 100f, 100f, textureAvt);
@@ -109,11 +109,11 @@ public class TycoonAvatar : MonoBehaviour
 		Texture2D texture2D = new Texture2D(h, w);
 		for (int i = 0; i < h * w; i++)
 		{
-			int row = Mathf.FloorToInt((float)i / (float)w);
-			int column = Mathf.FloorToInt((float)i - (float)(row * w));
+			int row = Mathf.FloorToInt(i / (float)w);
+			int column = Mathf.FloorToInt(i - (float)(row * w));
 			// The test is inclusive. With r = 100 and centre (100, 100), column 0 of row 100 is
 			// kept.
-			if (r * r >= ((float)column - cx) * ((float)column - cx) + ((float)row - cy) * ((float)row - cy))
+			if (r * r >= (column - cx) * (column - cx) + (row - cy) * (row - cy))
 			{
 				texture2D.SetPixel(column, row, pixels[i]);
 			}
