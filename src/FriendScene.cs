@@ -446,21 +446,19 @@ public class FriendScene : BaseScene
                     }
                 }
 
-                // Friends that arrive while another tab is open are held in mLstFriendPending and
-                // drawn when the friend tab opens. Every batch goes into mLstFriendConst, which is
-                // the source that search filters.
+                // mLstFriendConst keeps every friend received, so a search with an empty query
+                // can restore the full list after mLstFriend has been cleared. Friends that arrive
+                // while another tab is open are held in mLstFriendPending and drawn when the
+                // friend tab opens.
+                mLstFriendConst.AddRange(response.lstUser);
                 if (mCurrentTab == BUTTON_FRIEND)
                 {
                     ShowMoreFriend(response.lstUser, false);
-                    // mLstFriendConst keeps every friend received, so a search with an empty query
-                    // can restore the full list after mLstFriend has been cleared.
-                    mLstFriendConst.AddRange(response.lstUser);
                     StartCoroutine(DelayFirstLoadAvatar());
                 }
                 else
                 {
                     mLstFriendPending.AddRange(response.lstUser);
-                    mLstFriendConst.AddRange(response.lstUser);
                 }
             }
             break;

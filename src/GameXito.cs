@@ -1664,12 +1664,8 @@ public class GameXito : GambCommon
                     if (newPokerMoney > 0)
                     {
                         SetStatusOnAvatar((int)lastPlayPos, GetActionName((int)lastActionValue));
-                        pkLast.currentBlind = lastActionMoney;
                     }
-                    else if (newPokerMoney <= 0)
-                    {
-                        pkLast.currentBlind = lastActionMoney;
-                    }
+                    pkLast.currentBlind = lastActionMoney;
                     UpdatePlayerPokerMoney((int)lastPlayPos, newPokerMoney);
                     if (diffMoney > 0)
                     {
