@@ -555,13 +555,13 @@ public abstract class GambCommon : BaseScene
 				 int numberStep = 9;
 
                 // Safe-box withdrawal: the range from intVal[4] to intVal[5] is cut into 9 steps,
-                // and the step is then divided by 1000. With min 0 and max 9,000,000, the step is
-                // 1,000,000 / 1000 = 1000, so the slider values run 0, 1000, ..., 8000 and then
-                // jump to 9,000,000. The last stop is always the raw max.
+                // and the step is then rounded down to whole thousands. With min 0 and max
+                // 9,000,000, the slider values run 0, 1,000,000, ..., 8,000,000, 9,000,000. The
+                // last stop is always the raw max.
                 long bettingValue = (maxSafeBox - minSafeBox) / numberStep;
                 // If max minus min is under 9000, the step becomes 0 and every middle stop equals
                 // min. Only the first and last stops then differ.
-                bettingValue /= 1000;
+                bettingValue = bettingValue / 1000 * 1000;
 
                 List<long> lstValue = new List<long>();
                 lstValue.Add(minSafeBox);

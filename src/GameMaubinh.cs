@@ -742,11 +742,9 @@ public class GameMaubinh : Gamb4Scene {
                     this.mEffect.AddOnAvatarEffectToPos(clientPos, spriteEffectName2);
                 }
                 
-                // Order matters: each later rule overrides the earlier one, so a player with
-                // position 0 always shows money, and a super win always shows money over the
-                // end-money value.
+                // A binh lủng or mậu thầu, a super win or position 0 each show the player's money.
                 if (needShowEndMoney) {
-                    diffKoin = result.position;
+                    diffKoin = result.money;
                 }
 
                 if (this.mIsSuperWin) {

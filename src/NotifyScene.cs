@@ -36,6 +36,8 @@ public class NotifyScene : BaseScene
 		base.Start();
 
 		RallatorContext.GetInstance().session.getForum();
+		// The missions fill the list that the rate and daily buttons read.
+		RallatorContext.GetInstance().session.GetMissonNewStyle();
 
 		// Shares the context's list rather than copying it, so cells show the messages already
 		// held at Start.
@@ -146,6 +148,19 @@ public class NotifyScene : BaseScene
 				yPos -= 148;
 				ButtonBaseScript bbs = goCellNotify.GetComponent<ButtonBaseScript>();
 				bbs.callback = new ButtonBaseCallback(this.NotifyCellClick);
+			}
+			break;
+		case MessageId.EVENT_MISSION_NEW_STYLE:
+			var missionValue = (CommonVectorValue)kEvent.dataObject;
+			// Three ints and three strings a mission, as the free koin screen reads them.
+			for (var i = 0; i < missionValue.lstIntValue.Count; i += 3)
+			{
+				Mission ms = new Mission((int)missionValue.lstIntValue[i], (int)missionValue.lstIntValue[i + 1], (int)missionValue.lstIntValue[i + 2], missionValue.lstStringValue[i], missionValue.lstStringValue[i + 1], missionValue.lstStringValue[i + 2]);
+				if (ms.id == MISSION_DAILY)
+				{
+					codedaily = ms.action;
+				}
+				missions.Add(ms);
 			}
 			break;
 		}

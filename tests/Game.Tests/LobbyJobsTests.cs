@@ -206,10 +206,13 @@ namespace Game.Tests
                     EngineHost.Step();
                     h.Do("call PanelRutKoinKet.ValueSliderChanged");
                     h.Do("call PanelRutKoinKet.ButtonCongClick");
+                    // The slider at its second stop: 1.000 up to 30.000 in steps of whole thousands.
+                    h.Do("call PanelRutKoinKet.ValueSliderChanged");
                     h.Do("type \"UI Root/PanelRutKoin2(Clone)/Content/TextPwd1\" 654321");
                     h.Do("call PanelRutKoinKet.ButtonRutKoinClick");
                     h.RunUntil(() => lan.Balance > 100000);
                     long withdrawn = lan.Balance - 100000;
+                    Assert.Equal(4000, withdrawn);
                     Assert.Equal(30000 - withdrawn, GameServer.Player.Of(lan).Box);
                     InGameMenu(h, "ButtonNhanKoinClick");
                     h.RunUntilShown("CellLogTransfer(Clone)/LabelName: bob");

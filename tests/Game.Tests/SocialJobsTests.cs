@@ -269,6 +269,11 @@ namespace Game.Tests
                 h.Do("call ButtonBaseScript.ButtonClick " + string.Format(cell, 0));
                 Assert.Contains("LabelContent: " + Social.Notices[1], h.Show());
                 Assert.Contains("OpenURL: " + Social.Forum[1], h.Do("call ButtonBaseScript.ButtonClick " + string.Format(cell, 1)));
+                // The rate button opens the store page that the rate mission gives.
+                h.RunUntil(() => ((System.Collections.IList)typeof(NotifyScene).GetField("missions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .GetValue(EngineHost.Components("NotifyScene").First())).Count > 0);
+                h.Do("call NotifyScene.ButtonRateClick");
+                Assert.Contains("OpenURL: market://details?id=" + BemConstants.PACKAGE_NAME, h.Do("wait 2"));
             }
         }
 
